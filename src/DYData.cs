@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LitJson;
+
+public class DYData
+{ 
+    public int TotalNumber;
+    public int Index;
+    public List<DYItemData> dyItemsDataList; // 列表数据
+
+    /// <summary>
+    /// If "status" or "data" is missing, the list stays null and TotalNumber stays 0. The checks
+    /// search the raw text, so these words anywhere in the JSON pass them.
+    /// </summary>
+    public DYData(string json)
+    {
+        JsonData jd = JsonMapper.ToObject(json);
+        if (!json.Contains("status"))
+        {
+            NDebug.v("DYData.DYData", "error 找不到status字段");
+            return;
+        }
+        string status = jd["status"].ToString();
+        string msg = jd["msg"].ToString();
+
+        if (!json.Contains("data"))
+        {
+            NDebug.v("DYData.DYData", "error 找不到data字段");
+            return;
+        }
+        JsonData dataItems = jd["data"]["res_list"];
+
+        TotalNumber = dataItems.Count;
+
+        if (TotalNumber > 0)
+        {
+            // The list is created only when items exist, so an empty result leaves it null.
+            dyItemsDataList = new List<DYItemData>();
+        }
+        for (int i = 0; i < TotalNumber; i++)
+        {
+            DYItemData dyData = new DYItemData(dataItems[i]);
+            dyItemsDataList.Add(dyData);
+        }
+    }
+
+    public int GetTotalNum()
+    {
+        return TotalNumber;
+    }
+
+    public List<System.Object> GetItemList()
+    {
+        List<object> objs = dyItemsDataList.Cast<object>().ToList();
+        return objs;
+    }
+}

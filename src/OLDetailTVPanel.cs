@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class OLDetailTVPanel : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+using System.Collections;
+
+public class OVVoiceAnim : MonoBehaviour {
+    public int[] PosX;
+    private bool mRuning;
+    private int cur;
+
+	void OnEnable()
+	{
+		mRuning = true;
+		StartCoroutine(StartAnim());
+	}
+
+    void OnDisable()
+    {
+		mRuning = false;
+    }
+
+	
+    IEnumerator StartAnim()
+    {
+		Vector3 curPos = this.transform.localPosition;
+        // With no positions the loop never runs, so indexing cannot fail on an empty array.
+        if (PosX == null || PosX.Length == 0)
+        {
+            mRuning = false;
+        }
+        while (mRuning)
+        {
+			curPos.x = PosX[cur];
+			this.transform.localPosition = curPos;
+			cur++;
+			// Wraps before the last index, so with 4 positions only indices 0, 1 and 2 are shown.
+			if (cur >= PosX.Length-1) 
+			{
+				cur = 0;
+			}
+			// Steps about 16 times a second while enabled.
+			yield return new WaitForSeconds (0.06f);
+        }
+    }
+}

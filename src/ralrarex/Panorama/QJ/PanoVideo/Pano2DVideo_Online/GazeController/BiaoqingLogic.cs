@@ -1,0 +1,60 @@
+using UnityEngine;
+using ralrarex.Panorama.QJ.Common;
+
+namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online.GazeController
+{
+    /// <summary>
+    /// Picks standard quality (curResolution 1) and closes the quality list.
+    /// </summary>
+    public class BiaoqingLogic : Base.GazeItemBase
+    {
+        Pano2DVideo_OnlineSceneManager manager;
+
+        /// <summary>
+        /// 要关闭的GO
+        /// </summary>
+        public GameObject m_PreResolutionGO;
+
+        // Use this for initialization
+        void Start()
+        {
+
+        }
+
+        // Update is called once per frame
+        void Update()
+        {
+
+        }
+
+        public override void OnClick(Base.SceneManagerBase sceneManager)
+        {
+            manager = (Pano2DVideo_OnlineSceneManager)sceneManager;
+            DebugHelper.Log("===============BiaoqingLogic===============");
+            if (manager.m_PanoParameter != null)
+            {
+                // Stops the old stream before the standard URL starts.
+                manager.m_VideoPlayerController.Stop();
+                manager.m_CurrentProductCtrl.PlayVideo(manager.m_PanoParameter.SdPlayUrl);
+                manager.m_IsLoadStage = true;
+
+                manager.StopAllCoroutines();
+                manager.InitTip();
+                HeadCtr.Instance.UICross.fillAmount = 0f;
+                // Remembered so a network reload reuses standard quality.
+                Pano2DVideo_OnlineSceneManager.curResolution = 1;
+            }
+            // The list is closed even when there is no parameter.
+            ToggleItemLogic.isExsitResolutionPl = false;
+            Destroy(m_PreResolutionGO);
+        }
+
+        public override void OutClick()
+        {
+        }
+
+        public override void OnClick()
+        {
+        }
+    }
+}

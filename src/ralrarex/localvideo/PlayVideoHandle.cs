@@ -1,0 +1,25 @@
+using UnityEngine;
+
+namespace ralrarex.localvideo
+{
+public class PlayVideoHandle : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+
+		DebugHelper.Log ("PlayVideoHandle  start");
+
+	}
+
+	/// <summary>
+	/// Named so it can be reached by name from outside, and forwards the string as a
+	/// LocalHistoryCallback event.
+	/// </summary>
+	public void LocalHistoryCallback(string param)
+	{
+		DebugHelper.Log ("LocalHistoryCallback"+param);
+        EventManager.Instance.Notify("LocalHistoryCallback", new object[] { param });
+	}
+
+}
+}
