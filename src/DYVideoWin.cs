@@ -2,7 +2,7 @@ using ralrarex.onlinevideo.lib;
 using ralrarex.Panorama.List.Scripts.Manager;
 using ralrarex.Panorama.Services;
 using UnityEngine;
-using Services;
+using static Services;
 using ralrarex.localvideo;
 using com.velnelor.alrolia;
 using com.velnelor.alrolia.input;

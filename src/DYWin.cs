@@ -1,5 +1,5 @@
 using UnityEngine;
-using Services;
+using static Services;
 /// <summary>
 /// Paged catalogue window: title bar, content pages and a bottom tool bar.
 /// </summary>

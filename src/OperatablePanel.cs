@@ -125,6 +125,19 @@ public abstract class OperatablePanel : MonoBehaviour, IOperableObject
     }
 
     /// <summary>
+    /// 清除所有元素的焦点，并重置焦点位置
+    /// </summary>
+    public void ClearAllFocus()
+    {
+        foreach (var item in Items)
+        {
+            item.LostFocus();
+        }
+        LastFocusedItemIndex = null;
+        FocusedItemIndex = null;
+    }
+
+    /// <summary>
     /// 可用元素列表改变后的自动行为，对列表进行排序并对列表中的元素绑定本面板
     /// </summary>
     protected virtual void OnItemsChanged()

@@ -462,9 +462,9 @@ public class PageControllerPanel : OperatablePanel, IPagePanel
                     }
                     int tempIndex = (int)FocusedItemIndex;
                     LastFocusedItemIndex = tempIndex;
-                    FocusedItemIndex = Mathf.Min(tempIndex + grid.maxPerLine, grid.TotalLineNum - 1);
+                    FocusedItemIndex = Mathf.Min(tempIndex + grid.maxPerLine, grid.TotalItemCount - 1);
                     SetItemFocusByIndex(tempIndex, false);
-                    SetItemFocusByIndex(Mathf.Min(tempIndex + grid.maxPerLine, grid.TotalLineNum - 1), true);
+                    SetItemFocusByIndex(Mathf.Min(tempIndex + grid.maxPerLine, grid.TotalItemCount - 1), true);
                     return;
                 }
             }

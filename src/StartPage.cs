@@ -72,6 +72,7 @@ public class StartPage : MonoBehaviour
         Instance = null;
 		EventDelegate.Remove(PTInputManager.Instance.OKBtnDo, OnOkButtonClick);
 		EventDelegate.Remove(PTInputManager.Instance.BackBtnDo, OnBackButtonClick);
+		PTInputManager.Instance.TelvafenStatusChanged -= OnTelvafenStatusChanged;
     }
 
     void Update()

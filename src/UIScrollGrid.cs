@@ -31,6 +31,7 @@ public class UIScrollGrid : UIGrid
     {
         Line,
         Page,
+        Vertical,
     } 
 
     public int TotalItemCount

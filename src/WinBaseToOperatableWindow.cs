@@ -73,13 +73,13 @@ public class WinBaseToOperatableWindow: WinBase
 
     public override bool OnRightButtonUpClick()
     {
-        _Window.OnRightButtonClick();
+        _Window.OnRightButtonUp();
         return true;
     }
 
     public override bool OnLeftButtonUpClick()
     {
-        _Window.OnRightButtonUp();
+        _Window.OnLeftButtonUp();
         return true;
     }
 

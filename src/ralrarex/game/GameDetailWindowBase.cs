@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Services;
+using static Services;
 
 namespace ralrarex.game
 {

@@ -1,5 +1,5 @@
 using System;
-using Services;
+using static Services;
 using UnityEngine;
 
 namespace ralrarex.localvideo

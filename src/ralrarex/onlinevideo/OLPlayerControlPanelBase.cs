@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Services;
+using static Services;
 
 namespace ralrarex.onlinevideo
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Services;
+using static Services;
 
 namespace ralrarex.onlinevideo
 {

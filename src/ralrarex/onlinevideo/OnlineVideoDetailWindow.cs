@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Services;
+using static Services;
 
 namespace ralrarex.onlinevideo
 {

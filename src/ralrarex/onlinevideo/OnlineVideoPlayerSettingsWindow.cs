@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Services;
+using static Services;
 using UnityEngine;
 
 namespace ralrarex.onlinevideo

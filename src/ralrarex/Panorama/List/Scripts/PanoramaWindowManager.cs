@@ -5,7 +5,7 @@ using ralrarex.Panorama.List.Scripts.Items;
 using ralrarex.Panorama.List.Scripts.Panels;
 using ralrarex.Panorama.List.Scripts.Windows;
 using ralrarex.Panorama.Services;
-using Services;
+using static Services;
 using UnityEngine;
 
 namespace ralrarex.Panorama.List.Scripts

@@ -1,7 +1,7 @@
 using System.Linq;
 using ralrarex.Panorama.List.Scripts.Data;
 using ralrarex.Panorama.List.Scripts.Items;
-using Services;
+using static Services;
 
 namespace ralrarex.Panorama.List.Scripts.Panels
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Services;
+using static Services;
 using ralrarex.Panorama.List.Scripts.Data;
 using ralrarex.Panorama.List.Scripts.Items;
 using ralrarex.Panorama.Services;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using ralrarex.Panorama.List.Scripts.Data;
 using ralrarex.Panorama.List.Scripts.Panels;
 using ralrarex.Panorama.Services;
-using Services;
+using static Services;
 using UnityEngine;
 using ReportType = ReportLogAndroidInterface.ReportType;
 

@@ -10,7 +10,7 @@ using ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online.GazeController;
 using System;
 
 using System.Collections.Generic;
-using Services;
+using static Services;
 #endregion
 
 namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Services;
+using static Services;
 using ralrarex.Panorama.QJ.PanoVideo.Base;
 
 
@@ -112,8 +112,8 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online.GazeController
 				// unchanged.
 				switch (GlobalService.GetHdTestResult ()) 
 				{
-				case (int)GlobalService.HdTestResult.Health:
-				case (int)GlobalService.HdTestResult.MemoryNotEnough:
+				case (int)HdTestResult.Health:
+				case (int)HdTestResult.MemoryNotEnough:
 					m_PuqingGO.SetActive (true);
 					m_BiaoqingGO.SetActive (false);
 					m_GaoqingGO.SetActive (false);
@@ -122,7 +122,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online.GazeController
 					m_PuqingGO.transform.localPosition = new Vector3 (0, -60, 0);
 
 					break;
-				case (int)GlobalService.HdTestResult.Unhealth:
+				case (int)HdTestResult.Unhealth:
 					// With no GdPlayUrl, only Btn_Gaoqing is shown, in the first row.
 					if (manager.m_PanoParameter.GdPlayUrl == string.Empty) { 
 						m_PuqingGO.SetActive (false);
@@ -164,8 +164,8 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online.GazeController
 			{
 				switch (GlobalService.GetHdTestResult ()) 
 				{
-				case (int)GlobalService.HdTestResult.Health:
-				case (int)GlobalService.HdTestResult.MemoryNotEnough:
+				case (int)HdTestResult.Health:
+				case (int)HdTestResult.MemoryNotEnough:
 					m_PuqingGO.SetActive (false);
 					m_BiaoqingGO.SetActive (true);
 					m_GaoqingGO.SetActive (false);
@@ -174,7 +174,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online.GazeController
 					m_BiaoqingGO.transform.localPosition = new Vector3 (0, -60, 0);
 					break;
 				// Only an Unhealth result adds Btn_Gaoqing as a second row.
-				case (int)GlobalService.HdTestResult.Unhealth:
+				case (int)HdTestResult.Unhealth:
 					m_PuqingGO.gameObject.SetActive (false);
 					m_BiaoqingGO.SetActive (true);
 					m_GaoqingGO.SetActive (true);

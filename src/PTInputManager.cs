@@ -6,7 +6,7 @@ using System;
 /// Receives remote button and connection messages by name and fans them out to the NGUI
 /// EventDelegate lists.
 /// </summary>
-public class NewTelvafenManager : MonoBehaviour
+public class PTInputManager : MonoBehaviour
 {
     private float min_fov = 55f;
     private float max_fov = 95f;
@@ -50,20 +50,35 @@ public class NewTelvafenManager : MonoBehaviour
     public List<EventDelegate> DownBtnDo = new List<EventDelegate>();
     [HideInInspector]
     public List<EventDelegate> CenterPosDo = new List<EventDelegate>();
+    [HideInInspector]
+    public List<EventDelegate> OkBtnUp = new List<EventDelegate>();
+    [HideInInspector]
+    public List<EventDelegate> LeftBtnUp = new List<EventDelegate>();
+    [HideInInspector]
+    public List<EventDelegate> RightBtnUp = new List<EventDelegate>();
+    [HideInInspector]
+    public List<EventDelegate> UpBtnUp = new List<EventDelegate>();
+    [HideInInspector]
+    public List<EventDelegate> DownBtnUp = new List<EventDelegate>();
+
+    /// <summary>
+    /// Raised with the new state when a status message changes isConnectBlueTooth.
+    /// </summary>
+    public event Action<bool> TelvafenStatusChanged;
 
     // 单例模式
-    private static NewTelvafenManager instance;
+    private static PTInputManager instance;
     /// <summary>
     /// The instance is found lazily from the scene. It returns null if the scene has no
-    /// NewTelvafenManager, and callers have to handle that.
+    /// PTInputManager, and callers have to handle that.
     /// </summary>
-    public static NewTelvafenManager Instance
+    public static PTInputManager Instance
     {
         get
         {
             if (null == instance)
             {
-                instance = FindObjectOfType(typeof(NewTelvafenManager)) as NewTelvafenManager;
+                instance = FindObjectOfType(typeof(PTInputManager)) as PTInputManager;
             }
             return instance;
         }
@@ -123,15 +138,23 @@ public class NewTelvafenManager : MonoBehaviour
         switch (currentBtn)
         {
             case "OK":
+                EventDelegate.Execute(OkBtnUp);
                 break;
             case "BACK":
                 break;
             case "MENU":
                 break;
             case "LEFT_BUTTON":
+                EventDelegate.Execute(LeftBtnUp);
+                break;
             case "RIGHT_BUTTON":
+                EventDelegate.Execute(RightBtnUp);
+                break;
             case "UP_BUTTON":
+                EventDelegate.Execute(UpBtnUp);
+                break;
             case "DOWN_BUTTON":
+                EventDelegate.Execute(DownBtnUp);
                 break;
             default:
                 break;
@@ -144,6 +167,7 @@ public class NewTelvafenManager : MonoBehaviour
     /// </summary>
     public void TelvafenStatus(string currentStatus)
     {
+        bool connected = isConnectBlueTooth;
         this.currentStatus = currentStatus;
         switch (this.currentStatus)
         {
@@ -159,6 +183,10 @@ public class NewTelvafenManager : MonoBehaviour
             case "已连接":
                 isConnectBlueTooth = true;
                 break;
+        }
+        if (connected != isConnectBlueTooth && TelvafenStatusChanged != null)
+        {
+            TelvafenStatusChanged(isConnectBlueTooth);
         }
     }
 

@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+using UnityEngine.Host;
+
+/// <summary>
+/// The host's whole knowledge of the scenes and prefabs, which aren't in the repo: for each scene name the code
+/// loads, its root objects and the components on them, and (placeholder rule 3) the project components a
+/// placeholder must carry.
+/// </summary>
+public static class SceneTable
+{
+    public static void Register()
+    {
+        Player.Extras[(typeof(StartPage), "mEnterLable")] = new[] { typeof(NodeControl) };
+
+        Player.Scenes["start"] = () =>
+        {
+            VrRig();
+            Player.AddRoot<StartPage>("StartPage");
+        };
+    }
+
+    /// <summary>What every VR scene holds: the head with its two eye cameras, the remote's receiver, the gaze cursor and the scene set-up.</summary>
+    static void VrRig()
+    {
+        var head = Player.AddRoot<MojingVRHead>("MojingMain");
+        foreach (string eye in new[] { "VR Camera Left", "VR Camera Right" })
+            new GameObject(eye, typeof(Camera)).transform.SetParent(head.transform, false);
+        Player.AddRoot<PTInputManager>("PTInputManager");
+        Player.AddRoot<CenterCross>("CenterCross");
+        Player.AddRoot<CameraAngleController>("CameraAngleController");
+        Player.AddRoot<SceneInitializer>("SceneInitializer");
+    }
+}

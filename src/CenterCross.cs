@@ -1,0 +1,90 @@
+using UnityEngine;
+
+/// <summary>
+/// 头控准星：启用时每帧从头部正前方发射射线，驱动射中的CrossNodeBase(选中、停留点击、移开取消选中)
+/// </summary>
+public class CenterCross : MonoBehaviour
+{
+    public static CenterCross Instance;
+
+    private const float RayDistance = 1000f;
+
+    private Transform _head;
+    private CrossNodeBase _node;
+    private float _gazeStart;
+    private bool _selected;
+    private bool _clicked;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void Start()
+    {
+        _head = FindObjectOfType<MojingVRHead>().transform;
+    }
+
+    /// <summary>
+    /// The cursor shows and drives the gaze only while enabled.
+    /// </summary>
+    public void EnableControl(bool enable)
+    {
+        gameObject.SetActive(enable);
+    }
+
+    void OnDisable()
+    {
+        Release();
+    }
+
+    /// <summary>
+    /// Times count from when the gaze reached the node: it is selected after HoverTime and clicked
+    /// once after ClickTime. A node that is not Clickable is not a target.
+    /// </summary>
+    void Update()
+    {
+        CrossNodeBase node = null;
+        RaycastHit hit;
+        if (Physics.Raycast(new Ray(_head.position, _head.forward), out hit, RayDistance))
+        {
+            node = hit.transform.GetComponent<CrossNodeBase>();
+        }
+        if (node != null && !node.Clickable)
+        {
+            node = null;
+        }
+        if (node != _node)
+        {
+            Release();
+            _node = node;
+            _gazeStart = Time.time;
+        }
+        if (_node == null)
+        {
+            return;
+        }
+        float gazeTime = Time.time - _gazeStart;
+        if (!_selected && gazeTime >= _node.HoverTime)
+        {
+            _selected = true;
+            _node.SetSelect(true);
+        }
+        if (!_clicked && gazeTime >= _node.ClickTime)
+        {
+            _clicked = true;
+            _node.OnClick();
+        }
+    }
+
+    void Release()
+    {
+        if (_node != null && _selected)
+        {
+            _node.SetSelect(false);
+        }
+        _node = null;
+        _selected = false;
+        _clicked = false;
+    }
+}

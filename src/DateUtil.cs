@@ -1,0 +1,17 @@
+using System;
+using UnityEngine;
+
+public static class DateUtil
+{
+    // The engine's clock is simulated, so the stamp is the wall clock at the first use plus the
+    // engine's time: a simulated wait of 5 s moves it by 5000.
+    private static readonly long _anchor = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+
+    /// <summary>
+    /// Milliseconds since 1970.
+    /// </summary>
+    public static long getTimeStamp()
+    {
+        return _anchor + (long)(Time.realtimeSinceStartup * 1000);
+    }
+}

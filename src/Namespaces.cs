@@ -1,0 +1,3 @@
+// Namespaces that files import with a `using` line but whose types, if any, are not among these scripts.
+namespace UnityCommonLibs { }
+namespace ralrarex.onlinevideo.lib { }

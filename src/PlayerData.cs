@@ -1,0 +1,63 @@
+using UnityEngine;
+
+/// <summary>
+/// 玩家状态：头控、头部跟踪，以及保存在PlayerPrefs中的新手引导标记和视角锁定
+/// </summary>
+public static class PlayerData
+{
+    private const string GuideFlagsKey = "GuideFlags";
+    private const string ViewLockKey = "ViewLock";
+
+    // One bit per GuideType.
+    private static int _guideFlags = PlayerPrefs.GetInt(GuideFlagsKey, 0);
+
+    /// <summary>
+    /// True while no remote is connected and the gaze drives the UI.
+    /// </summary>
+    public static bool HeadControl { get; set; } = true;
+
+    public static bool TrackRotation { get; set; }
+
+    /// <summary>
+    /// Turns head rotation tracking on or off on every VR head in the scene.
+    /// </summary>
+    public static bool StartTracker
+    {
+        set
+        {
+            TrackRotation = value;
+            foreach (MojingVRHead head in Object.FindObjectsOfType<MojingVRHead>())
+            {
+                head.trackRotation = value;
+            }
+        }
+    }
+
+    public static void InitGuideFlags()
+    {
+        _guideFlags = PlayerPrefs.GetInt(GuideFlagsKey, 0);
+    }
+
+    public static bool IsGuideFinished(GuideType type)
+    {
+        return (_guideFlags & (1 << (int)type)) != 0;
+    }
+
+    public static void FinishGuide(GuideType type)
+    {
+        _guideFlags |= 1 << (int)type;
+        PlayerPrefs.SetInt(GuideFlagsKey, _guideFlags);
+        PlayerPrefs.Save();
+    }
+
+    public static bool GetViewLock()
+    {
+        return PlayerPrefs.GetInt(ViewLockKey, 0) == 1;
+    }
+
+    public static void SetViewLock(bool bLock)
+    {
+        PlayerPrefs.SetInt(ViewLockKey, bLock ? 1 : 0);
+        PlayerPrefs.Save();
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using UnityEngine.Host;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>One run of the program through the host: its own settings files, its output captured.</summary>
+public sealed class Session : IDisposable
+{
+    public readonly StringWriter Output = new StringWriter();
+    readonly string dir = Directory.CreateTempSubdirectory("launcher-test").FullName;
+
+    public Session(string javaAnswers = "{}", string screen = "1920x1080", string prefsFrom = null)
+    {
+        string prefs = Path.Combine(dir, "prefs.json");
+        if (prefsFrom != null) File.Copy(prefsFrom, prefs);
+        File.WriteAllText(Path.Combine(dir, "java.json"), javaAnswers);
+        Environment.SetEnvironmentVariable("UNITY_PREFS", prefs);
+        Environment.SetEnvironmentVariable("UNITY_JAVA_ANSWERS", Path.Combine(dir, "java.json"));
+        Environment.SetEnvironmentVariable("UNITY_SCREEN", screen);
+        Player.Out = Output;
+        PTInputManager.isConnectBlueTooth = false;
+    }
+
+    public string PrefsFile => Path.Combine(dir, "prefs.json");
+
+    public Session Start(string scene = "start") { Shell.Start(scene); return this; }
+
+    /// <summary>Types the commands, as a user would at the host.</summary>
+    public Session Do(params string[] commands)
+    {
+        foreach (string c in commands) Shell.Run(c);
+        return this;
+    }
+
+    public string Show() { int at = Output.GetStringBuilder().Length; Shell.Run("show"); return Output.ToString().Substring(at); }
+
+    public void Dispose()
+    {
+        Player.Reset();
+        Player.Out = Console.Out;
+        foreach (string v in new[] { "UNITY_PREFS", "UNITY_JAVA_ANSWERS", "UNITY_SCREEN" }) Environment.SetEnvironmentVariable(v, null);
+        Directory.Delete(dir, true);
+    }
+}
