@@ -7,7 +7,7 @@ using UnityEngine.Host;
 /// loads, its root objects and the components on them, and (placeholder rule 3) the project components a
 /// placeholder must carry.
 /// </summary>
-public static class SceneTable
+public static partial class SceneTable
 {
     public static void Register()
     {
@@ -18,10 +18,24 @@ public static class SceneTable
             VrRig();
             Player.AddRoot<StartPage>("StartPage");
         };
+        RegisterLauncher();
+        RegisterLocalVideo();
+        RegisterOnlineVideo();
+        RegisterPanorama();
+        RegisterGames();
+        RegisterSubscription();
     }
 
+    // Each area's scenes, in a file of its own (SceneTable.<Area>.cs).
+    static partial void RegisterLauncher();
+    static partial void RegisterLocalVideo();
+    static partial void RegisterOnlineVideo();
+    static partial void RegisterPanorama();
+    static partial void RegisterGames();
+    static partial void RegisterSubscription();
+
     /// <summary>What every VR scene holds: the head with its two eye cameras, the remote's receiver, the gaze cursor and the scene set-up.</summary>
-    static void VrRig()
+    internal static void VrRig()
     {
         var head = Player.AddRoot<MojingVRHead>("MojingMain");
         foreach (string eye in new[] { "VR Camera Left", "VR Camera Right" })
