@@ -34,7 +34,7 @@ public static partial class SceneTable
     static partial void RegisterGames();
     static partial void RegisterSubscription();
 
-    /// <summary>What every VR scene holds: the head with its two eye cameras, the remote's receiver, the gaze cursor and the scene set-up.</summary>
+    /// <summary>What every VR scene holds: the head with its two eye cameras, the remote's receiver, the gaze cursor, the scene set-up and the message box.</summary>
     internal static void VrRig()
     {
         var head = Player.AddRoot<MojingVRHead>("MojingMain");
@@ -44,5 +44,6 @@ public static partial class SceneTable
         Player.AddRoot<CenterCross>("CenterCross");
         Player.AddRoot<CameraAngleController>("CameraAngleController");
         Player.AddRoot<SceneInitializer>("SceneInitializer");
+        Player.AddRoot<MessageBox>("MessageBox");
     }
 }

@@ -1,9 +1,36 @@
+using System;
+using UnityEngine;
+
 /// <summary>
-/// 消息框：显示期间为Current，WindowManagerBase先把按键交给它
+/// 消息框：确认框(确定/取消)与提示框(确定)。场景中隐藏的消息框作为模板，每条消息复制一个，关闭时销毁。
+/// 显示期间为Current，WindowManagerBase等先把按键交给它
 /// </summary>
 public class MessageBox : OperatableWindow
 {
     public static MessageBox Current { get; private set; }
+    private static MessageBox _template;
+
+    public UILabel TitleLabel;
+    public UILabel ContentLabel;
+    public NodeControl OkButton;
+    public NodeControl CancelButton;
+
+    /// <summary>
+    /// Called with true for the OK button, false for Cancel or Back.
+    /// </summary>
+    public Action<bool> ConfirmCallback;
+
+    private bool _okFocused = true;
+
+    protected override void Awake()
+    {
+        base.Awake();
+        if (_template == null)
+        {
+            _template = this;
+            gameObject.SetActive(false);
+        }
+    }
 
     void OnEnable()
     {
@@ -16,5 +43,80 @@ public class MessageBox : OperatableWindow
         {
             Current = null;
         }
+    }
+
+    public static MessageBox ShowConfirmMessage(string msg, string okText = "确定", string cancelText = "取消")
+    {
+        return ShowConfirmMessage(string.Empty, string.Empty, msg, okText, cancelText);
+    }
+
+    public static MessageBox ShowConfirmMessage(string icon, string title, string msg, string okText, string cancelText)
+    {
+        return Open(title, msg, okText, cancelText);
+    }
+
+    public static MessageBox ShowPromptMessage(string msg, string okText = "确定")
+    {
+        return Open(string.Empty, msg, okText, null);
+    }
+
+    private static MessageBox Open(string title, string msg, string okText, string cancelText)
+    {
+        if (Current != null)
+        {
+            Current.Close(false);
+        }
+        MessageBox box = Instantiate(_template);
+        box.transform.SetParent(_template.transform.parent, false);
+        box.TitleLabel.text = title;
+        box.ContentLabel.text = msg;
+        box.OkButton.GetComponent<UILabel>().text = okText;
+        box.CancelButton.gameObject.SetActive(cancelText != null);
+        if (cancelText != null)
+        {
+            box.CancelButton.GetComponent<UILabel>().text = cancelText;
+        }
+        box.OkButton.ClickCallback = () => box.Close(true);
+        box.CancelButton.ClickCallback = () => box.Close(false);
+        box.Show(false);
+        box.Focus(true);
+        return box;
+    }
+
+    private void Focus(bool ok)
+    {
+        _okFocused = ok;
+        OkButton.SetSelect(ok);
+        CancelButton.SetSelect(!ok);
+    }
+
+    private void Close(bool ok)
+    {
+        Hide(false);
+        Destroy(gameObject);
+        if (ConfirmCallback != null)
+        {
+            ConfirmCallback(ok);
+        }
+    }
+
+    public override void OnOkButtonClick()
+    {
+        Close(_okFocused || !CancelButton.gameObject.activeSelf);
+    }
+
+    public override void OnBackButtonClick()
+    {
+        Close(false);
+    }
+
+    public override void OnLeftButtonClick()
+    {
+        Focus(true);
+    }
+
+    public override void OnRightButtonClick()
+    {
+        Focus(!CancelButton.gameObject.activeSelf);
     }
 }
