@@ -15,8 +15,10 @@ public static partial class SceneTable
 
         Player.Scenes["start"] = () =>
         {
+            Player.AddRoot<JumpLogicManager>("JumpLogicManager");
             VrRig();
             Player.AddRoot<StartPage>("StartPage");
+            Player.AddRoot<WeatherHandler>("WeatherHandler");
         };
         RegisterLauncher();
         RegisterLocalVideo();
@@ -40,6 +42,7 @@ public static partial class SceneTable
         var head = Player.AddRoot<MojingVRHead>("MojingMain");
         foreach (string eye in new[] { "VR Camera Left", "VR Camera Right" })
             new GameObject(eye, typeof(Camera)).transform.SetParent(head.transform, false);
+        head.transform.GetChild(0).tag = "MainCamera";
         Player.AddRoot<PTInputManager>("PTInputManager");
         Player.AddRoot<CenterCross>("CenterCross");
         Player.AddRoot<CameraAngleController>("CameraAngleController");

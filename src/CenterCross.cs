@@ -33,6 +33,16 @@ public class CenterCross : MonoBehaviour
         gameObject.SetActive(enable);
     }
 
+    /// <summary>
+    /// Puts the cursor at the UI's depth, at that scale.
+    /// </summary>
+    public void SetDepthScale(float depth, int scale)
+    {
+        Vector3 pos = transform.localPosition;
+        transform.localPosition = new Vector3(pos.x, pos.y, depth);
+        transform.localScale = Vector3.one * scale;
+    }
+
     void OnDisable()
     {
         Release();

@@ -4,3 +4,5 @@ namespace ralrarex.onlinevideo.lib { }
 namespace ralrarex.Panorama.List.Scripts { }
 namespace ralrarex.Panorama.List.Scripts.Data { }
 namespace ralrarex.Panorama.QJ.Common { }
+namespace LaunchMemuManager { }
+namespace Calrobex.Net { }

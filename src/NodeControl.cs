@@ -26,6 +26,8 @@ public class NodeControl : WinBase
     //选中光圈
     public GameObject m_selectSprite;
     public bool m_canDoEvent = true;
+    //游戏图标对应的游戏信息
+    public object gameItem;
 
     public Action<bool> SelectedCallback;
     public Action ClickCallback;
@@ -76,11 +78,48 @@ public class NodeControl : WinBase
     }
 
     /// <summary>
-    /// The launcher's events (open a feature's scene, start a game, turn the page, quit) are not
-    /// dispatched yet: the launcher issue fills this in.
+    /// 启动器事件：功能图标进入对应场景，游戏图标启动游戏，两侧页面的图标翻页，退出图标打开退出窗口
     /// </summary>
     void DoEvent()
     {
-        Debug.LogWarning("NodeControl: " + m_eEventId + " is not dispatched yet");
+        switch (m_eEventId)
+        {
+            case LAUNCHER_EVENT.LAUNCHER_EVENT_ZaiXianYingYuan:
+                SceneManager.Instance.LoadLevel("OnlineVideo");
+                break;
+            case LAUNCHER_EVENT.LAUNCHER_EVENT_QuanJingShiPin:
+                SceneManager.Instance.LoadLevel("PanoramaVideo");
+                break;
+            case LAUNCHER_EVENT.LAUNCHER_EVENT_BenDiShiPin:
+                SceneManager.Instance.LoadLevel("local_video");
+                break;
+            case LAUNCHER_EVENT.LAUNCHER_EVENT_QuanJingManYou:
+                SceneManager.Instance.LoadLevel("PanoramaRoaming");
+                break;
+            case LAUNCHER_EVENT.LAUNCHER_EVENT_YouXi:
+                SceneManager.Instance.LoadLevel("Game");
+                break;
+            case LAUNCHER_EVENT.LAUNCHER_EVENT_QuanJingTuPian:
+                SceneManager.Instance.LoadLevel("PanoramaPicture");
+                break;
+            case LAUNCHER_EVENT.LAUNCHER_EVENT_TouKui:
+                SceneManager.Instance.LoadLevel("PeepCamera");
+                break;
+            case LAUNCHER_EVENT.LAUNCHER_EVENT_Subscription:
+                SceneManager.Instance.LoadLevel("Subscription");
+                break;
+            case LAUNCHER_EVENT.LAUNCHER_EVENT_OpenGame:
+                LauncherContainer.Instance.StartGame(gameItem);
+                break;
+            case LAUNCHER_EVENT.LAUNCHER_EVENT_PageLast:
+                LauncherContainer.Instance.prePage();
+                break;
+            case LAUNCHER_EVENT.LAUNCHER_EVENT_PageNext:
+                LauncherContainer.Instance.nextPage();
+                break;
+            case LAUNCHER_EVENT.LAUNCHER_EVENT_Quit:
+                launcherMgr.Instance.ShowQuit(true);
+                break;
+        }
     }
 }

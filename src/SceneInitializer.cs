@@ -7,6 +7,22 @@ public class SceneInitializer : MonoBehaviour
 {
     public static SceneInitializer Instance;
 
+    // Set by the scene's AdjustmentView: recentring the view, and hiding its items while the view is locked.
+    public System.Action ResetViewCallback;
+    public System.Action<bool> LockViewCallback;
+
+    /// <summary>
+    /// 放电和温度检测由Android端进行，这里打开或关闭其提示
+    /// </summary>
+    public bool EnableBatteryAndTempWarn
+    {
+        set
+        {
+            new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity")
+                .CallStatic("enableBatteryAndTempWarn", value);
+        }
+    }
+
     // The UI root's depth as the scene has it; players move it and ResetUIDepth puts it back.
     private static float _uiDepth;
 
@@ -32,6 +48,14 @@ public class SceneInitializer : MonoBehaviour
             {
                 head.transform.localRotation = Quaternion.identity;
             }
+            if (ResetViewCallback != null)
+            {
+                ResetViewCallback();
+            }
+        }
+        if (LockViewCallback != null)
+        {
+            LockViewCallback(bLock);
         }
     }
 

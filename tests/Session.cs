@@ -36,11 +36,14 @@ public sealed class Session : IDisposable
 
     public string Show() { int at = Output.GetStringBuilder().Length; Shell.Run("show"); return Output.ToString().Substring(at); }
 
+    /// <summary>A job that prints an exception doesn't work: every run ends without one.</summary>
     public void Dispose()
     {
+        string output = Output.ToString();
         Player.Reset();
         Player.Out = Console.Out;
         foreach (string v in new[] { "UNITY_PREFS", "UNITY_JAVA_ANSWERS", "UNITY_SCREEN" }) Environment.SetEnvironmentVariable(v, null);
         Directory.Delete(dir, true);
+        Assert.DoesNotContain("exception in", output);
     }
 }

@@ -5,7 +5,7 @@ using Xunit;
 public class StartPageTests
 {
     const string Uncalibrated = "{\"getGyroscopeCheckedValue\": 0.5}";
-    const string Calibrated = "{\"getGyroscopeCheckedValue\": 1.0}";
+    const string Calibrated = "{\"getGyroscopeCheckedValue\": 1.0, \"getInstallGameInfosForUnity\": \"[]\"}";
 
     static string Text(GameObject go) => go.GetComponent<UILabel>().text;
 

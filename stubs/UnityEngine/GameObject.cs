@@ -17,6 +17,8 @@ namespace UnityEngine
         internal bool persistent;
         /// <summary>Made by the placeholder rules: a scene or prefab object that isn't in the repo.</summary>
         internal bool placeholder;
+        /// <summary>For rule 3: the owner type and field (and path below it) a placeholder stands for.</summary>
+        internal (Type, string) origin;
         bool active = true;
         public int layer;
         public string tag = "Untagged";

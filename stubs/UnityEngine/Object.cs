@@ -111,7 +111,7 @@ namespace UnityEngine
         {
             var go = new GameObject(src.name);
             go.activeSelf = false; // components are woken when the whole copy is filled
-            go.layer = src.layer; go.tag = src.tag; go.placeholder = src.placeholder;
+            go.layer = src.layer; go.tag = src.tag; go.placeholder = src.placeholder; go.origin = src.origin;
             map[src] = go; map[src.transform] = go.transform;
             go.transform.SetParent(parent, false);
             go.transform.localPosition = src.transform.localPosition;

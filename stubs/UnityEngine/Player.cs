@@ -107,6 +107,13 @@ namespace UnityEngine.Host
             }
         }
 
+        /// <summary>A message Unity sends every active object, such as OnApplicationPause(true) when the app goes to the background.</summary>
+        public static void SendAll(string name, object arg)
+        {
+            foreach (GameObject g in AllObjects().ToArray())
+                if (g.activeInHierarchy) foreach (Component c in g.components.ToArray()) Send(c, name, arg);
+        }
+
         // ---- destruction ----
         internal static void DestroyNow(IList<Object> objs, bool send = true)
         {
@@ -163,6 +170,7 @@ namespace UnityEngine.Host
             foreach (Timer t in timers.ToArray())
                 if (t.due <= Time.time + 1e-4f) { timers.Remove(t); t.action(); }
             foreach (MonoBehaviour b in live) if (b.started && Alive(b)) Send(b, "LateUpdate", null);
+            foreach (MonoBehaviour b in live) if (b.started && Alive(b)) Send(b, "OnGUI", null);
             EndFrame();
         }
         static bool Alive(Behaviour b) => !b.destroyed && b.enabledFlag && b.gameObject.activeInHierarchy;
@@ -193,23 +201,41 @@ namespace UnityEngine.Host
         public static void LoadNow(string name)
         {
             DestroyNow(roots.Where(r => !r.persistent).ToArray<Object>());
+            bool first = Application.loadedLevelName == "";
             Print("scene: " + name);
             Application.loadedLevelName = name;
             Application.loadedLevel = Scenes.Keys.ToList().IndexOf(name);
             if (!Scenes.TryGetValue(name, out Action build)) { Print("scene " + name + ": not built"); return; }
             build();
-            foreach (GameObject g in AllObjects().ToArray())
-                if (g.activeInHierarchy) foreach (Component c in g.components.ToArray()) Send(c, "OnLevelWasLoaded", Application.loadedLevel);
+            if (!first) SendAll("OnLevelWasLoaded", Application.loadedLevel); // not for the scene the player starts with
         }
 
         /// <summary>Builds a scene's root object carrying the component T, its serialized references filled with placeholders (rule 1).</summary>
         public static T AddRoot<T>(string name, params Type[] extra) where T : Component => (T)AddRoot(name, typeof(T), extra)[0];
-        public static Component[] AddRoot(string name, Type type, params Type[] extra)
+        public static Component[] AddRoot(string name, Type type, params Type[] extra) => Add(name, null, null, type, extra);
+
+        /// <summary>
+        /// Builds a scene object under parent (a root when null); wire first sets the references the scene gives it to
+        /// other scene objects, then the rest are filled with placeholders, then it wakes.
+        /// </summary>
+        public static T Add<T>(string name, Transform parent, Action<T> wire = null) where T : Component =>
+            (T)Add(name, parent, wire == null ? null : c => wire((T)c), typeof(T))[0];
+
+        static Component[] Add(string name, Transform parent, Action<Component> wire, Type type, params Type[] extra)
         {
-            var go = new GameObject(name);
+            var go = new GameObject(name) { placeholder = true };
             go.activeSelf = false;
+            go.transform.SetParent(parent, false);
             var made = new List<Component>();
-            foreach (Type t in new[] { type }.Concat(extra)) made.Add(Attach(go, t, 0));
+            foreach (Type t in new[] { type }.Concat(extra))
+            {
+                var c = (Component)Activator.CreateInstance(t, true);
+                c.gameObject = go;
+                go.components.Add(c);
+                if (made.Count == 0) wire?.Invoke(c);
+                Fill(c, 0);
+                made.Add(c);
+            }
             go.SetActive(true);
             return made.ToArray();
         }
@@ -236,17 +262,28 @@ namespace UnityEngine.Host
                 {
                     Type ft = f.FieldType;
                     if (!IsSerialized(f) || f.GetValue(owner) is Object o && o) continue;
+                    if (f.GetValue(owner) == null && (ft.IsArray || ft == typeof(string) || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
+                    {   // the engine gives a scene object's serialized strings, arrays and lists empty, never null
+                        f.SetValue(owner, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : ft == typeof(string) ? "" : Activator.CreateInstance(ft));
+                        continue;
+                    }
                     if (!(ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))) continue;
                     if (ft.IsAssignableFrom(f.DeclaringType)) continue;
                     Type make = ft == typeof(GameObject) || ft == typeof(Transform) ? null : Concrete(ft);
                     if (make == null && ft != typeof(GameObject) && ft != typeof(Transform)) continue;
-                    var child = new GameObject(f.Name) { placeholder = true };
+                    var child = new GameObject(f.Name) { placeholder = true, origin = (f.DeclaringType, f.Name) };
                     child.transform.SetParent(owner.transform, false);
                     Component made = make == null ? null : Attach(child, make, depth + 1);
-                    if (Extras.TryGetValue((f.DeclaringType, f.Name), out Type[] more))
-                        foreach (Type e in more) Attach(child, e, depth + 1);
+                    AttachExtras(child, depth + 1);
                     f.SetValue(owner, ft == typeof(GameObject) ? child : ft == typeof(Transform) ? child.transform : (object)made);
                 }
+        }
+
+        /// <summary>Rule 3: the project components the table gives this placeholder, by owner type and field name (a path below it for a child).</summary>
+        internal static void AttachExtras(GameObject go, int depth)
+        {
+            if (go.origin.Item1 != null && Extras.TryGetValue(go.origin, out Type[] more))
+                foreach (Type e in more) Attach(go, e, depth);
         }
 
         internal static bool IsSerialized(FieldInfo f) =>

@@ -32,6 +32,7 @@ namespace UnityEngine
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (ReferenceEquals(p, parentT)) return;
+            if (p != null && p.IsChildOf(this)) { Debug.LogError("Can't parent " + name + " under itself"); return; }
             Vector3 pos = position, scale = lossyScale; Quaternion rot = rotation;
             bool wasActive = gameObject.activeInHierarchy;
             if (parentT != null) parentT.children.Remove(this); else Player.roots.Remove(gameObject);
@@ -110,7 +111,11 @@ namespace UnityEngine
                 if (next == null)
                 {
                     var go = new GameObject(part) { placeholder = true };
+                    go.activeSelf = false;
+                    if (at.gameObject.origin.Item1 != null) go.origin = (at.gameObject.origin.Item1, at.gameObject.origin.Item2 + "/" + part);
                     go.transform.SetParent(at, false);
+                    Player.AttachExtras(go, 1);
+                    go.SetActive(true);
                     next = go.transform;
                 }
                 at = next;
