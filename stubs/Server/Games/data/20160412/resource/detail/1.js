@@ -1,0 +1,20 @@
+{
+ "id": "1",
+ "title_chs": "星际穿越之银河守卫者传奇重制豪华版",
+ "type": "3",
+ "typename": "射击",
+ "app_size": "312M",
+ "logo_url": "http://game-cms.example/20160412/img/1/logo.png",
+ "background_url": "http://game-cms.example/20160412/img/1/bg.png",
+ "icon_url": "http://game-cms.example/20160412/img/1/logo.png",
+ "download_url": "http://game-cms.example/20160412/apk/com.game.galaxy.apk",
+ "install_num": "3200",
+ "describe": "在遥远的未来，人类的足迹已经遍布银河。你将驾驶最新型的星际战舰，带领银河守卫者舰队穿越虫洞，抵御来自未知星域的入侵者。游戏支持手柄与头控两种操作方式，沉浸式的虚拟现实画面让你仿佛置身浩瀚宇宙之中。三十个精心设计的关卡、十二种可升级的武器系统、以及震撼的首领战，等待你来挑战。完成全部主线任务后还将解锁无尽模式，与全球玩家一较高下，看看谁才是真正的银河守卫者。",
+ "rate": "4.26",
+ "rate_times": "128",
+ "play_mode1": "1",
+ "play_mode2": "0",
+ "play_mode3": "1",
+ "bigimages": "http://game-cms.example/20160412/img/1/s1.png;http://game-cms.example/20160412/img/1/s2.png;http://game-cms.example/20160412/img/1/s3.png;http://game-cms.example/20160412/img/1/s4.png;http://game-cms.example/20160412/img/1/s5.png",
+ "video_url": "http://game-cms.example/20160412/video/1.mp4"
+}
