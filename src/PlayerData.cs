@@ -60,4 +60,9 @@ public static class PlayerData
         PlayerPrefs.SetInt(ViewLockKey, bLock ? 1 : 0);
         PlayerPrefs.Save();
     }
+
+    /// <summary>
+    /// The release talks to the public game CMS; false points it at the LAN test server.
+    /// </summary>
+    public static bool? IsOnline = true;
 }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using ralrarex.sdk;
+using ralrarex.localvideo;
 
 namespace ralrarex.game
 {

@@ -60,7 +60,7 @@ namespace ralrarex.game
                
             }
             // jd["bigimages"] holding null would throw on ToString. A value "a.jpg;b.jpg" gives
-            // two entries; an empty string leaves Bigimages null rather than an empty array.
+            // two entries; an empty or missing value leaves Bigimages empty.
             if (json.Contains("bigimages"))
             {
                 string s = jd["bigimages"].ToString();
@@ -108,7 +108,7 @@ namespace ralrarex.game
 
         public string Play_mode3 { get; set; }
 
-        public string[] Bigimages { get; set; }
+        public string[] Bigimages { get; set; } = new string[0];
 
         /// <summary>
         /// 鏂板瑙嗛棰勮URL

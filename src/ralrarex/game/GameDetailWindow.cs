@@ -398,7 +398,7 @@ namespace ralrarex.game
         /// </summary>
         void setScoreStar()
         {
-            int num = (int)float.Parse(detailData.Rate);
+            int num = (int)DataUtil.StringToFloat(detailData.Rate);
             for(int i=0;i<5;i++)
             {
                 Sprite_Score_Star[i].SetActive(false);
@@ -716,9 +716,9 @@ namespace ralrarex.game
             {
                 return;
             }
-            // The trailing comma keeps a match from cutting into a longer ID: removing "2," from
-            // "12,2," leaves "1" behind.
-            thirdValue = thirdValue.Replace(id + ",", string.Empty);
+            // A comma is put in front so every ID is enclosed in commas and only whole IDs match:
+            // removing "2" from "12,2," leaves "12,".
+            thirdValue = ("," + thirdValue).Replace("," + id + ",", ",").Substring(1);
             PlayerPrefsProxy.Set<string>("Third", thirdValue);
         }
         bool IsHaveId(string id)
