@@ -14,6 +14,7 @@ public class CenterCross : MonoBehaviour
     private float _gazeStart;
     private bool _selected;
     private bool _clicked;
+    private bool _enableHide = true;
 
     void Awake()
     {
@@ -31,6 +32,50 @@ public class CenterCross : MonoBehaviour
     public void EnableControl(bool enable)
     {
         gameObject.SetActive(enable);
+    }
+
+    /// <summary>
+    /// Puts the cursor at the UI's depth, at that scale.
+    /// </summary>
+    public void SetDepthScale(float depth, int scale)
+    {
+        Vector3 pos = transform.localPosition;
+        transform.localPosition = new Vector3(pos.x, pos.y, depth);
+        transform.localScale = Vector3.one * scale;
+    }
+
+    /// <summary>
+    /// The players put the cursor deeper and larger; the third argument's meaning isn't known from its callers.
+    /// </summary>
+    public void SetDepthScale(float depth, float scale, bool flag)
+    {
+        Vector3 pos = transform.localPosition;
+        transform.localPosition = new Vector3(pos.x, pos.y, depth);
+        transform.localScale = Vector3.one * scale;
+    }
+
+    /// <summary>
+    /// Draws or hides the cursor's sprite; the gaze works either way. While EnableHide is false it stays drawn.
+    /// </summary>
+    public void Show(bool show)
+    {
+        if (show || _enableHide)
+        {
+            GetComponent<UISprite>().enabled = show;
+        }
+    }
+
+    public bool EnableHide
+    {
+        set { _enableHide = value; }
+    }
+
+    /// <summary>
+    /// The cursor itself, which sits where the gaze points.
+    /// </summary>
+    public Transform GetHead()
+    {
+        return transform;
     }
 
     void OnDisable()

@@ -125,6 +125,7 @@ public enum NetworkStatus
     ThirdG = 2,
     ForthG = 3,
     Wifi = 4,
+    NoneOrUnknown = -1, // 无网络
 }
 public enum PanoramaProductType
 {

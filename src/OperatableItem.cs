@@ -27,6 +27,11 @@ public class OperatableItem : CrossNodeBase
     /// <summary>
     /// 该元素获得焦点特效附加的子物体(一般仅激活显示)，当获得焦点或设置特效为显示时，该物体显示，反之则隐藏
     /// </summary>
+    /// <summary>
+    /// Whether the gaze shows its waiting (dwell) ring on this item.
+    /// </summary>
+    public bool ShowWaiting { get; set; } = true;
+
     public GameObject FocusedSprite;
 
     /// <summary>

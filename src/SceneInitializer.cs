@@ -7,6 +7,27 @@ public class SceneInitializer : MonoBehaviour
 {
     public static SceneInitializer Instance;
 
+    // Set by the scene's AdjustmentView: recentring the view, and hiding its items while the view is locked.
+    public System.Action ResetViewCallback;
+    public System.Action<bool> LockViewCallback;
+
+    /// <summary>
+    /// 放电和温度检测由Android端进行，这里打开或关闭其提示
+    /// </summary>
+    public bool EnableBatteryAndTempWarn
+    {
+        set
+        {
+            new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity")
+                .CallStatic("enableBatteryAndTempWarn", value);
+        }
+    }
+
+    /// <summary>
+    /// While set (a panorama play unlocks the view), SetViewLock leaves the view as it is.
+    /// </summary>
+    public bool KeepViewLockSetting { get; set; }
+
     // The UI root's depth as the scene has it; players move it and ResetUIDepth puts it back.
     private static float _uiDepth;
 
@@ -25,6 +46,10 @@ public class SceneInitializer : MonoBehaviour
     /// </summary>
     public void SetViewLock(bool bLock, bool resetView = true)
     {
+        if (KeepViewLockSetting)
+        {
+            return;
+        }
         PlayerData.StartTracker = !bLock;
         if (resetView)
         {
@@ -32,6 +57,14 @@ public class SceneInitializer : MonoBehaviour
             {
                 head.transform.localRotation = Quaternion.identity;
             }
+            if (ResetViewCallback != null)
+            {
+                ResetViewCallback();
+            }
+        }
+        if (LockViewCallback != null)
+        {
+            LockViewCallback(bLock);
         }
     }
 

@@ -15,7 +15,10 @@ public class Mojing
     }
 }
 
-public class MojingVRHead : MonoBehaviour
+// The same head under the name some scripts find it by.
+public class AlroliaVRHead : MonoBehaviour { }
+
+public class MojingVRHead : AlroliaVRHead
 {
     public bool trackRotation = true;
 

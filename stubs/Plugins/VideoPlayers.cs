@@ -1,0 +1,147 @@
+// Stand-ins for the video player plugins (MediaPlayerCtrl, the hard decoder; BFMovie with PlayMovietListener and
+// BFScreenSphereInside, the soft decoder): a renderer and a device that aren't here, not the plugins' code. A local
+// file that is missing reports an error; otherwise the video is ready on the next frame, its position runs on the
+// simulated clock while playing, its duration is read from the file with TagLibSharp where it can be (0 for a
+// stream or a file it can't read), and the end callback fires once at the end.
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>What both players share: the opened source, its duration and the position on the clock.</summary>
+class StandInMovie
+{
+    public const int PlayError = 10200;
+    public bool Ready, Playing, Failed;
+    public int Duration;
+    float position;
+    bool ended;
+
+    public int Position => (int)position;
+
+    /// <summary>A URL with a scheme other than file: is a stream; anything else is a file of this machine.</summary>
+    public void Open(string url, int startTime)
+    {
+        string path = url.StartsWith("file:/") ? url.Substring("file:/".Length) : url;
+        bool stream = path.Contains("://");
+        Failed = !stream && !File.Exists(path);
+        Duration = 0;
+        if (!stream && !Failed)
+        {
+            try { using (var f = TagLib.File.Create(path)) Duration = (int)f.Properties.Duration.TotalMilliseconds; }
+            catch (Exception) { }
+        }
+        position = startTime;
+        Ready = false; Playing = true; ended = false;
+    }
+
+    public void Seek(int ms) => position = Math.Max(0, Duration > 0 ? Math.Min(ms, Duration) : ms);
+
+    public void Close() { Ready = false; Playing = false; }
+
+    /// <summary>One frame: true once when the end is reached.</summary>
+    public bool Advance()
+    {
+        if (!Ready || !Playing || ended) return false;
+        position += Time.deltaTime * 1000f;
+        if (Duration <= 0 || position < Duration) return false;
+        position = Duration;
+        ended = true; Playing = false;
+        return true;
+    }
+}
+
+public class MediaPlayerCtrl : MonoBehaviour
+{
+    public GameObject m_TargetMaterial;
+    public GameObject m_TargetMaterial_right;
+    public bool OnApplicationResumePlay = true;
+    public Action OnReady;
+    public Action OnEnd;
+    public Action<int, int> OnErrorBack;
+    public float volume = 1f;
+    readonly StandInMovie movie = new StandInMovie();
+    bool loading;
+
+    public void Load(string url, int startTime) { movie.Open(url, startTime); loading = true; }
+    public void Play() => movie.Playing = true;
+    public void Pause() => movie.Playing = false;
+    public void Stop() { movie.Playing = false; loading = false; }
+    public void UnLoad() { movie.Close(); loading = false; }
+    public int GetDuration() => movie.Duration;
+    public int GetSeekPosition() => movie.Position;
+    public void SeekTo(int ms) => movie.Seek(ms);
+    public void SetVolume(float v) => volume = v;
+
+    void Update()
+    {
+        if (loading)
+        {
+            loading = false;
+            if (movie.Failed) { OnErrorBack?.Invoke(StandInMovie.PlayError, 0); return; }
+            movie.Ready = true;
+            OnReady?.Invoke();
+            return;
+        }
+        if (movie.Advance()) OnEnd?.Invoke();
+    }
+}
+
+public class PlayMovietListener
+{
+    public readonly BFMovie Movie;
+    public PlayMovietListener(BFMovie movie) { Movie = movie; }
+}
+
+public class BFScreenSphereInside : MonoBehaviour
+{
+    public Texture2D texture;
+    public void SetTexture(Texture2D t) => texture = t;
+}
+
+public class BFMovie : MonoBehaviour
+{
+    public Action<int, object> OnInfoCallBack;
+    public Action<int> OnErrorCallback;
+    public Action OnEnd, OnStart, OnSeekComplate;
+    public bool flipped, is3D, logEnabled = true;
+    public BFScreenSphereInside screen;
+    readonly StandInMovie movie = new StandInMovie();
+    bool loading;
+
+    public bool IsInitPtr => movie.Ready;
+
+    public void PlayPanorama(string url, int startTime, PlayMovietListener listener, BFScreenSphereInside screen)
+    {
+        this.screen = screen;
+        PlayMovie(url, startTime, listener);
+    }
+
+    public void PlayMovie(string url, int startTime, PlayMovietListener listener) { movie.Open(url, startTime); loading = true; }
+    public void Resume() => movie.Playing = true;
+    public void Pause() => movie.Playing = false;
+    public void Stop() { movie.Close(); loading = false; }
+    public void CheckDestroy() { }
+    public void SetScreenSize(int width, int height, bool aspect) { }
+    public void SetLogEnabled(bool enabled) => logEnabled = enabled;
+    public int GetDuration() => movie.Duration;
+    public int Current() => movie.Position;
+    public void Seek(int ms) { movie.Seek(ms); OnSeekComplate?.Invoke(); }
+    public int GetDownLoadSpeed() => 0;
+    public void FlipLR() => flipped = !flipped;
+    public void SwitchTo3D(bool on) => is3D = on;
+    public void SwitchTo2D() => is3D = false;
+
+    void Update()
+    {
+        if (loading)
+        {
+            loading = false;
+            if (movie.Failed) { OnErrorCallback?.Invoke(StandInMovie.PlayError); return; }
+            movie.Ready = true;
+            OnStart?.Invoke();
+            OnInfoCallBack?.Invoke(704, null);
+            return;
+        }
+        if (movie.Advance()) OnEnd?.Invoke();
+    }
+}
