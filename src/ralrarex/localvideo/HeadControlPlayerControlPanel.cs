@@ -3,8 +3,8 @@ using UnityEngine;
 namespace ralrarex.localvideo
 {
     /// <summary>
-    /// The flat player's gaze controls, shown while no remote is connected: each item runs its command when the gaze
-    /// selects it.
+    /// The flat player's gaze controls, shown while no remote is connected: each item below it runs its command when
+    /// the gaze selects it.
     /// </summary>
     public class HeadControlPlayerControlPanel : PlayerControlPanelBase
     {
@@ -15,18 +15,10 @@ namespace ralrarex.localvideo
         public UISprite MuteButtonSprite;
         public UISprite MuteButtonFocusSprite;
 
-        public OperatableItem[] ItemList;
-
         protected override void Awake()
         {
             base.Awake();
             SeekStep = 10;
-        }
-
-        void Start()
-        {
-            ClearItems();
-            AddItems(ItemList);
         }
 
         public override void Show(bool show, bool paused, bool mute)

@@ -74,7 +74,9 @@ namespace ralrarex.localvideo
             }
             else
             {
-                _VideoPlayer.StartLocalPlay(LocalVideoJumpLogic.CurrentPlayerUrl, LocalVideoJumpLogic.VideoName, LocalVideoJumpLogic.Is3DVideo, LocalVideoJumpLogic.VideoSize);
+                // 流媒体按在线视频播放
+                string online = LocalVideoJumpLogic.VideoPlayType == VideoPlayType.StreamingMedia ? "1" : "0";
+                _VideoPlayer.StartLocalPlay(LocalVideoJumpLogic.CurrentPlayerUrl, LocalVideoJumpLogic.VideoName, LocalVideoJumpLogic.Is3DVideo, LocalVideoJumpLogic.VideoSize, online);
             }
         }
 
@@ -98,6 +100,7 @@ namespace ralrarex.localvideo
             else
             {
                 _VideoPlayer.IsSelected = true;
+                _VideoPlayer.m_VideoPlayer.IsSelected = true;
             }
         }
 
