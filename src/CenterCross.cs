@@ -35,19 +35,9 @@ public class CenterCross : MonoBehaviour
     }
 
     /// <summary>
-    /// Puts the cursor at the UI's depth, at that scale.
+    /// Puts the cursor at that depth, at that scale; the players' third argument's meaning isn't known from its callers.
     /// </summary>
-    public void SetDepthScale(float depth, int scale)
-    {
-        Vector3 pos = transform.localPosition;
-        transform.localPosition = new Vector3(pos.x, pos.y, depth);
-        transform.localScale = Vector3.one * scale;
-    }
-
-    /// <summary>
-    /// The players put the cursor deeper and larger; the third argument's meaning isn't known from its callers.
-    /// </summary>
-    public void SetDepthScale(float depth, float scale, bool flag)
+    public void SetDepthScale(float depth, float scale, bool flag = true)
     {
         Vector3 pos = transform.localPosition;
         transform.localPosition = new Vector3(pos.x, pos.y, depth);
