@@ -56,6 +56,9 @@ public static partial class SceneTable
 
     static void TitleBar(TitleWin t)
     {
+        t.quitMessage = new GameObject("quitMessage");
+        t.quitMessage.SetActive(false);
+        t.quitMessage.transform.SetParent(t.transform, false);
         WinBase prev = null;
         foreach (TitleItem type in new[] { TitleItem.Back, TitleItem.LocalVideo, TitleItem.FlyScreen, TitleItem.Commit, TitleItem.Setting })
         {

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
+using ralrarex.localvideo;
 using UnityEngine;
+using UnityEngine.Host;
 using Xunit;
 
 /// <summary>The local video scene's jobs, run through the host as a user would.</summary>
@@ -13,35 +16,116 @@ public class LocalVideoTests : IDisposable
     /// <summary>A file whose header gives the duration in ms, as a video's does.</summary>
     string Video(string name, int ms)
     {
-        byte[] Box(string type, byte[] data)
-        {
-            var b = new byte[8 + data.Length];
-            BitConverter.GetBytes(b.Length).CopyTo(b, 0); Array.Reverse(b, 0, 4);
-            System.Text.Encoding.ASCII.GetBytes(type).CopyTo(b, 4); data.CopyTo(b, 8);
-            return b;
-        }
-        byte[] Be(params int[] v) { var b = new byte[v.Length * 4]; for (int i = 0; i < v.Length; i++) { BitConverter.GetBytes(v[i]).CopyTo(b, i * 4); Array.Reverse(b, i * 4, 4); } return b; }
-        var mvhd = new System.Collections.Generic.List<byte>(Be(0, 0, 0, 1000, ms, 0x10000));
-        mvhd.AddRange(new byte[] { 1, 0 }); mvhd.AddRange(new byte[10]);
-        mvhd.AddRange(Be(0x10000, 0, 0, 0, 0x10000, 0, 0, 0, 0x40000000)); mvhd.AddRange(new byte[24]); mvhd.AddRange(Be(2));
-        var file = new System.Collections.Generic.List<byte>(Box("ftyp", System.Text.Encoding.ASCII.GetBytes("isom\0\0\u0002\0isomiso2mp41")));
-        file.AddRange(Box("moov", Box("mvhd", mvhd.ToArray())));
+        byte[] Be(params int[] v) => v.SelectMany(x => BitConverter.GetBytes(x).Reverse()).ToArray();
+        byte[] Box(string type, byte[] data) => Be(8 + data.Length).Concat(System.Text.Encoding.ASCII.GetBytes(type)).Concat(data).ToArray();
+        byte[] mvhd = Be(0, 0, 0, 1000, ms, 0x10000, 0x01000000, 0, 0, 0x10000, 0, 0, 0, 0x10000, 0, 0, 0, 0x40000000, 0, 0, 0, 0, 0, 0, 2);
         string path = Path.Combine(dir, name);
-        File.WriteAllBytes(path, file.ToArray());
+        File.WriteAllBytes(path, Box("ftyp", System.Text.Encoding.ASCII.GetBytes("isom\0\0\u0002\0isom")).Concat(Box("moov", Box("mvhd", mvhd))).ToArray());
         return path;
+    }
+
+    string V(string name, string extra = "") => "{\"name\": \"" + name + "\", \"path\": \"" + Path.Combine(dir, name) + "\", \"size\": \"1000\"" + extra + "}";
+
+    /// <summary>Answers of the Android side: folder view, the volume, the decoder, and the list: a folder of 10 videos and one of 1.</summary>
+    string Answers(string more = "") =>
+        "{\"isLocalVideoViewMode\": true, \"getMaxVolume\": 15, \"getVolume\": 7, \"getBrightness\": 5, \"localVideoIsNeedSystemPlay\": \"1\"" + more
+        + ", \"getLocalVideoList\": [{\"name\": \"Movies\", \"path\": \"" + dir + "\", \"videos\": ["
+        + string.Join(",", Enumerable.Range(0, 9).Select(i => V("m" + i + ".mp4")).Append(V("pano.mp4", ", \"panorama\": 1")))
+        + "]}, {\"name\": \"Camera\", \"path\": \"/sdcard/DCIM\", \"videos\": [" + V("c.mp4") + "]}]}";
+
+    /// <summary>The remote connected on the start page, then the local video scene.</summary>
+    static Session WithRemote(string answers)
+    {
+        var s = new Session(answers);
+        s.Start("start").Do("wait 0.2", "remote on");
+        s.Start("local_video").Do("wait 0.5");
+        return s;
+    }
+
+    static string[] Tiles() => UnityEngine.Object.FindObjectsOfType<LocalListItem>().Where(i => i.gameObject.activeInHierarchy)
+        .Select(i => i.transform.Find("name").GetComponent<UILabel>().text).OrderBy(n => n).ToArray();
+
+    static string History(string path, int ms) => "send PlayVideoHandle LocalHistoryCallback {\"name\":\"x\",\"path\":\"" + path + "\",\"is3d\":0,\"playtime\":" + ms + "}";
+
+    static Component Find(string path) => GameObject.Find(path).GetComponents<Component>().Last();
+
+    static string Label(string path) => GameObject.Find(path).GetComponent<UILabel>().text;
+
+    const string Telvafen = "LocalVideo/LocalVideoPlayer/VideoPlayer/PlayerWindow/TelvafenControlPanel/";
+
+    [Fact]
+    public void TheListShowsFoldersPagesTheirVideosAndBackLeavesTheFolderOnItsTile()
+    {
+        using var s = WithRemote(Answers());
+        Assert.Equal(new[] { "Camera", "Movies" }, Tiles());
+        s.Do("down", "wait 0.5", "ok", "wait 0.5");
+        Assert.Equal(Enumerable.Range(0, 8).Select(i => "m" + i + ".mp4"), Tiles());
+        s.Do("down", "wait 0.5", "down", "wait 0.5");
+        Assert.Contains("m8.mp4", Tiles());
+        s.Do("down", "wait 0.5");
+        Assert.Equal("已经是最后一页啦~", Label("UITipBar/mTipLabel"));
+        s.Do("back", "wait 0.5");
+        Assert.Equal(new[] { "Camera", "Movies" }, Tiles());
+        Assert.False(LocalList.Instance.isInFolder);
+        PageControllerPanel panel = UnityEngine.Object.FindObjectOfType<PageControllerPanel>();
+        Assert.Equal(0, panel.FocusedItemIndex);
+        s.Do("right", "wait 0.5", "ok", "wait 0.5");
+        Assert.Equal(new[] { "c.mp4" }, Tiles());
+        s.Do("back", "wait 0.5", "back", "wait 0.5");
+        Assert.True(LocalList.Instance._TitleWin.IsSelected);
+        s.Do("back");
+        Assert.Contains("scene: launcher", s.Output.ToString());
+    }
+
+    [Fact]
+    public void TheFileViewListsEveryVideo()
+    {
+        using var s = WithRemote(Answers().Replace("\"isLocalVideoViewMode\": true", "\"isLocalVideoViewMode\": false"));
+        Assert.Equal(11, UnityEngine.Object.FindObjectOfType<PageControllerPanel>().TotalItemCount);
+        Assert.Contains("m0.mp4", Tiles());
+    }
+
+    [Fact]
+    public void TheTitleBarOpensHelpOnceMarkedSwitchesTheViewAndTabs()
+    {
+        using var s = WithRemote(Answers());
+        TitleWin title = LocalList.Instance._TitleWin;
+        Assert.True(title.FirstCommit.activeSelf);
+        s.Do("gaze LocalVideo/LocalList/TitleWin/Commit", "wait 2", "gaze");
+        Assert.Equal(LocalVideo.WINDOW_TYPE.local_help, LocalVideo.Instance.WinType);
+        Assert.False(title.FirstCommit.activeSelf);
+        Assert.Equal("commitno1", title._CommitBtn.m_Bg.GetComponent<UISprite>().spriteName);
+        s.Do("back");
+        Assert.Equal(LocalVideo.WINDOW_TYPE.local_list, LocalVideo.Instance.WinType);
+        s.Do("gaze LocalVideo/LocalList/TitleWin/Setting/File", "wait 2", "gaze");
+        Assert.Contains("java: setLocalVideoViewMode(False)", s.Output.ToString());
+        s.Do("gaze LocalVideo/LocalList/TitleWin/FlyScreen", "wait 2", "gaze");
+        Assert.Equal(LocalVideo.WINDOW_TYPE.fly_screen, LocalVideo.Instance.WinType);
+        Assert.False(LocalList.Instance.gameObject.activeSelf);
+
+        using var again = new Session(Answers(), prefsFrom: s.PrefsFile);
+        again.Start("local_video").Do("wait 0.5");
+        Assert.False(LocalList.Instance._TitleWin.FirstCommit.activeSelf);
+    }
+
+    [Fact]
+    public void ALaunchFromTheListAsksTwiceBeforeQuitting()
+    {
+        using var s = WithRemote(Answers());
+        LocalVideoJumpLogic.Type = "0";
+        s.Do("back");
+        Assert.True(LocalList.Instance._TitleWin.quitMessage.activeSelf);
+        Assert.DoesNotContain("java: quit()", s.Output.ToString());
+        s.Do("back");
+        Assert.Contains("java: quit()", s.Output.ToString());
     }
 
     [Fact]
     public void Scratch()
     {
-        string a = Video("a.mp4", 125000);
-        string answers = "{\"isLocalVideoViewMode\": true, \"getMaxVolume\": 15, \"getVolume\": 7, \"getBrightness\": 5, \"localVideoIsNeedSystemPlay\": \"1\","
-            + "\"getLocalVideoList\": [{\"name\": \"Movies\", \"path\": \"" + dir + "\", \"videos\": [{\"name\": \"a.mp4\", \"path\": \"" + a + "\", \"size\": \"1000\"}]}]}";
-        using var s = new Session(answers);
-        s.Start("start").Do("wait 0.2", "remote on");
-        s.Start("local_video").Do("wait 1", "down", "wait 0.5", "ok", "wait 1", "ok", "wait 1",
-            "send PlayVideoHandle LocalHistoryCallback {\"name\":\"a.mp4\",\"path\":\"" + a + "\",\"is3d\":0,\"playtime\":60000}", "wait 3", "ok", "wait 1");
-        string show = s.Show();
-        File.WriteAllText("/tmp/scratch/out.txt", s.Output.ToString());
+        using var s = WithRemote(Answers());
+        Assert.Equal(new[] { "Camera", "Movies" }, Tiles());
+        s.Do("down", "wait 0.5", "ok", "wait 0.5");
+        File.WriteAllText("/tmp/scratch/out.txt", s.Output.ToString() + s.Show());
     }
 }
