@@ -120,12 +120,32 @@ public class LocalVideoTests : IDisposable
         Assert.Contains("java: quit()", s.Output.ToString());
     }
 
-    [Fact]
-    public void Scratch()
+    /// <summary>Into the first folder and OK on its first video, which plays from the history's position.</summary>
+    Session Play(string answers, int from)
     {
-        using var s = WithRemote(Answers());
-        Assert.Equal(new[] { "Camera", "Movies" }, Tiles());
-        s.Do("down", "wait 0.5", "ok", "wait 0.5");
-        File.WriteAllText("/tmp/scratch/out.txt", s.Output.ToString() + s.Show());
+        string m0 = Video("m0.mp4", 125000);
+        Session s = WithRemote(answers).Do("down", "wait 0.5", "ok", "wait 0.5", "ok", "wait 0.5", History(m0, from), "wait 0.5");
+        return s;
     }
+
+    [Fact]
+    public void TheFlatPlayerPlaysFromTheHistoryWithTheRemoteAndSavesItOnQuit()
+    {
+        using var s = Play(Answers(), 60000);
+        Assert.Contains("java: localVideoIsNeedSystemPlay(" + Path.Combine(dir, "m0.mp4") + ", 1000)", s.Output.ToString());
+        Assert.IsType<HardMediaController>(UnityEngine.Object.FindObjectOfType<VideoPlayerWindow>()._MediaController);
+        s.Do("wait 3");
+        Assert.Equal("m0.mp4", Label(Telvafen + "InfoPanel/NameLabel"));
+        Assert.Equal("0:01:03", Label(Telvafen + "InfoPanel/CurrentTimeLabel"));
+        Assert.Equal("0:02:05", Label(Telvafen + "InfoPanel/TotalTimeLabel"));
+        Assert.Equal("46%", Label(Telvafen + "InfoPanel/SoundLabel"));
+        s.Do("ok", "ok");
+        Assert.Equal("Play", GameObject.Find(Telvafen + "PauseButtonSprite").GetComponent<UISprite>().spriteName);
+        s.Do("wait 2", "ok", "right", "right", "ok");
+        Assert.Contains("java: setVolume(8)", s.Output.ToString());
+        s.Do("back", "back", "back", "wait 3");
+        Assert.Contains("java: saveLocalHistory({\"path\":\"" + Path.Combine(dir, "m0.mp4") + "\", \"name\":\"m0.mp4\", \"is3d\":0, \"playtime\":63", s.Output.ToString());
+        Assert.Equal(LocalVideo.WINDOW_TYPE.local_list, LocalVideo.Instance.WinType);
+    }
+
 }
