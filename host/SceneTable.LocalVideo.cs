@@ -139,6 +139,7 @@ public static partial class SceneTable
         Add<subTitleWin>("subTitleWin", vp, sw =>
         {
             Transform panel = Add<WinBase>("panel", sw).transform;
+            panel.gameObject.SetActive(false);
             Add<ListController>("ListCtrl", panel, l => l.itemPrefab = Add<subTitleItem>("subTitleItem", prefabs));
             sw.upSprte = Add<BottomToolItem>("up", sw, b => b.ItemType = BottomToolItem.Type.PriviousPage);
             sw.downSprite = Add<BottomToolItem>("down", sw, b => b.ItemType = BottomToolItem.Type.NextPage);

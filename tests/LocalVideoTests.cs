@@ -28,7 +28,7 @@ public class LocalVideoTests : IDisposable
 
     /// <summary>Answers of the Android side: folder view, the volume, the decoder, and the list: a folder of 10 videos and one of 1.</summary>
     string Answers(string more = "") =>
-        "{\"isLocalVideoViewMode\": true, \"getMaxVolume\": 15, \"getVolume\": 7, \"getBrightness\": 5, \"localVideoIsNeedSystemPlay\": \"1\"" + more
+        "{\"isLocalVideoViewMode\": true, \"getMaxVolume\": 15, \"getVolume\": 7, \"getBrightness\": 5, \"localVideoIsNeedSystemPlay\": \"1\", \"getLocalPlayStartTime\": \"0\"" + more
         + ", \"getLocalVideoList\": [{\"name\": \"Movies\", \"path\": \"" + dir + "\", \"videos\": ["
         + string.Join(",", Enumerable.Range(0, 9).Select(i => V("m" + i + ".mp4")).Append(V("pano.mp4", ", \"panorama\": 1")))
         + "]}, {\"name\": \"Camera\", \"path\": \"/sdcard/DCIM\", \"videos\": [" + V("c.mp4") + "]}]}";
@@ -148,4 +148,132 @@ public class LocalVideoTests : IDisposable
         Assert.Equal(LocalVideo.WINDOW_TYPE.local_list, LocalVideo.Instance.WinType);
     }
 
+    const string Head = "LocalVideo/LocalVideoPlayer/VideoPlayer/PlayerWindow/HeadControlPanel/";
+
+    [Fact]
+    public void TheGazeControlsPauseAndTheEndSavesPositionZeroAndTheListReturns()
+    {
+        var s = new Session(Answers());
+        using (s)
+        {
+            string m0 = Video("m0.mp4", 125000);
+            s.Start("local_video").Do("wait 0.5", "gaze LocalVideo/LocalList/PageManager/PageMgr/PagePanel/grid/item0", "wait 2", "gaze");
+            s.Do("gaze LocalVideo/LocalList/PageManager/PageMgr/PagePanel/grid/item0", "wait 2", "gaze", History(m0, 120000), "wait 0.5");
+            s.Do("gaze " + Head + "Pause", "wait 2", "gaze");
+            Assert.Equal("Play", GameObject.Find(Head + "PauseButtonSprite").GetComponent<UISprite>().spriteName);
+            s.Do("wait 3");
+            Assert.DoesNotContain("saveLocalHistory", s.Output.ToString());
+            s.Do("gaze " + Head + "Pause", "wait 2", "gaze", "wait 4");
+            Assert.Contains("\"playtime\":0}", s.Output.ToString());
+            Assert.Equal(LocalVideo.WINDOW_TYPE.local_list, LocalVideo.Instance.WinType);
+        }
+    }
+
+    [Fact]
+    public void HoldingOkOnForwardSeeksEverySecondWithAGrowingStep()
+    {
+        using var s = Play(Answers(), 0);
+        s.Do("ok", "right", "send PTInputManager TelvafenDownBtn OK", "wait 4.5", "send PTInputManager TelvafenUpBtn OK");
+        Assert.Equal("0:00:50", Label(Telvafen + "InfoPanel/GoForwardTipLabel"));
+        s.Do("wait 2.5");
+        Assert.InRange(UnityEngine.Object.FindObjectOfType<VideoPlayerWindow>().GetCurrentPosition(), 50000, 54000);
+    }
+
+    const string Setting = "LocalVideo/LocalVideoPlayer/PlayerSetting/content/";
+
+    [Fact]
+    public void TheSettingsCycleTheTheatreSwitchThe3DModeTheFontAndTheDecoder()
+    {
+        using var s = Play(Answers(), 0);
+        s.Do("menu");
+        Assert.True(VideoPlayerSetting.Instance.gameObject.activeSelf);
+        Assert.Equal("Forest", Find(Setting + "left/Button_Theatre/Bg") is UISprite f ? f.spriteName : null);
+        s.Do("gaze " + Setting + "left/Button_Theatre", "wait 2", "gaze");
+        Assert.Equal(TheaterModeType.Theater, LocalVideoJumpLogic.TheaterMode);
+        s.Do("wait 3", "gaze " + Setting + "left/Button_Theatre", "wait 2", "gaze");
+        Assert.Equal(TheaterModeType.Forest, LocalVideoJumpLogic.TheaterMode);
+        s.Do("gaze " + Setting + "left/Button_Mode", "wait 2", "gaze");
+        Assert.True(VideoPlayerSetting.Instance.m_bIs3DMode);
+        s.Do("gaze " + Setting + "right/3d/font/Checkbox_Big", "wait 2", "gaze");
+        Assert.Equal(40, GameObject.Find("LocalVideo/LocalVideoPlayer/VideoPlayer/PlayerWindow/Player/HardMedia/m_SubTitleText").GetComponent<UILabel>().fontSize);
+        s.Do("gaze " + Setting + "right/Brightness/Button_Add", "wait 2", "gaze");
+        Assert.Contains("java: setBrightness(6)", s.Output.ToString());
+        s.Do("gaze " + Setting + "right/decode/Button_Soft", "wait 2", "gaze", "wait 0.5");
+        Assert.Equal(0, UnityEngine.Object.FindObjectOfType<VideoPlayerWindow>()._MediaController.GetDecodeType());
+        File.Delete(Path.Combine(dir, "m0.mp4"));
+        s.Do("gaze " + Setting + "right/decode/Button_HardPlus", "wait 2", "gaze", "wait 0.5");
+        Assert.Equal("无法硬解+播放，切换为软解播放！", Label("UITipBar/mTipLabel"));
+        Assert.Contains("type, 3,", s.Output.ToString());
+        s.Do("back");
+        Assert.False(VideoPlayerSetting.Instance.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void SubtitlesBesideTheVideoAreChosenAndShown()
+    {
+        File.WriteAllText(Path.Combine(dir, "m0.chs.srt"), "1\n00:00:01,000 --> 00:00:05,000\n你好\n\n2\n00:00:06,000 --> 00:00:09,000\n再见\n");
+        File.WriteAllText(Path.Combine(dir, "m0.eng.srt"), "1\n00:00:01,000 --> 00:00:05,000\nhello\n");
+        using var s = Play(Answers(", \"isAutoLoadSubtitle\": true"), 0);
+        s.Do("wait 2");
+        string sub = "LocalVideo/LocalVideoPlayer/VideoPlayer/PlayerWindow/Player/HardMedia/m_SubTitleText";
+        Assert.Equal("你好", Label(sub));
+        Assert.Equal("m0.chs.srt", Label(Setting + "right/3d/Subtitle/Button_Subtitle/Label"));
+        s.Do("menu", "gaze " + Setting + "right/3d/Subtitle/Button_Subtitle", "wait 2", "gaze");
+        Assert.True(subTitleWin.Instance.Visiable);
+        s.Do("down", "ok", "wait 0.5");
+        Assert.Equal("hello", Label(sub));
+        Assert.Equal(2, VideoPlayerSetting.Instance.SubCurrentIndex);
+    }
+
+    [Theory]
+    [InlineData("true", typeof(LocalPanoHardMediaController))]
+    [InlineData("false", typeof(LocalPanoSoftMediaController))]
+    public void APanoramaPlaysOnTheSphereWithTheBottomPanelUnderTheHeadAndAsksBeforeQuitting(string hard, Type controller)
+    {
+        string pano = Video("pano.mp4", 125000);
+        using var s = WithRemote(Answers(", \"localVideoIsNeedSystemPlayPanorama\": \"" + hard + "\""));
+        s.Do("down", "wait 0.5", "ok", "wait 0.5", "right", "wait 0.5", "down", "wait 0.5", "down", "wait 0.5", "right", "wait 0.5", "ok", "wait 0.5");
+        Assert.Contains("java: localVideoIsNeedSystemPlayPanorama(" + pano + ", 1000)", s.Output.ToString());
+        s.Do(History(pano, 30000), "wait 2");
+        LocalPanoVideoPlayerWindow window = UnityEngine.Object.FindObjectOfType<LocalPanoVideoPlayerWindow>();
+        Assert.IsType(controller, window.ControlPanel.MediaController);
+        Assert.True(LocalPanoScreen.Instance.TwoDScreen.gameObject.activeSelf);
+        Assert.InRange(window.GetCurrentPosition(), 31000, 33000);
+        s.Do("back");
+        Assert.True(LocalVideoQuitMessage.Instance.IsVisible());
+        s.Do("back", "wait 0.5");
+        Assert.Contains("java: saveLocalHistory({\"path\":\"" + pano + "\", \"name\":\"pano.mp4\", \"is3d\":0, \"playtime\":3", s.Output.ToString());
+        Assert.Equal(LocalVideo.WINDOW_TYPE.local_list, LocalVideo.Instance.WinType);
+    }
+
+    [Fact]
+    public void ThePanoramaBottomPanelShowsUnderTheHeadInHeadControl()
+    {
+        string pano = Video("pano.mp4", 125000);
+        using var s = new Session(Answers());
+        s.Start("local_video").Do("wait 0.5");
+        LocalVideo.Instance._PanoPlayer.StartLocalPlay(pano, "pano.mp4", false, "1000");
+        LocalVideo.Instance.WinType = LocalVideo.WINDOW_TYPE.video_player;
+        s.Do(History(pano, 0), "wait 1", "head 40 0 0", "wait 0.2");
+        Assert.True(LocalPanoScreen.Instance.BottomPanel.gameObject.activeSelf);
+        s.Do("head 10 0 0", "wait 0.2");
+        Assert.False(LocalPanoScreen.Instance.BottomPanel.gameObject.activeSelf);
+        s.Do("head 40 0 0", "wait 0.2", "gaze LocalPanoScreen/BottomPanel/Quit", "wait 2", "gaze", "wait 0.5");
+        Assert.Contains("saveLocalHistory", s.Output.ToString());
+    }
+
+    [Theory]
+    [InlineData(4, "ErrorWindow")]
+    [InlineData(2, "TipWindow")]
+    public void AStreamThatFailsOrAMobileNetworkOpensItsWindow(int network, string window)
+    {
+        using var s = new Session(Answers(", \"getNetworkStatus\": " + network));
+        LocalVideoJumpLogic.VideoPlayType = VideoPlayType.StreamingMedia;
+        LocalVideoJumpLogic.CurrentPlayerUrl = Path.Combine(dir, "gone.mp4");
+        LocalVideoJumpLogic.VideoName = "gone.mp4";
+        LocalVideoJumpLogic.PanoramaType = 0;
+        s.Start("local_video").Do("wait 0.5", History(LocalVideoJumpLogic.CurrentPlayerUrl, 0), "wait 1");
+        LocalVideoJumpLogic.VideoPlayType = VideoPlayType.None;
+        Assert.True(GameObject.Find("LocalVideo/LocalVideoPlayer/" + window).activeSelf);
+    }
 }

@@ -58,6 +58,7 @@ namespace ralrarex.localvideo
                 winType = WINDOW_TYPE.video_player;
             }
             init();
+            _PanoPlayer.gameObject.SetActive(false);
             UpdateWin();
         }
 
@@ -71,6 +72,7 @@ namespace ralrarex.localvideo
             if (LocalVideoJumpLogic.PanoramaType > 0)
             {
                 _PanoPlayer.StartLocalPlay(LocalVideoJumpLogic.CurrentPlayerUrl, LocalVideoJumpLogic.VideoName, LocalVideoJumpLogic.Is3DVideo == "1", LocalVideoJumpLogic.VideoSize);
+                WinType = WINDOW_TYPE.video_player;
             }
             else
             {
@@ -92,12 +94,13 @@ namespace ralrarex.localvideo
             _LocalList._PageManager.gameObject.SetActive(winType == WINDOW_TYPE.local_list);
             _Help.SetActive(winType == WINDOW_TYPE.local_help);
             _FlyScreen.SetActive(winType == WINDOW_TYPE.fly_screen);
-            _VideoPlayer.gameObject.SetActive(winType == WINDOW_TYPE.video_player);
+            // 全景播放器由StartLocalPlay打开，此时不打开普通播放器
+            _VideoPlayer.gameObject.SetActive(winType == WINDOW_TYPE.video_player && !_PanoPlayer.gameObject.activeSelf);
             if (winType != WINDOW_TYPE.video_player)
             {
                 _PanoPlayer.gameObject.SetActive(false);
             }
-            else
+            else if (_VideoPlayer.gameObject.activeSelf)
             {
                 _VideoPlayer.IsSelected = true;
                 _VideoPlayer.m_VideoPlayer.IsSelected = true;
