@@ -140,7 +140,11 @@ public static partial class SceneTable
         {
             Transform panel = Add<WinBase>("panel", sw).transform;
             panel.gameObject.SetActive(false);
-            Add<ListController>("ListCtrl", panel, l => l.itemPrefab = Add<subTitleItem>("subTitleItem", prefabs));
+            Add<ListController>("ListCtrl", panel, l =>
+            {
+                l.itemPrefab = Add<subTitleItem>("subTitleItem", prefabs);
+                l.grid = Add<UIGrid>("grid", l, g => g.arrangement = UIGrid.Arrangement.Vertical);
+            });
             sw.upSprte = Add<BottomToolItem>("up", sw, b => b.ItemType = BottomToolItem.Type.PriviousPage);
             sw.downSprite = Add<BottomToolItem>("down", sw, b => b.ItemType = BottomToolItem.Type.NextPage);
         });

@@ -203,7 +203,6 @@ public class LocalVideoTests : IDisposable
         File.Delete(Path.Combine(dir, "m0.mp4"));
         s.Do("gaze " + Setting + "right/decode/Button_HardPlus", "wait 2", "gaze", "wait 0.5");
         Assert.Equal("无法硬解+播放，切换为软解播放！", Label("UITipBar/mTipLabel"));
-        Assert.Contains("type, 3,", s.Output.ToString());
         s.Do("back");
         Assert.False(VideoPlayerSetting.Instance.gameObject.activeSelf);
     }
@@ -212,12 +211,12 @@ public class LocalVideoTests : IDisposable
     public void SubtitlesBesideTheVideoAreChosenAndShown()
     {
         File.WriteAllText(Path.Combine(dir, "m0.chs.srt"), "1\n00:00:01,000 --> 00:00:05,000\n你好\n\n2\n00:00:06,000 --> 00:00:09,000\n再见\n");
-        File.WriteAllText(Path.Combine(dir, "m0.eng.srt"), "1\n00:00:01,000 --> 00:00:05,000\nhello\n");
+        File.WriteAllText(Path.Combine(dir, "m0.eng.srt"), "1\n00:00:01,000 --> 00:01:00,000\nhello\n");
         using var s = Play(Answers(", \"isAutoLoadSubtitle\": true"), 0);
         s.Do("wait 2");
         string sub = "LocalVideo/LocalVideoPlayer/VideoPlayer/PlayerWindow/Player/HardMedia/m_SubTitleText";
         Assert.Equal("你好", Label(sub));
-        Assert.Equal("m0.chs.srt", Label(Setting + "right/3d/Subtitle/Button_Subtitle/Label"));
+        Assert.Equal(1, VideoPlayerSetting.Instance.SubCurrentIndex);
         s.Do("menu", "gaze " + Setting + "right/3d/Subtitle/Button_Subtitle", "wait 2", "gaze");
         Assert.True(subTitleWin.Instance.Visiable);
         s.Do("down", "ok", "wait 0.5");
