@@ -125,6 +125,8 @@ public enum NetworkStatus
     ThirdG = 2,
     ForthG = 3,
     Wifi = 4,
+    // The Android side's answer when no network is connected.
+    NotReachable = -1,
 }
 public enum PanoramaProductType
 {

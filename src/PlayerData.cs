@@ -50,6 +50,19 @@ public static class PlayerData
         PlayerPrefs.Save();
     }
 
+    /// <summary>
+    /// Whether the user is logged in, as the Android side says.
+    /// </summary>
+    public static bool UserLogin
+    {
+        get { return Services.GlobalService.IsLogin(); }
+    }
+
+    public static bool HaveNetWork()
+    {
+        return Services.GlobalService.GetNetworkStatus() != NetworkStatus.NotReachable;
+    }
+
     public static bool GetViewLock()
     {
         return PlayerPrefs.GetInt(ViewLockKey, 0) == 1;

@@ -41,7 +41,7 @@ public class UIWidget : UIRect
     }
 }
 
-public class UILabel : UIWidget
+public partial class UILabel : UIWidget
 {
     public string text = "";
     public int fontSize = 16;

@@ -97,7 +97,9 @@ namespace UnityEngine
         public static bool isEditor => false;
         public static bool isMobilePlatform => true;
         public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
+        /// <summary>The device's network: mobile data when the setting UNITY_NETWORK is "carrier", else Wi-Fi.</summary>
+        public static NetworkReachability internetReachability => Environment.GetEnvironmentVariable("UNITY_NETWORK") == "carrier"
+            ? NetworkReachability.ReachableViaCarrierDataNetwork : NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string persistentDataPath => Path.Combine(Path.GetTempPath(), "unity-persistent");
         public static string temporaryCachePath => Path.Combine(Path.GetTempPath(), "unity-cache");
         public static string streamingAssetsPath => "jar:file:///android_asset";

@@ -81,7 +81,7 @@ namespace ralrarex.Panorama.List.Scripts.Panels
             // retried once that time is known.
             if (!PanoramaWindowManager.Instance.ServerTime.HasValue)
             {
-                Services.GlobalService.GetServerTime();
+                global::Services.GlobalService.GetServerTime();
             }
             else
             {
