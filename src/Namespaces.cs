@@ -3,3 +3,4 @@ namespace UnityCommonLibs { }
 namespace ralrarex.onlinevideo.lib { }
 namespace ralrarex.Panorama.List.Scripts.Utility { }
 namespace OLServices { }
+namespace ralrarex.Panorama.QJ.Common { }
