@@ -204,16 +204,12 @@ namespace UnityEngine.Host
 
         /// <summary>Builds a scene's root object carrying the component T, its serialized references filled with placeholders (rule 1).</summary>
         public static T AddRoot<T>(string name, params Type[] extra) where T : Component => (T)AddRoot(name, typeof(T), extra)[0];
-        /// <summary>As above; setup gives the root the values the scene file holds (layout, links, inactive parts) before Awake.</summary>
-        public static T AddRoot<T>(string name, Action<T> setup) where T : Component => (T)AddRoot(name, typeof(T), new Type[0], c => setup((T)c[0]))[0];
-        public static Component[] AddRoot(string name, Type type, params Type[] extra) => AddRoot(name, type, extra, null);
-        static Component[] AddRoot(string name, Type type, Type[] extra, Action<Component[]> setup)
+        public static Component[] AddRoot(string name, Type type, params Type[] extra)
         {
             var go = new GameObject(name);
             go.activeSelf = false;
             var made = new List<Component>();
             foreach (Type t in new[] { type }.Concat(extra)) made.Add(Attach(go, t, 0));
-            setup?.Invoke(made.ToArray());
             go.SetActive(true);
             return made.ToArray();
         }
@@ -231,7 +227,7 @@ namespace UnityEngine.Host
             return c;
         }
 
-        /// <summary>Placeholder rule 1: each null serialized reference to a GameObject, Transform or component gets a child named after the field (of an abstract type: carrying the one rule 3 names).</summary>
+        /// <summary>Placeholder rule 1: each null serialized reference to a GameObject, Transform or component gets a child named after the field (where rule 3 names a kind of the field's type, that one).</summary>
         static void Fill(Component owner, int depth)
         {
             if (depth >= 4) return;
@@ -242,8 +238,8 @@ namespace UnityEngine.Host
                     if (!IsSerialized(f) || f.GetValue(owner) is Object o && o) continue;
                     if (!(ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))) continue;
                     if (ft.IsAssignableFrom(f.DeclaringType)) continue;
-                    Type make = ft == typeof(GameObject) || ft == typeof(Transform) ? null : Concrete(ft)
-                        ?? (Extras.TryGetValue((f.DeclaringType, f.Name), out Type[] named) ? named.FirstOrDefault(ft.IsAssignableFrom) : null);
+                    Type make = ft == typeof(GameObject) || ft == typeof(Transform) ? null
+                        : (Extras.TryGetValue((f.DeclaringType, f.Name), out Type[] named) ? named.FirstOrDefault(ft.IsAssignableFrom) : null) ?? Concrete(ft);
                     if (make == null && ft != typeof(GameObject) && ft != typeof(Transform)) continue;
                     var child = new GameObject(f.Name) { placeholder = true };
                     child.transform.SetParent(owner.transform, false);
@@ -273,6 +269,17 @@ namespace UnityEngine.Host
                 || type == typeof(Behaviour) || type == typeof(MonoBehaviour)) return null;
             Type make = Concrete(type);
             return make == null ? null : go.AddComponent(make);
+        }
+
+        /// <summary>A root as AddRoot builds it; setup gives it the values the scene file holds (layout, links, inactive parts) before Awake.</summary>
+        public static T AddRoot<T>(string name, Action<T> setup) where T : Component
+        {
+            var go = new GameObject(name);
+            go.activeSelf = false;
+            var root = (T)Attach(go, typeof(T), 0);
+            setup(root);
+            go.SetActive(true);
+            return root;
         }
 
         // ---- the text dump ----
