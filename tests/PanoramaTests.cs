@@ -28,13 +28,12 @@ public class PanoramaTests
                        "\"res_video_duration\":\"60\",\"res_download_count\":15000,\"res_general_playurl\":\"g\",\"res_standard_playurl\":\"s\",\"res_high_playurl\":\"h\"";
 
     /// <summary>Starts a list scene afresh (the lists' caches are static); with the remote, as the start page leaves it.</summary>
-    static Session Open(Session s, string scene, bool remote = true)
+    static void Open(Session s, string scene)
     {
         PanoramaTablePanelBase.ClearData();
         PanoramaWindowManager.CurrentTabIndex = null;
-        PlayerData.HeadControl = !remote;
-        s.Start(scene).Do(remote ? "remote on" : "wait 0", "wait 1");
-        return s;
+        PlayerData.HeadControl = false;
+        s.Start(scene).Do("remote on", "wait 1");
     }
 
     static PanoramaTableWindow Window => PanoramaWindowManager.Instance.TableWindow;
