@@ -253,7 +253,7 @@ namespace UnityEngine.Host
             return c;
         }
 
-        /// <summary>Placeholder rule 1: each null serialized reference to a GameObject, Transform or component gets a child named after the field (where rule 3 names a kind of the field's type, that one).</summary>
+        /// <summary>Placeholder rule 1: each null serialized reference to a GameObject, Transform or component gets a child named after the field.</summary>
         static void Fill(Component owner, int depth)
         {
             if (depth >= 4) return;
@@ -269,8 +269,7 @@ namespace UnityEngine.Host
                     }
                     if (!(ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))) continue;
                     if (ft.IsAssignableFrom(f.DeclaringType)) continue;
-                    Type make = ft == typeof(GameObject) || ft == typeof(Transform) ? null
-                        : (Extras.TryGetValue((f.DeclaringType, f.Name), out Type[] named) ? named.FirstOrDefault(ft.IsAssignableFrom) : null) ?? Concrete(ft);
+                    Type make = ft == typeof(GameObject) || ft == typeof(Transform) ? null : Concrete(ft);
                     if (make == null && ft != typeof(GameObject) && ft != typeof(Transform)) continue;
                     var child = new GameObject(f.Name) { placeholder = true, origin = (f.DeclaringType, f.Name) };
                     child.transform.SetParent(owner.transform, false);
@@ -306,17 +305,6 @@ namespace UnityEngine.Host
                 || type == typeof(Behaviour) || type == typeof(MonoBehaviour)) return null;
             Type make = Concrete(type);
             return make == null ? null : go.AddComponent(make);
-        }
-
-        /// <summary>A root as AddRoot builds it; setup gives it the values the scene file holds (layout, links, inactive parts) before Awake.</summary>
-        public static T AddRoot<T>(string name, Action<T> setup) where T : Component
-        {
-            var go = new GameObject(name);
-            go.activeSelf = false;
-            var root = (T)Attach(go, typeof(T), 0);
-            setup(root);
-            go.SetActive(true);
-            return root;
         }
 
         // ---- the text dump ----
