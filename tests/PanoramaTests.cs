@@ -8,7 +8,7 @@ using ralrarex.Panorama.List.Scripts.Windows;
 using Xunit;
 
 /// <summary>The panorama lists' jobs, run through the host: the Android side's replies are typed in as its messages.</summary>
-public class PanoramaTests
+public class PanoramaTests : System.IDisposable
 {
     const string Lists = "\"loadJsonDataForUnity\": true";
 
@@ -35,6 +35,8 @@ public class PanoramaTests
         PlayerData.HeadControl = false;
         s.Start(scene).Do("remote on", "wait 1");
     }
+
+    public void Dispose() => PlayerData.HeadControl = true; // as a run starts
 
     static PanoramaTableWindow Window => PanoramaWindowManager.Instance.TableWindow;
     static PanoramaDetailWindow DetailWin => PanoramaWindowManager.Instance.DetailWindow;
