@@ -275,4 +275,38 @@ public class LocalVideoTests : IDisposable
         LocalVideoJumpLogic.VideoPlayType = VideoPlayType.None;
         Assert.True(GameObject.Find("LocalVideo/LocalVideoPlayer/" + window).activeSelf);
     }
+
+    [Fact]
+    public void AMissingFileFallsBackFromTheHardDecoderThenReportsTheFailure()
+    {
+        using var s = WithRemote(Answers());
+        s.Do("down", "wait 0.5", "ok", "wait 0.5", "ok", "wait 0.5", History(Path.Combine(dir, "m0.mp4"), 0), "wait 1");
+        Assert.IsType<SoftMediaController>(UnityEngine.Object.FindObjectOfType<VideoPlayerWindow>()._MediaController);
+        Assert.Contains("type, 3,", s.Output.ToString());
+    }
+
+    [Fact]
+    public void TheSavedHistoryRestoresThePositionAndThe3DMode()
+    {
+        string m0 = Video("m0.mp4", 125000);
+        using var s = WithRemote(Answers());
+        s.Do("down", "wait 0.5", "ok", "wait 0.5", "ok", "wait 0.5", History(m0, 30000).Replace("\"is3d\":0", "\"is3d\":1"), "wait 2");
+        Assert.True(VideoPlayerSetting.Instance.m_bIs3DMode);
+        s.Do("back", "back", "wait 3");
+        string saved = System.Text.RegularExpressions.Regex.Match(s.Output.ToString(), @"saveLocalHistory\((\{.*\})\)").Groups[1].Value;
+        Assert.Contains("\"is3d\":1", saved);
+        VideoPlayerSetting.Instance.SetPlayMode(false);
+        s.Do("ok", "wait 0.5", "send PlayVideoHandle LocalHistoryCallback " + saved, "wait 0.5");
+        Assert.True(VideoPlayerSetting.Instance.m_bIs3DMode);
+        Assert.InRange(UnityEngine.Object.FindObjectOfType<VideoPlayerWindow>().GetCurrentPosition(), 32000, 33500);
+    }
+
+    [Fact]
+    public void JumpToVRHandsThePlayToTheAndroidPlayerAndQuits()
+    {
+        using var s = Play(Answers(), 0);
+        s.Do("wait 1", "ok", "left", "left", "left", "ok", "wait 0.5");
+        Assert.Contains("java: goToLocalPlayActivity(" + Path.Combine(dir, "m0.mp4") + ", 1, 0, m0.mp4, 1, 0, 1)", s.Output.ToString());
+        Assert.Contains("java: quit()", s.Output.ToString());
+    }
 }
