@@ -166,6 +166,10 @@ public class LocalVideoTests : IDisposable
             s.Do("gaze " + Head + "Pause", "wait 2", "gaze", "wait 4");
             Assert.Contains("\"playtime\":0}", s.Output.ToString());
             Assert.Equal(LocalVideo.WINDOW_TYPE.local_list, LocalVideo.Instance.WinType);
+            s.Do("gaze LocalVideo/LocalList/PageManager/PageMgr/PagePanel/grid/item0", "wait 2", "gaze", History(m0, 0), "wait 0.5", "esc");
+            Assert.True(GameObject.Find(Head + "InfoPanel/QuitMessage").activeSelf);
+            s.Do("esc", "wait 0.5");
+            Assert.Equal(LocalVideo.WINDOW_TYPE.local_list, LocalVideo.Instance.WinType);
         }
     }
 

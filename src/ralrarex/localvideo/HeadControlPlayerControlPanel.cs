@@ -97,6 +97,14 @@ namespace ralrarex.localvideo
             }
         }
 
+        /// <summary>
+        /// The window hands Back to the panel shown (VideoPlayerWindow.OnBackButtonClick): two presses quit.
+        /// </summary>
+        public override void OnBackButtonClick()
+        {
+            ConfirmAndBack();
+        }
+
         public override void Pause()
         {
             base.Pause();
