@@ -195,6 +195,8 @@ public class LocalVideoTests : IDisposable
         s.Do("gaze " + Setting + "left/Button_Theatre", "wait 2", "gaze");
         Assert.Equal(TheaterModeType.Theater, LocalVideoJumpLogic.TheaterMode);
         s.Do("wait 3", "gaze " + Setting + "left/Button_Theatre", "wait 2", "gaze");
+        Assert.Equal(TheaterModeType.None, LocalVideoJumpLogic.TheaterMode);
+        s.Do("wait 3", "gaze " + Setting + "left/Button_Theatre", "wait 2", "gaze");
         Assert.Equal(TheaterModeType.Forest, LocalVideoJumpLogic.TheaterMode);
         s.Do("gaze " + Setting + "left/Button_Mode", "wait 2", "gaze");
         Assert.True(VideoPlayerSetting.Instance.m_bIs3DMode);

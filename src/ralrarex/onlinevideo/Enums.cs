@@ -137,8 +137,8 @@ public enum OLTheaterModeType
 
 public enum TheaterModeType
 {
+    Theater = 0,//影院环境
     None,//无影院环境(环境)
-    Theater,//影院环境
-    Default = Theater,
     Forest,//影院环境(环境)
+    Default = Theater,
 }
