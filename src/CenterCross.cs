@@ -87,6 +87,14 @@ public class CenterCross : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// 放开当前注视的节点，重新开始计时
+    /// </summary>
+    public void ResetSelect()
+    {
+        Release();
+    }
+
     void Release()
     {
         if (_node != null && _selected)

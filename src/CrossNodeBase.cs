@@ -11,6 +11,11 @@ public class CrossNodeBase : MonoBehaviour
 
     public bool Clickable { get; set; } = true;
 
+    /// <summary>
+    /// 可被注视拖动(如播放进度)
+    /// </summary>
+    public bool Grabable { get; set; }
+
     public virtual void SetSelect(bool bFlag)
     {
         m_bSelect = bFlag;

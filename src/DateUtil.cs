@@ -14,4 +14,20 @@ public static class DateUtil
     {
         return _anchor + (long)(Time.realtimeSinceStartup * 1000);
     }
+
+    /// <summary>
+    /// Seconds since 1970.
+    /// </summary>
+    public static int NowSec
+    {
+        get { return (int)(getTimeStamp() / 1000); }
+    }
+
+    /// <summary>
+    /// 3723 gives "01:02:03".
+    /// </summary>
+    public static string FormatHourAndMinAndSec(int sec)
+    {
+        return string.Format("{0:D2}:{1:D2}:{2:D2}", sec / 3600, sec / 60 % 60, sec % 60);
+    }
 }

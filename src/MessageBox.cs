@@ -20,6 +20,11 @@ public class MessageBox : OperatableWindow
     /// </summary>
     public Action<bool> ConfirmCallback;
 
+    /// <summary>
+    /// Called when the box closes, by either button or Back.
+    /// </summary>
+    public Action CloseCallback;
+
     private bool _okFocused = true;
 
     protected override void Awake()
@@ -97,6 +102,10 @@ public class MessageBox : OperatableWindow
         if (ConfirmCallback != null)
         {
             ConfirmCallback(ok);
+        }
+        if (CloseCallback != null)
+        {
+            CloseCallback();
         }
     }
 

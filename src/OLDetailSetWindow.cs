@@ -23,7 +23,7 @@ public class OLDetailSetWindow : ralrarex.onlinevideo.Operate2UIWindow {
     private OnlineVideoSelectSetOrder? _order;
 
     private OnlineVideoSelectSetPageItemData _pageData;
-    public ralrarex.onlinevideo.HorizontalPanel PageControlPanel;
+    public HorizontalPanel PageControlPanel;
 
     public GameObject TitlePvrBtn;
     public GameObject TitleNexBtn;
@@ -427,7 +427,7 @@ public class OLDetailSetWindow : ralrarex.onlinevideo.Operate2UIWindow {
         // Shows the last-page tip when the top line reaches the final page.
         if (SetPageGrid.CurrentLineIndex == SetPageGrid.TotalItemCount - SetPageGrid.PageShowNum)
         {
-            UITipBar.Instance.ShowTip("已经是最后一页啦~", 2L, null);
+            UITipBar.Instance.ShowTip("已经是最后一页啦~", 2L);
         }
         if (SetPageScolling && PlayerData.HeadControl)
         {

@@ -5,7 +5,7 @@ public static class ObjectUtil
     /// <summary>
     /// Changes the active state only when it differs.
     /// </summary>
-    public static void UpdateActive2Object(GameObject obj, bool active)
+    public static void UpdateActive2Object(this GameObject obj, bool active)
     {
         if (obj.activeSelf != active)
         {

@@ -133,7 +133,7 @@ public class OnlineVideoManager : WindowManagerBase
             if (OLPlayerData.CurPlayMode == PLAY_MODE.partnerLive)
             {
                 LiveSteamInfo steam = new LiveSteamInfo();
-                steam.ReadBraririxAndroid(OLPlayerData.JsonMoviePlayInfo);
+                steam.ReadSongbarAndroid(OLPlayerData.JsonMoviePlayInfo);
                 StartPartnerLivePlay(steam);
                 m_SceneSphere.SetActive(true);
                 NormalSphere.SetActive(false);
@@ -141,7 +141,7 @@ public class OnlineVideoManager : WindowManagerBase
             else if (OLPlayerData.CurPlayMode == PLAY_MODE.partnerVideo)
             {
                 OnlineVideoDetail detail = new OnlineVideoDetail();
-                detail.ReadBraririxAndroid(OLPlayerData.JsonMoviePlayInfo);
+                detail.ReadSongbarAndroid(OLPlayerData.JsonMoviePlayInfo);
                 StartPartnerVideoPlay(detail);
                 m_SceneSphere.SetActive(true);
                 NormalSphere.SetActive(false);

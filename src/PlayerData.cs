@@ -19,6 +19,11 @@ public static class PlayerData
     public static bool TrackRotation { get; set; }
 
     /// <summary>
+    /// The screen is shown upside down (the head-roll unlock of the players reads it).
+    /// </summary>
+    public static bool ScreenFlipped { get; set; }
+
+    /// <summary>
     /// Turns head rotation tracking on or off on every VR head in the scene.
     /// </summary>
     public static bool StartTracker
@@ -49,6 +54,7 @@ public static class PlayerData
         PlayerPrefs.SetInt(GuideFlagsKey, _guideFlags);
         PlayerPrefs.Save();
     }
+
 
     public static bool GetViewLock()
     {

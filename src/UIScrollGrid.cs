@@ -32,6 +32,8 @@ public class UIScrollGrid : UIGrid
         Line,
         Page,
         Vertical,
+        Head,
+        Free,
     } 
 
     public int TotalItemCount

@@ -17,7 +17,7 @@ public class UITipBar : MonoBehaviour
     /// <summary>
     /// A new tip replaces the shown one and gets its full time.
     /// </summary>
-    public void ShowTip(string tip, int seconds)
+    public void ShowTip(string tip, float seconds = 2)
     {
         mTipLabel.text = tip;
         mTipLabel.gameObject.SetActive(true);

@@ -3,7 +3,7 @@
 // texture, and the host's `show` prints them.
 using UnityEngine;
 
-public abstract class UIRect : MonoBehaviour
+public abstract partial class UIRect : MonoBehaviour
 {
     public abstract float alpha { get; set; }
 }
@@ -41,7 +41,7 @@ public class UIWidget : UIRect
     }
 }
 
-public class UILabel : UIWidget
+public partial class UILabel : UIWidget
 {
     public string text = "";
     public int fontSize = 16;

@@ -77,7 +77,7 @@ namespace ralrarex.onlinevideo
         public int _MaxSet = 0;
 
         private List<int> _seekQueue = new List<int>();
-        protected PLAY_MODE m_playMode = PLAY_MODE.Theater;
+        protected PLAY_MODE m_playMode = PLAY_MODE.PlayVideo;
 
         protected override void Awake()
         {

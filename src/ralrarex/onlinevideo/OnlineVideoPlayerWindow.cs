@@ -354,7 +354,7 @@ namespace ralrarex.onlinevideo
             messageBox.transform.localScale = new Vector3(5.4f, 5.4f, 1);
             if (!PlayerData.HeadControl)
             {
-                messageBox.OkButton.GotFocus();
+                messageBox.OnLeftButtonClick();
             }
         }
 
@@ -1277,7 +1277,7 @@ namespace ralrarex.onlinevideo
             m.transform.localPosition = temp;
             m.transform.localScale = new Vector3(5.4f, 5.4f, 1);
             //弹出时让窗口获取焦点，头控模式较好用
-            m.NoButton.GotFocus();
+            m.OnRightButtonClick();
         }
 
         //使用移动网络时暂停播放
