@@ -306,9 +306,11 @@ public class OLDetailSetWindow : ralrarex.onlinevideo.Operate2UIWindow {
     private void OnOrderPanelItemSelected(OperatableItem operatableItem)
     {
         var orderItem = (OnlineVideoSelectSetOrderItem) operatableItem;
+        // This window's own Back only passes the key on (it returns false), so the Back item leaves
+        // the detail as the Back key does.
         if (orderItem.Order == OnlineVideoSelectSetOrder.Back)
         {
-            OnBackButtonClick();
+            OnlineVideoManager.Instance.OnBackToolItemClick();
             return;
         }
 
@@ -433,7 +435,7 @@ public class OLDetailSetWindow : ralrarex.onlinevideo.Operate2UIWindow {
         {
             // During head scrolling the visible line is mapped back to an episode index so the
             // matching range gets highlighted.
-            UpdateTitleFocus(_order==OnlineVideoSelectSetOrder.Ascend ? SetPageGrid.CurrentLineIndex : SetPageGrid.TotalLineNum - SetPageGrid.CurrentLineIndex);
+            UpdateTitleFocus(_order==OnlineVideoSelectSetOrder.Ascend ? SetPageGrid.CurrentLineIndex : SetPageGrid.TotalLineNum - 1 - SetPageGrid.CurrentLineIndex);
         }
     }
 

@@ -31,8 +31,8 @@ public class OVVoiceAnim : MonoBehaviour {
 			curPos.x = PosX[cur];
 			this.transform.localPosition = curPos;
 			cur++;
-			// Wraps before the last index, so with 4 positions only indices 0, 1 and 2 are shown.
-			if (cur >= PosX.Length-1) 
+			// Wraps after the last index.
+			if (cur >= PosX.Length) 
 			{
 				cur = 0;
 			}

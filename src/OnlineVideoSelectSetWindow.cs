@@ -179,17 +179,25 @@ public class OnlineVideoSelectSetWindow : OnlineVideoWindow
         PagePanel.SetTotalCount(totalPageCount);
         List<object> items = new List<object>();
 
+        // Inclusive ranges as OLDetailSetWindow builds them: with Total 45, 0-20, 21-41 and 42-44
+        // ascending, 44-24, 23-3 and 2-0 descending.
         if (_order == OnlineVideoSelectSetOrder.Ascend)
         {
-            for (int i = 0; i + PageSize < _videoDetail.Total- 1; i += PageSize)
+            int i = 0;
+            for (; i + PageSize < _videoDetail.Total- 1; i += PageSize)
             {
+                items.Add(new OnlineVideoSelectSetPageItemData(i, i + PageSize - 1, items.Count));
             }
+            items.Add(new OnlineVideoSelectSetPageItemData(i, _videoDetail.Total - 1, items.Count));
         }
         else if (_order == OnlineVideoSelectSetOrder.Descend)
         {
-            for (int i = _videoDetail.Total - 1; i - PageSize > 0; i -= PageSize)
+            int i = _videoDetail.Total - 1;
+            for (; i - PageSize > 0; i -= PageSize)
             {
+                items.Add(new OnlineVideoSelectSetPageItemData(i, i - PageSize + 1, items.Count));
             }
+            items.Add(new OnlineVideoSelectSetPageItemData(i, 0, items.Count));
         }
         else
         {

@@ -1,0 +1,14 @@
+using System;
+using System.Threading;
+
+/// <summary>Serves the catalogue until stopped (Ctrl-C): dotnet run --project stubs/Server -- [data folder] [port].</summary>
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        string data = args.Length > 0 ? args[0] : System.IO.Path.Combine(AppContext.BaseDirectory, "data");
+        using var server = new CatalogueServer(data, args.Length > 1 ? int.Parse(args[1]) : 8090);
+        Console.WriteLine("catalogue server: " + server.Url + " serving " + data);
+        Thread.Sleep(Timeout.Infinite);
+    }
+}
