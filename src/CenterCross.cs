@@ -14,6 +14,7 @@ public class CenterCross : MonoBehaviour
     private float _gazeStart;
     private bool _selected;
     private bool _clicked;
+    private bool _enableHide = true;
 
     void Awake()
     {
@@ -34,13 +35,37 @@ public class CenterCross : MonoBehaviour
     }
 
     /// <summary>
-    /// Puts the cursor at the UI's depth, at that scale.
+    /// Puts the cursor at that depth, at that scale; the players' third argument's meaning isn't known from its callers.
     /// </summary>
-    public void SetDepthScale(float depth, int scale)
+    public void SetDepthScale(float depth, float scale, bool flag = true)
     {
         Vector3 pos = transform.localPosition;
         transform.localPosition = new Vector3(pos.x, pos.y, depth);
         transform.localScale = Vector3.one * scale;
+    }
+
+    /// <summary>
+    /// Draws or hides the cursor's sprite; the gaze works either way. While EnableHide is false it stays drawn.
+    /// </summary>
+    public void Show(bool show)
+    {
+        if (show || _enableHide)
+        {
+            GetComponent<UISprite>().enabled = show;
+        }
+    }
+
+    public bool EnableHide
+    {
+        set { _enableHide = value; }
+    }
+
+    /// <summary>
+    /// The cursor itself, which sits where the gaze points.
+    /// </summary>
+    public Transform GetHead()
+    {
+        return transform;
     }
 
     void OnDisable()

@@ -290,7 +290,7 @@ namespace ralrarex.onlinevideo
         {
             _NetWorkStop = false;
             NetworkStatus networkStatus = Services.GlobalService.GetNetworkStatus();
-            if(networkStatus == NetworkStatus.Unreachable)
+            if(networkStatus == NetworkStatus.NotReachable)
             {
                 ShowErrorWindow();
             }
