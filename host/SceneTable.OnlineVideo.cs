@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using ralrarex.onlinevideo;
 using UnityEngine;
@@ -99,8 +100,7 @@ public static partial class SceneTable
 
             var detail = Player.Add<OnlineVideoDetailWindow>("DetailWindow", view.transform, d =>
             {
-                d.MovieInfoObj = Holder("MovieInfoObj", d.transform);
-                d.MoviePanel = Player.Add<OLDetailMoviePanel>("MoviePanel", d.MovieInfoObj.transform, m =>
+                d.MoviePanel = Player.Add<OLDetailMoviePanel>("MoviePanel", d.transform, m =>
                 {
                     m.DetailWindow = d;
                     m.MovieCD1 = Holder("MovieCD1", m.transform);
@@ -111,27 +111,27 @@ public static partial class SceneTable
                     m.m_MovieCD2ButtonLabel1 = m.StartPlay2.GetComponent<OnlineVideoDetailItem>().label;
                     m.m_MovieCD2ButtonLabel2 = DetailItem(m.MovieCD2.transform, "Play2", OnlineVideoDetailItem.OnlineVideoDetailItemType.Play, 1).label;
                     DetailItem(m.transform, "SelectSet", OnlineVideoDetailItem.OnlineVideoDetailItemType.SelectSet, 2);
+                    m.StarSprites = Stars(m.transform);
                 });
-                d.TVInofObj = Holder("TVInofObj", d.transform);
-                d.OverrideWindow = d.TVWindow = Player.Add<OLDetailTVWindow>("TVWindow", d.TVInofObj.transform, w =>
+                d.MovieInfoObj = d.MoviePanel.gameObject;
+                d.OverrideWindow = d.TVWindow = Player.Add<OLDetailTVWindow>("TVWindow", d.transform, w =>
                 {
                     w.InfoPanel = Player.Add<OLDetailTVInfoPanel>("InfoPanel", w.transform, i =>
                     {
-                        i.ShowInfoItem = TvItem(i.transform, "ShowInfoItem", OLDetailItem.OnlineVideoDetailItemType.Play);
+                        i.ShowInfoItem = TvItem(i.transform, "ShowInfoItem", OLDetailItem.OnlineVideoDetailItemType.Play, "详情");
                         i.PanelObj = Holder("PanelObj", i.transform);
-                        i.CloseInfoItem = TvItem(i.PanelObj.transform, "CloseInfoItem", OLDetailItem.OnlineVideoDetailItemType.Back);
+                        i.CloseInfoItem = TvItem(i.PanelObj.transform, "CloseInfoItem", OLDetailItem.OnlineVideoDetailItemType.Back, "收起");
                         i.AutoHidItem = Player.Add<UIItem>("AutoHidItem", i.PanelObj.transform);
                     });
                     w.PlayPanel = Player.Add<OLDetailTVPlayPanel>("PlayPanel", w.transform, p =>
                     {
                         p.DetailWindow = d;
-                        var play = TvItem(p.transform, "Play", OLDetailItem.OnlineVideoDetailItemType.Play);
-                        var select = TvItem(p.transform, "SelectSet", OLDetailItem.OnlineVideoDetailItemType.SelectSet);
-                        var back = TvItem(p.transform, "Back", OLDetailItem.OnlineVideoDetailItemType.Back);
+                        var play = TvItem(p.transform, "Play", OLDetailItem.OnlineVideoDetailItemType.Play, "播放");
+                        var select = TvItem(p.transform, "SelectSet", OLDetailItem.OnlineVideoDetailItemType.SelectSet, "选集");
+                        var back = TvItem(p.transform, "Back", OLDetailItem.OnlineVideoDetailItemType.Back, "返回");
                         play.RightWin = select; select.LeftWin = play; select.RightWin = back; back.LeftWin = select;
-                        p.StarSprites = new UISprite[5];
-                        for (int i = 0; i < 5; i++) p.StarSprites[i] = Player.Add<UISprite>("Star" + i, p.transform);
-                        typeof(WinBase).GetField("defaultFocus", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(p, play);
+                        p.StarSprites = Stars(p.transform);
+                        DefaultFocus(p, play);
                     });
                     w.SetWindow = Player.Add<OLDetailSetWindow>("SetWindow", w.transform, s =>
                     {
@@ -146,12 +146,24 @@ public static partial class SceneTable
                             p.ItemPrefab = episodeItem.gameObject;
                         });
                         s.OrderPanel = OrderPanel(s.transform, s.TitlePagePanel);
+                        s.PageControlPanel = Player.Add<HorizontalPanel>("PageControlPanel", s.transform, p =>
+                        {
+                            string[] buttons = { "TitlePvrBtn", "TitleNexBtn", "SetPagePvrBtn", "SetPageNexBtn" };
+                            for (int i = 0; i < buttons.Length; i++)
+                            {
+                                int id = i;
+                                var button = Player.Add<OperatableButton>(buttons[i], p.transform, b => b.Id = id).gameObject;
+                                s.GetType().GetField(buttons[i]).SetValue(s, button);
+                            }
+                        });
                     });
+                    DefaultFocus(w, w.PlayPanel);
                     w.InfoPanel.BottomWin = w.PlayPanel;
                     w.PlayPanel.TopWin = w.InfoPanel;
                     w.PlayPanel.BottomWin = w.SetWindow;
                     w.SetWindow.TopWin = w.PlayPanel;
                 });
+                d.TVInofObj = d.TVWindow.gameObject;
             });
             detail.gameObject.SetActive(false);
 
@@ -207,27 +219,39 @@ public static partial class SceneTable
         return item;
     }
 
+    /// <summary>The designer's default child of a WinBase node.</summary>
+    static void DefaultFocus(WinBase node, WinBase child) =>
+        typeof(WinBase).GetField("defaultFocus", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(node, child);
+
     static OnlineVideoDetailItem DetailItem(Transform parent, string name, OnlineVideoDetailItem.OnlineVideoDetailItemType type, int id) =>
         Player.Add<OnlineVideoDetailItem>(name, parent, i => { i.Type = type; i.Id = id; });
 
-    static OLDetailItem TvItem(Transform parent, string name, OLDetailItem.OnlineVideoDetailItemType type) =>
-        Player.Add<OLDetailItem>(name, parent, i => i.Type = type);
+    static OLDetailItem TvItem(Transform parent, string name, OLDetailItem.OnlineVideoDetailItemType type, string text)
+    {
+        var item = Player.Add<OLDetailItem>(name, parent, i => i.Type = type);
+        item.label.text = text;
+        return item;
+    }
 
     static OnlineVideoSelectSetOrderPanel OrderPanel(Transform parent, OperatablePanel left) =>
         Player.Add<OnlineVideoSelectSetOrderPanel>("OrderPanel", parent, p =>
         {
             p.LeftPanel = left;
             var orders = new[] { OnlineVideoSelectSetOrder.Ascend, OnlineVideoSelectSetOrder.Descend, OnlineVideoSelectSetOrder.Back };
+            string[] names = { "正序", "倒序", "返回" };
             for (int i = 0; i < orders.Length; i++)
             {
                 var order = orders[i];
                 int id = i;
-                Player.Add<OnlineVideoSelectSetOrderItem>(order.ToString(), p.transform, o => { o.Order = order; o.Id = id; });
+                Player.Add<OnlineVideoSelectSetOrderItem>(order.ToString(), p.transform, o => { o.Order = order; o.Id = id; }).mLabel.text = names[i];
             }
         });
 
     static T Grid<T>(Transform parent, int perLine, int pageShow, UIGrid.Arrangement arrangement) where T : UIScrollGrid =>
         Player.Add<T>("grid", parent, g => { g.maxPerLine = perLine; g.PageShowNum = pageShow; g.arrangement = arrangement; });
+
+    static UISprite[] Stars(Transform parent) =>
+        Enumerable.Range(0, 5).Select(i => Player.Add<UISprite>("Star" + i, parent)).ToArray();
 
     /// <summary>A paged row's turn buttons, beside the row rather than among its items.</summary>
     static (OperatableButton, OperatableButton) PageButtons(Transform parent, string row) =>

@@ -43,8 +43,10 @@ public class OnlineVideoSelectSetPanel : HorizontalPanel
         }
         else
         {
+            // Read before SetSelected(false), which drops the focus.
+            int? focused = FocusedItemIndex;
             SetSelected(false);
-            if (FocusedItemIndex != null && FocusedItemIndex.Value < ColumnLimit / 2)
+            if (focused != null && focused.Value < ColumnLimit / 2)
             {
                 UPLeftPanel.SetSelected(true);
             }

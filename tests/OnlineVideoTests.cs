@@ -233,4 +233,219 @@ public class OnlineVideoTests : IDisposable
         Assert.Equal("网络不给力，请稍后再试~", Table.VoiceSearchPanel.TipLabel.text);
         Assert.DoesNotContain("startVoiceSearch", offline.Output.ToString());
     }
+
+    /// <summary>Opens a tab and the detail of the tile the remote reaches with that many downs (the first goes to the title menu).</summary>
+    static Session OpenDetail(OnlineVideoTitleType tab, int downs)
+    {
+        Session s = Open();
+        Tab(s, tab);
+        Press(s, "down", downs);
+        s.Do("ok", "wait 0.2");
+        return s;
+    }
+
+    static string PlayHistory(int id, int index, int progress, int duration) =>
+        "{\"movie_id\":" + id + ",\"movie_title\":\"\",\"total\":45,\"movie_img\":\"\",\"play_url\":\"\",\"duration\":0,\"video_duration\":" + duration +
+        ",\"typeid\":1,\"is_3d\":0,\"lastPlayDate\":0,\"lastIndex\":" + index + ",\"lastPlaytime\":" + progress +
+        ",\"finish\":0,\"seq_str\":\"\",\"score\":0,\"play_time\":\"\",\"cate\":\"\",\"actors\":\"\",\"video_title\":\"\"}";
+
+    [Fact]
+    public void OkOnAMovieTileOpensItsDetailAndTheHistoryOffersToContinue()
+    {
+        using var s = OpenDetail(OnlineVideoTitleType.Movie, 2);
+        OnlineVideoDetailWindow detail = OnlineVideoManager.Instance.DetailWindow;
+        OLDetailMoviePanel movie = detail.MoviePanel;
+        Assert.True(detail.Selected && detail.MovieMode && movie.gameObject.activeInHierarchy);
+        Assert.Equal(new[] { "电影01", "年代：2015", "导演：导演B", "主演：演员B、演员C", "类型：喜剧", "简介：电影01的简介。" },
+            new[] { movie.NameLabel, movie.InfoLabel, movie.DirectorLabel, movie.StarLabel, movie.TypeLabel, movie.DescriptionLabel }.Select(l => l.text));
+        Assert.Equal("icon_1080p", movie.QualityMark.spriteName);
+        Assert.Equal(("8", ".1"), (movie.ScoreMain.text, movie.ScorePoint.text));
+        Assert.Equal(4, movie.StarSprites.Count(star => star.gameObject.activeSelf));
+        Assert.Contains("java: reportLog(PageView, [pagetype, D_ol_detail, movieid, 1101, title, 电影01, movietypeid, 1])", s.Output.ToString());
+        Assert.Contains("java: getPlayHistory(1101)", s.Output.ToString());
+        s.Do(Hub + "PlayHistory " + PlayHistory(1101, 0, 600000, 5400));
+        Assert.Equal("继续播放", movie.m_MovieCD1ButtonLabel.text);
+        s.Do(Hub + "PlayHistory");
+        Assert.Equal("播放", movie.m_MovieCD1ButtonLabel.text);
+
+        s.Do("back");
+        Assert.False(detail.Selected);
+        Assert.True(Table.Selected);
+
+        // A detail that doesn't come shows the message instead of the loading panel.
+        server.Dispose();
+        Press(s, "right");
+        s.Do("ok", "wait 0.2");
+        Assert.False(detail.LoadingPanel.activeSelf);
+        Assert.True(detail.MessagePanel.activeSelf);
+    }
+
+    static string[] Ranges(Component panel) => panel.GetComponentsInChildren<OnlineVideoSelectSetPageItem>().Select(r => r.TextLabel.text).ToArray();
+
+    [Fact]
+    public void ATvDetailShowsItsInfoTheEpisodeCountAndThePickerInRangesOf20()
+    {
+        using var s = OpenDetail(OnlineVideoTitleType.TV, 3);
+        Assert.False(OnlineVideoManager.Instance.DetailWindow.MovieMode);
+        OLDetailTVWindow tv = OnlineVideoManager.Instance.DetailWindow.TVWindow;
+        OLDetailTVInfoPanel info = tv.InfoPanel;
+        Assert.Equal(new[] { "上映年代：2014", "导演：导演C", "主演：演员B、演员C", "地区：韩国", "类型：喜剧" },
+            new[] { info.InfoLabel, info.DirectorLabel, info.StarLabel, info.AreaLabel, info.TypeLabel }.Select(l => l.text));
+        Assert.Equal(("剧集05", "更新至第45集"), (tv.PlayPanel.NameLabel.text, tv.PlayPanel.UpdateSet.text));
+        OLDetailSetWindow picker = tv.SetWindow;
+        Assert.Equal(new[] { "1-20", "21-40", "41-45" }, Ranges(picker.TitlePagePanel));
+        Assert.Equal("第1集", picker.SetPagePanel.GetComponentsInChildren<OLDetailSetItem>()[0].TitleLabel.text);
+
+        s.Do(Hub + "PlayHistory " + PlayHistory(2105, 30, 1000, 2700), "wait 0.6");
+        Assert.Equal("继续播放", tv.PlayPanel.GetComponentsInChildren<OLDetailItem>()[0].label.text);
+        Assert.Equal("第31集", picker.SetPagePanel.GetComponentsInChildren<OLDetailSetItem>()[0].TitleLabel.text);
+        Assert.Equal(new[] { false, true, false }, picker.TitlePagePanel.GetComponentsInChildren<OnlineVideoSelectSetPageItem>().Select(r => r.Selected));
+
+        s.Do("down");
+        Press(s, "right", 3);
+        s.Do("right", "ok");
+        Assert.Equal(new[] { "45-26", "25-6", "5-1" }, Ranges(picker.TitlePagePanel));
+        Assert.Equal("第45集", picker.SetPagePanel.GetComponentsInChildren<OLDetailSetItem>()[0].TitleLabel.text);
+    }
+
+    [Fact]
+    public void TheSelectSetWindowListsRangesOf21InSevenColumnsAndBackReturnsToTheDetail()
+    {
+        using var s = OpenDetail(OnlineVideoTitleType.TV, 3);
+        s.Do("right", "ok", "wait 0.2");
+        OnlineVideoSelectSetWindow window = OnlineVideoManager.Instance.SelectSetWindow;
+        Assert.True(window.Selected);
+        Assert.False(OnlineVideoManager.Instance.DetailWindow.gameObject.activeSelf);
+        Assert.Equal(new[] { "1-21", "22-42", "43-45" }, Ranges(window.PagePanel));
+        string[] Cells() => window.SelectSetPanel.GetComponentsInChildren<OnlineVideoSelectSetItem>().Where(c => c.SetIndex != null).Select(c => c.TextLabel.text).ToArray();
+        Assert.Equal(Enumerable.Range(1, 21).Select(i => i.ToString()), Cells());
+        Assert.Equal(7, window.SelectSetPanel.ColumnLimit);
+        s.Do("down");
+        Assert.Equal(7, window.SelectSetPanel.FocusedItemIndex);
+
+        s.Do("up", "up", "right", "right", "ok");
+        Assert.Equal(new[] { "43", "44", "45" }, Cells());
+        s.Do("back", "wait 0.2");
+        Assert.False(window.Selected);
+        Assert.True(OnlineVideoManager.Instance.DetailWindow.Selected);
+    }
+
+    [Fact]
+    public void MenuTogglesTheLockScreenAndBackFromTheTitlesLeavesForTheLauncher()
+    {
+        using var s = Open(answers: "{\"getInstallGameInfosForUnity\": \"[]\"}");
+        LockScreenWin lockScreen = OnlineVideoManager.Instance.LockScreenWindow;
+        s.Do("menu");
+        Assert.True(lockScreen.IsShow);
+        s.Do("menu");
+        Assert.False(lockScreen.IsShow);
+        s.Do("menu", "back");
+        Assert.False(lockScreen.IsShow);
+
+        Press(s, "down");
+        s.Do("back");
+        Assert.True(Table.TitlePanel.Selected);
+        Assert.DoesNotContain("scene: launcher", s.Output.ToString());
+        s.Do("back", "wait 0.1");
+        Assert.Contains("scene: launcher", s.Output.ToString());
+    }
+
+    [Fact]
+    public void TheEmptyHistoryAndTheNetworkErrorHaveTheirTexts()
+    {
+        using var s = Open();
+        Tab(s, OnlineVideoTitleType.History);
+        s.Do(Hub + "PlayHistoryList {\"total\":0,\"data\":[]}");
+        Assert.Equal("还没有播放记录，快去观看影片吧", Message);
+        Assert.False(Table.TitlePanel.m_TitleMenu.activeSelf);
+
+        server.Dispose();
+        using var offline = Open();
+        Assert.Equal("网络异常", Message);
+        Assert.Empty(Tiles());
+    }
+
+    static OnlineVideoDetail Episodes(int total) =>
+        new OnlineVideoDetail { Id = 2105, TypeId = 2, Total = total, Name = "", Score = "0", Albums = new System.Collections.Generic.List<AlbumData>() };
+
+    [Fact]
+    public void BothEpisodePickersSplitTheEpisodesIntoRangesEitherWay()
+    {
+        using var s = Open();
+        OnlineVideoDetailWindow detail = OnlineVideoManager.Instance.DetailWindow;
+        detail.Show(2105);
+        OLDetailSetWindow embedded = detail.TVWindow.SetWindow;
+        foreach (var (total, up, down) in new[] { (1, "1-1", "1-1"), (20, "1-20", "20-1"), (22, "1-20 21-22", "22-3 2-1") })
+        {
+            detail.OnlineVideoDetailCallback(Episodes(total));
+            Assert.Equal(up, string.Join(" ", Ranges(embedded.TitlePagePanel)));
+            embedded.OrderPanel.Items[1].Select();
+            Assert.Equal(down, string.Join(" ", Ranges(embedded.TitlePagePanel)));
+        }
+
+        OnlineVideoSelectSetWindow window = OnlineVideoManager.Instance.SelectSetWindow;
+        foreach (var (total, up, down) in new[] { (2, "1-2", "2-1"), (21, "1-21", "21-1"), (42, "1-21 22-42", "42-22 21-1") })
+        {
+            OnlineVideoManager.Instance.SelectSet(Episodes(total));
+            Assert.Equal(up, string.Join(" ", Ranges(window.PagePanel)));
+            window.OrderPanel.Items[1].Select();
+            Assert.Equal(down, string.Join(" ", Ranges(window.PagePanel)));
+        }
+    }
+
+    [Fact]
+    public void HeadScrollingTheDescendingEpisodesMarksTheRangeOfTheTopEpisode()
+    {
+        using var s = Open(false);
+        const string Picker = "ViewWindows/DetailWindow/TVWindow/SetWindow/";
+        Gaze(s, "ViewWindows/TableWindow/TitlePanel/TV");
+        Gaze(s, "ViewWindows/TableWindow/PagePanel/grid/item4");
+        Gaze(s, Picker + "OrderPanel/Descend");
+        s.Do("gaze " + Picker + "PageControlPanel/SetPageNexBtn", "wait 11.1", "gaze");
+        OLDetailSetWindow picker = OnlineVideoManager.Instance.DetailWindow.TVWindow.SetWindow;
+        // Line 20 of 45 descending starts with episode index 24, in the second range (25-6).
+        Assert.Equal(20, picker.SetPageGrid.CurrentLineIndex);
+        Assert.Equal(1, picker.TitlePagePanel.SelectedItemGlobalIndex);
+    }
+
+    [Fact]
+    public void ListRepliesGoToTheListAskedForAndWaitForTheLiveRooms()
+    {
+        using var s = Open();
+        Tab(s, OnlineVideoTitleType.Movie);
+        s.Do(Hub + "PlayHistoryList " + History);
+        Assert.Equal("电影01", Tiles()[0]);
+
+        var hub = OnlineVideoAndroidInterface.Instance;
+        OnlineVideoListData got = null;
+        hub.GetOnlineVideoCallback = list => got = list;
+        hub.SetWaitLiveInfo(true);
+        hub.LoadListData("{\"total\":1,\"data\":[{\"movie_id\":7,\"movie_title\":\"a\"}]}", 0);
+        Assert.Null(got);
+        hub.LoadLiveListData("[{\"room_id\":5,\"room_name\":\"r\",\"room_horizontal_pic\":\"\",\"room_status\":1}]");
+        Assert.Equal((0, 1, 7, 5, 1), (got.Index, got.TotalNumber, got.Videos[0].Id, got.JointVideos[0].Id, got.JointVideos[0].ItemType));
+        hub.LoadListData(null, 6);
+        Assert.Equal((6, -1, null), (got.Index, got.TotalNumber, got.JointVideos));
+        hub.SetWaitLiveInfo(false);
+        hub.LoadListData("{\"total\":2,\"data\":[{\"video_id\":3,\"video_title\":\"b\",\"video_image\":\"\",\"3d_video_url\":\"\",\"normal_video_url\":\"u\"}]}", 7);
+        Assert.Equal((7, 3, 3, "u", 0), (got.Index, got.Videos[0].ItemType, got.Videos[0].Id, got.Videos[0].PlayURL, got.Videos[0].m_Is3D));
+    }
+
+    [Fact]
+    public void TheReadersTakeTheServersFieldsAndOnlyTheCatalogueReaderToleratesAMissingOne()
+    {
+        string Reply(string path) => System.Text.Encoding.UTF8.GetString(server.Answer(path));
+        var detail = new OnlineVideoDetail();
+        detail.ReadDetail(LitJson.JsonMapper.ToObject(Reply("/android/detail/2105.js")));
+        Assert.Equal((2105, 45, 1080, (byte)0, "喜剧"), (detail.Id, detail.Total, detail.MaxHdType, detail.Finish, detail.Category));
+        Assert.Equal("http://vod.example/video/2105/45_1080.mp4", detail.Albums[0].VideoDatas[44].PlayUrl);
+        var steam = new LiveSteamInfo();
+        steam.ReadJson(Reply("/android/live/503.js"));
+        Assert.Equal((503, 5), (steam.RoomId, steam.SteamStatus));
+
+        var list = new OnlineVideoListData("{\"index\":1,\"total\":1,\"cache\":\"False\",\"data\":[{\"movie_id\":9}]}");
+        Assert.Equal((9, "", 0), (list.Videos[0].Id, list.Videos[0].Name, list.Videos[0].TypeID));
+        Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => new OnlineVideo().ReadVoiceSearch(LitJson.JsonMapper.ToObject("{\"movieid\":1}")));
+        Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => new OnlineVideoDetail().ReadDetail(LitJson.JsonMapper.ToObject("{\"title\":\"x\"}")));
+    }
 }
