@@ -17,6 +17,7 @@ public static partial class SceneTable
         Player.Scenes["PanoramaVideo"] = () => PanoramaList<PanoramaVideoTableWindow>(PanoramaResourceType.PanoramaVideo, "全部", "直播", "已下载");
         Player.Scenes["PanoramaPicture"] = () => PanoramaList<PanoramaTableWindow>(PanoramaResourceType.PanoramaPicture, "全部", "已下载");
         Player.Scenes["PanoramaRoaming"] = () => PanoramaList<PanoramaTableWindow>(PanoramaResourceType.PanoramaRoam, "全部", "已下载");
+        RegisterPanoramaViewers();
     }
 
     static void PanoramaList<W>(PanoramaResourceType type, params string[] tabs) where W : PanoramaTableWindow

@@ -3,6 +3,6 @@ namespace UnityCommonLibs { }
 namespace ralrarex.onlinevideo.lib { }
 namespace ralrarex.Panorama.List.Scripts.Utility { }
 namespace OLServices { }
-namespace ralrarex.Panorama.QJ.Common { }
+namespace ralrarex.Panorama.QJ.PanoVideo.PanoProBase { }
 namespace LaunchMemuManager { }
 namespace Calrobex.Net { }

@@ -2,7 +2,7 @@
 // an iTween component on the animated object; Stop ends them all by removing those components.
 using UnityEngine;
 
-public class iTween : MonoBehaviour
+public partial class iTween : MonoBehaviour
 {
     public static void Stop(GameObject target)
     {

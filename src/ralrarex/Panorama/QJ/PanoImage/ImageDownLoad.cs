@@ -1,7 +1,7 @@
 using UnityEngine;
 using ralrarex.Panorama.QJ.Common;
 using ralrarex.Panorama.List.Scripts;
-using ralrarex.Panorama.Services.PanoramaServices;
+using ralrarex.Panorama.Services;
 using ralrarex.Panorama.List.Scripts.Data;
 
 using ralrarex.Panorama.QJ.PanoImage;
@@ -73,14 +73,12 @@ namespace ralrarex.Panorama.QJ.PanoImage
             if (json == null)
             {
                 Download(id);
-                // The string concatenation calls Download a second time, so the download request
-                // is sent twice.
-                DebugHelper.Log("---Download(id)---" + Download(id));
+                DebugHelper.Log("---Download(id)---");
             }
             else
             {
                 Download(id, json);
-                DebugHelper.Log("---Download(id,json)---" + Download(id, json));
+                DebugHelper.Log("---Download(id,json)---");
             }
         }
 

@@ -145,9 +145,8 @@ namespace ralrarex.Panorama.List.Scripts.Items
                     StatusLabel.text = NotStartedString;
                     break;
                 case PanoramaLiveStatus.Started:
-                    // Every state shows the same sprites. Only the label text differs.
-                    NotStartedSprite.SetActive(true);
-                    StartedSprite.SetActive(false);
+                    NotStartedSprite.SetActive(false);
+                    StartedSprite.SetActive(true);
                     StatusLabel.text = StartedString;
                     break;
                 case PanoramaLiveStatus.End:

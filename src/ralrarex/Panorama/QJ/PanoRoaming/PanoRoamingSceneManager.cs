@@ -1,0 +1,32 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using ralrarex.Panorama.QJ.Common;
+
+namespace ralrarex.Panorama.QJ.PanoRoaming
+{
+    /// <summary>
+    /// 漫游场景：从漫游目录加载环绕贴图(第一张图片)和背景音乐(第一个音频)
+    /// </summary>
+    public class PanoRoamingSceneManager : MonoBehaviour
+    {
+        static readonly string[] Pictures = { ".jpg", ".jpeg", ".png" };
+        static readonly string[] Sounds = { ".mp3", ".ogg", ".wav" };
+
+        void Start()
+        {
+            string[] files = Directory.GetFiles(((PanoramaWalkParameter)PanoramaJumpLogic.PanoramaParameter).LocalPath).OrderBy(f => f).ToArray();
+            Load(files, Pictures, AllTypeEnum.AssetType.TypeAroundTexture);
+            Load(files, Sounds, AllTypeEnum.AssetType.TypeAudio);
+        }
+
+        void Load(string[] files, string[] suffixes, AllTypeEnum.AssetType type)
+        {
+            string file = files.FirstOrDefault(f => suffixes.Contains(Path.GetExtension(f).ToLower()));
+            if (file != null)
+            {
+                StartCoroutine(AssetsSetting.Instance.LoadAssetsSetting("file://" + file, type));
+            }
+        }
+    }
+}
