@@ -127,6 +127,7 @@ public enum NetworkStatus
     Wifi = 4,
     // The Android side's answer when no network is connected.
     NotReachable = -1,
+    NoneOrUnknown = NotReachable, // 无网络
 }
 public enum PanoramaProductType
 {

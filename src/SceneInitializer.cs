@@ -23,6 +23,11 @@ public class SceneInitializer : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// While set (a panorama play unlocks the view), SetViewLock leaves the view as it is.
+    /// </summary>
+    public bool KeepViewLockSetting { get; set; }
+
     // The UI root's depth as the scene has it; players move it and ResetUIDepth puts it back.
     private static float _uiDepth;
 
@@ -41,6 +46,10 @@ public class SceneInitializer : MonoBehaviour
     /// </summary>
     public void SetViewLock(bool bLock, bool resetView = true)
     {
+        if (KeepViewLockSetting)
+        {
+            return;
+        }
         PlayerData.StartTracker = !bLock;
         if (resetView)
         {

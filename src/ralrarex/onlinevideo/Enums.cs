@@ -140,4 +140,5 @@ public enum TheaterModeType
     Theater = 0,//影院环境
     None,//无影院环境(环境)
     Forest,//影院环境(环境)
+    Default = Theater,
 }
