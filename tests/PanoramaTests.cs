@@ -8,7 +8,7 @@ using ralrarex.Panorama.List.Scripts.Windows;
 using Xunit;
 
 /// <summary>The panorama lists' jobs, run through the host: the Android side's replies are typed in as its messages.</summary>
-public class PanoramaTests : System.IDisposable
+public partial class PanoramaTests : System.IDisposable
 {
     const string Lists = "\"loadJsonDataForUnity\": true";
 
@@ -89,10 +89,9 @@ public class PanoramaTests : System.IDisposable
         Open(s, "PanoramaPicture");
         s.Do(List(3, 0, 12, true, Enumerable.Range(0, 12).Select(i => Item("" + i, "图" + i, 3)).ToArray()), "wait 2");
         s.Do("down", "wait 0.4", "down", "wait 0.4", "down", "wait 0.4", "right", "wait 0.4", "ok", "wait 0.2");
-        Assert.Contains("scene PanoImage: not built", s.Output.ToString());
+        Assert.Contains("scene: PanoImage", s.Output.ToString());
 
-        UnityEngine.Application.LoadLevel("PanoramaPicture");
-        s.Do("wait 2");
+        s.Do("back", "wait 2");
         string afterReturn = s.Output.ToString().Split("scene: PanoramaPicture").Last();
         Assert.DoesNotContain("loadJsonDataForUnity", afterReturn);
         Assert.Equal(12, Cells(Window.NormalTablePanel).Length);
@@ -319,6 +318,7 @@ public class PanoramaTests : System.IDisposable
         var cells = live.PagePanel.Items.Cast<PanoramaLiveTableItem>().ToArray();
         Assert.Equal(new[] { "直播3", "直播2", "直播1", "直播4", "直播5" }, cells.Select(c => c.TitleLabel.text));
         Assert.Equal(new[] { "即将开始", "正在直播", "正在回放", "已结束", "已结束" }, cells.Select(c => c.StatusLabel.text));
+        Assert.Equal(new[] { false, true, false, false, false }, cells.Select(c => c.StartedSprite.activeSelf));
         Assert.Equal("2026/05/01 13:00", cells[0].DateLabel.text);
         Assert.Equal("1/1", live.PageLabel.text);
 

@@ -2,10 +2,12 @@
 // MoveTo, which moves the object on the simulated clock, and the video player's file name and state.
 using System;
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 public partial class iTween
 {
+    Hashtable args;
     Vector3 from, to;
     float delay, time = 1, elapsed;
     bool local, started;
@@ -17,10 +19,19 @@ public partial class iTween
         return hash;
     }
 
-    /// <summary>Moves to the given x, y, z (world, or local with "islocal") over "time" seconds after "delay"; the easing is not modelled.</summary>
+    /// <summary>
+    /// Moves to the given x, y, z (world, or local with "islocal") over "time" seconds after "delay"; the easing is not
+    /// modelled. As iTween does for calls made every frame, the same move again leaves the running one, another replaces it.
+    /// </summary>
     public static void MoveTo(GameObject target, Hashtable args)
     {
+        foreach (iTween running in target.GetComponents<iTween>())
+        {
+            if (running.args.Count == args.Count && args.Keys.Cast<object>().All(k => Equals(running.args[k], args[k]))) return;
+            Destroy(running);
+        }
         iTween tween = target.AddComponent<iTween>();
+        tween.args = args;
         tween.local = args.ContainsKey("islocal") && (bool)args["islocal"];
         Vector3 p = tween.Position;
         tween.to = new Vector3(Get(args, "x", p.x), Get(args, "y", p.y), Get(args, "z", p.z));

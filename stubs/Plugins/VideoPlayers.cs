@@ -50,7 +50,7 @@ class StandInMovie
     }
 }
 
-public class MediaPlayerCtrl : MonoBehaviour
+public partial class MediaPlayerCtrl : MonoBehaviour
 {
     public GameObject m_TargetMaterial;
     public GameObject m_TargetMaterial_right;

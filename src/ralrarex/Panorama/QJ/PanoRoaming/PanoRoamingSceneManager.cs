@@ -15,7 +15,8 @@ namespace ralrarex.Panorama.QJ.PanoRoaming
 
         void Start()
         {
-            string[] files = Directory.GetFiles(((PanoramaWalkParameter)PanoramaJumpLogic.PanoramaParameter).LocalPath).OrderBy(f => f).ToArray();
+            string folder = ((PanoramaWalkParameter)PanoramaJumpLogic.PanoramaParameter).LocalPath;
+            string[] files = Directory.Exists(folder) ? Directory.GetFiles(folder).OrderBy(f => f).ToArray() : new string[0];
             Load(files, Pictures, AllTypeEnum.AssetType.TypeAroundTexture);
             Load(files, Sounds, AllTypeEnum.AssetType.TypeAudio);
         }

@@ -116,6 +116,12 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                 m_CurrentProductType = m_CurrentProductCtrl.GetProductType;
             }
 
+            // A type with no controller has already gone back.
+            if (m_CurrentProductCtrl == null)
+            {
+                return;
+            }
+
             m_CurrentProductCtrl.Init(this, m_VideoPlayerController, m_PanoParameter);
 
             InitMethod_WaitForRefactor();
@@ -267,7 +273,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                 case PanoramaProductType.Live3DVideo_180:
                     m_CurrentProductCtrl = new Live2DVideoCtrl();
                     break;
-                case PanoramaProductType.None:
+                default:
                     SceneCtrl.CreateInstance().Back();
                     return;
             }
@@ -443,8 +449,8 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
             m_IsLoadStage = true;
             ShowNetworkErrorPanel(false);
 
-            // InitTip runs again after every resolution switch, and each run adds this handler
-            // once more. The connection handler can therefore fire several times per event.
+            // InitTip runs again after every resolution switch, so the handler is taken off before it is added.
+            PTInputManager.Instance.TelvafenStatusChanged -= OnTelvafenCnn;
             PTInputManager.Instance.TelvafenStatusChanged += OnTelvafenCnn;
 
             TipsController.Instance.ChangeTips(true, m_CurrentProductType == PanoramaProductType.Live2DVideo ? "正在连接直播源" : "正在载入视频", float.PositiveInfinity);
@@ -1035,7 +1041,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                 return;
             }
 
-            if (!m_CurResolutionInstans.transform.FindChild("Pl_Resolution/Popup/List").gameObject.gameObject.activeSelf)
+            if (m_CurResolutionInstans == null || !m_CurResolutionInstans.transform.FindChild("Pl_Resolution/Popup/List").gameObject.gameObject.activeSelf)
             {
                 return;
             }
@@ -1077,7 +1083,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                 return;
             }
 
-            if (!m_CurResolutionInstans.transform.FindChild("Pl_Resolution/Popup/List").gameObject.gameObject.activeSelf)
+            if (m_CurResolutionInstans == null || !m_CurResolutionInstans.transform.FindChild("Pl_Resolution/Popup/List").gameObject.gameObject.activeSelf)
             {
                 return;
             }
@@ -1140,7 +1146,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                 return;
             }
 
-            if (!isOnLeft)
+            if (!isOnLeft || m_CurResolutionInstans == null)
             {
                 return;
             }
@@ -1149,7 +1155,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
             curHightLight = 0;
             SetCurHighit();
             // Pressing right moves focus to the panel's back button and collapses the quality
-            // list. This requires the popup to exist.
+            // list.
             m_CurResolutionInstans.transform.FindChild("Pl_Resolution/Btn_Back/Sp_Highlight").transform.GetComponent<UISprite>().enabled = true;
             m_CurResolutionInstans.transform.FindChild("Pl_Resolution/Popup/List").gameObject.SetActive(false);
         }
