@@ -61,7 +61,7 @@ namespace ralrarex.Panorama.QJ.Common
         /// </summary>
         public void GarbageCollection()
         {
-            if (Mathf.Abs(Time.time - _lastCollect) < CollectInterval)
+            if (Time.time - _lastCollect < CollectInterval)
             {
                 return;
             }
