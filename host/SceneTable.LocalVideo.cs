@@ -45,6 +45,7 @@ public static partial class SceneTable
                         });
                     });
                 });
+                lv._FlyScreen = FlyScreenWin(lv, prefabs);
                 lv._VideoPlayer = Add<LocalVideoPlayer>("LocalVideoPlayer", lv, FlatPlayer(prefabs));
                 lv._PanoPlayer = Add<LocalPanoVideoPlayer>("LocalPanoVideoPlayer", lv, PanoPlayer);
             });

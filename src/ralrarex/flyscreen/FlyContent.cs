@@ -115,7 +115,7 @@ namespace ralrarex.flyscreen {
             OnEmptyWin();
         }
 
-        void Destroy() {
+        void OnDestroy() {
             if (flyScreenContentSubject != null) {
                 flyScreenContentSubject.Deatch();
             }

@@ -59,7 +59,7 @@ namespace ralrarex.flyscreen {
             } else {
                 ReportLogAndroidInterface.Instance.ReportLogRequest(ReportLogAndroidInterface.ReportType.ClickReport, "pagetype", "D_flyvideo", "clicktype", "play", "title", data.name);
                 DeSelect();
-                ralrarex.localvideo.LocalVideoJumpLogic.VideoPlayType = VideoPlayType.FlyScreen;
+                LocalVideoJumpLogic.VideoPlayType = VideoPlayType.FlyScreen;
                 ralrarex.localvideo.LocalVideo.Instance.WinType = ralrarex.localvideo.LocalVideo.WINDOW_TYPE.video_player;
                 ralrarex.localvideo.LocalVideoPlayer.Instance.StartFlyPlay(data.path, data.name);
             }

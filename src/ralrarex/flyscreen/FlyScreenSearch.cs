@@ -63,7 +63,7 @@ namespace ralrarex.flyscreen {
             }
         }
 
-        void Destroy() {
+        void OnDestroy() {
             if (flyDeviceSubject != null) {
                 flyDeviceSubject.Deatch();
             }
