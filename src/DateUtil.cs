@@ -14,4 +14,12 @@ public static class DateUtil
     {
         return _anchor + (long)(Time.realtimeSinceStartup * 1000);
     }
+
+    /// <summary>
+    /// Seconds since 1970.
+    /// </summary>
+    public static int NowSec
+    {
+        get { return (int)(getTimeStamp() / 1000); }
+    }
 }
