@@ -172,9 +172,9 @@ public class DYAndroidInterface : MonoBehaviour
 
         DYDownloadData dyDownloadData = new DYDownloadData (json);
 
-        if (null != OnDownloadingCallBack) 
+        if (null != OnDownloadedCallBack) 
         {
-            OnDownloadingCallBack.Invoke (dyDownloadData);
+            OnDownloadedCallBack.Invoke (dyDownloadData);
         }
     }
 }

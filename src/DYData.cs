@@ -7,10 +7,10 @@ public class DYData
 { 
     public int TotalNumber;
     public int Index;
-    public List<DYItemData> dyItemsDataList; // 列表数据
+    public List<DYItemData> dyItemsDataList = new List<DYItemData>(); // 列表数据
 
     /// <summary>
-    /// If "status" or "data" is missing, the list stays null and TotalNumber stays 0. The checks
+    /// If "status" or "data" is missing, the list stays empty and TotalNumber stays 0. The checks
     /// search the raw text, so these words anywhere in the JSON pass them.
     /// </summary>
     public DYData(string json)
@@ -33,11 +33,6 @@ public class DYData
 
         TotalNumber = dataItems.Count;
 
-        if (TotalNumber > 0)
-        {
-            // The list is created only when items exist, so an empty result leaves it null.
-            dyItemsDataList = new List<DYItemData>();
-        }
         for (int i = 0; i < TotalNumber; i++)
         {
             DYItemData dyData = new DYItemData(dataItems[i]);

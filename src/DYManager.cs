@@ -83,9 +83,10 @@ public class DYManager : WindowManagerBase
         dyLocalVideoDetailWin.gameObject.SetActive (false);
 
 
-        // Only progress updates are routed here. Every window reacts to them through
+        // Progress and completion updates are both routed here. Every window reacts to them through
         // A2U_ReturnDownloadingCallback.
         DYAndroidInterface.GetIns ().OnDownloadingCallBack = A2U_ReturnDownloadingCallback;
+        DYAndroidInterface.GetIns ().OnDownloadedCallBack = A2U_ReturnDownloadingCallback;
 
 
         // Without a Bluetooth controller, head control is forced on as the only input.
@@ -363,6 +364,7 @@ public class DYManager : WindowManagerBase
         };
         Action<string> errorCallBack = (string s) => {
             NDebug.v ("DYManager.A2U_ReturnDetailDataCallback", "收到评分失败" + s);
+            ShowBusyFlag (false);
             data.res_grade = 0;
             data.res_gradeNum = 0;
             switch (resType) 

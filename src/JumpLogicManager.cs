@@ -20,13 +20,17 @@ public class JumpLogicManager : MonoBehaviour
     }
 
     /// <summary>
-    /// A panorama launch carries "Type", a local video launch "localfrom" or the file's "Path".
+    /// A panorama launch carries "Type", a subscription launch "video_type", a local video launch "localfrom" or the file's "Path".
     /// </summary>
     static JumpLogicBase GetJumpLogic()
     {
         if (!string.IsNullOrEmpty(JumpLogicBase.GetIntentData("Type")))
         {
             return new PanoramaJumpLogic();
+        }
+        if (!string.IsNullOrEmpty(JumpLogicBase.GetIntentData("video_type")))
+        {
+            return new SubscriptionJumpLogic();
         }
         if (!string.IsNullOrEmpty(JumpLogicBase.GetIntentData("localfrom")) || !string.IsNullOrEmpty(JumpLogicBase.GetIntentData("Path")))
         {

@@ -230,6 +230,13 @@ public class LauncherTests
         pano.Do("wait 0.1");
         Assert.Contains("scene: PanoImage", pano.Output.ToString());
 
+        using var subscription = new Session("{\"getIntentData\": {\"video_type\": \"1\", \"name\": \"a.mp4\", \"Path\": \"/sdcard/a.mp4\"}}").Start();
+        subscription.Do("wait 0.1");
+        Assert.Contains("scene: Subscription", subscription.Output.ToString());
+        Assert.DoesNotContain("scene: local_video", subscription.Output.ToString());
+        Assert.True(DYManager.BeLaunchVideo);
+        DYManager.BeLaunchVideo = false;
+
         using var none = new Session("{}").Start();
         none.Do("wait 0.1");
         Assert.DoesNotContain("scene: local_video", none.Output.ToString());
