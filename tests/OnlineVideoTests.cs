@@ -9,7 +9,7 @@ using Xunit;
 public class OnlineVideoTests : IDisposable
 {
     const string Hub = "send OnlineVideoAndroidInterface ";
-    readonly CatalogueServer server = new CatalogueServer(Path.Combine(AppContext.BaseDirectory, "data"));
+    readonly CatalogueServer server = new CatalogueServer(Path.Combine(AppContext.BaseDirectory, "OnlineVideoData"));
 
     public OnlineVideoTests() => Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "http://vod.example=" + server.Url);
 
