@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using System.Reflection;
 using ralrarex.onlinevideo;
@@ -32,9 +31,8 @@ public static partial class SceneTable
             var players = new GameObject("PlayerWindows");
             players.SetActive(false);
 
-            OnlineVideoTableWindow table = null;
             OnlineVideoSearchWindow search = null;
-            table = Player.Add<OnlineVideoTableWindow>("TableWindow", view.transform, t =>
+            var table = Player.Add<OnlineVideoTableWindow>("TableWindow", view.transform, t =>
             {
                 t.TitleMenuPanel = Player.Add<HorizontalPanel>("TitleMenuPanel", t.transform);
                 var filter = Title(t.TitleMenuPanel, OnlineVideoTitleType.Filter, 0, "筛选");

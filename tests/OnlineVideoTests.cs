@@ -202,6 +202,10 @@ public class OnlineVideoTests : IDisposable
         Assert.False(filter.Selected);
         Assert.True(Table.Selected);
         Assert.Contains("java: reportLog(Click, [pagetype, D_list_select])", s.Output.ToString());
+
+        // The title menu's 筛选 opens it too.
+        s.Do("up", "down", "ok");
+        Assert.True(filter.Selected);
     }
 
     [Fact]
