@@ -29,4 +29,9 @@ public abstract class IMediaController : MonoBehaviour
     public abstract void SetOnSeekComplateCallBack(Action onSeekEnd);
     public abstract void setSubTitleIndex(int index);
     public abstract int GetDecodeType();
+
+    /// <summary>
+    /// 3D片源的画面按单眼缩放(在线播放器按片源设置，此处的播放器替身不绘制画面)
+    /// </summary>
+    public bool Scale3DTexture { get; set; }
 }

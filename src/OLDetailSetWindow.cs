@@ -23,7 +23,7 @@ public class OLDetailSetWindow : ralrarex.onlinevideo.Operate2UIWindow {
     private OnlineVideoSelectSetOrder? _order;
 
     private OnlineVideoSelectSetPageItemData _pageData;
-    public ralrarex.onlinevideo.HorizontalPanel PageControlPanel;
+    public HorizontalPanel PageControlPanel;
 
     public GameObject TitlePvrBtn;
     public GameObject TitleNexBtn;
@@ -306,9 +306,11 @@ public class OLDetailSetWindow : ralrarex.onlinevideo.Operate2UIWindow {
     private void OnOrderPanelItemSelected(OperatableItem operatableItem)
     {
         var orderItem = (OnlineVideoSelectSetOrderItem) operatableItem;
+        // This window's own Back only passes the key on (it returns false), so the Back item leaves
+        // the detail as the Back key does.
         if (orderItem.Order == OnlineVideoSelectSetOrder.Back)
         {
-            OnBackButtonClick();
+            OnlineVideoManager.Instance.OnBackToolItemClick();
             return;
         }
 
@@ -427,13 +429,13 @@ public class OLDetailSetWindow : ralrarex.onlinevideo.Operate2UIWindow {
         // Shows the last-page tip when the top line reaches the final page.
         if (SetPageGrid.CurrentLineIndex == SetPageGrid.TotalItemCount - SetPageGrid.PageShowNum)
         {
-            UITipBar.Instance.ShowTip("已经是最后一页啦~", 2L, null);
+            UITipBar.Instance.ShowTip("已经是最后一页啦~", 2L);
         }
         if (SetPageScolling && PlayerData.HeadControl)
         {
             // During head scrolling the visible line is mapped back to an episode index so the
             // matching range gets highlighted.
-            UpdateTitleFocus(_order==OnlineVideoSelectSetOrder.Ascend ? SetPageGrid.CurrentLineIndex : SetPageGrid.TotalLineNum - SetPageGrid.CurrentLineIndex);
+            UpdateTitleFocus(_order==OnlineVideoSelectSetOrder.Ascend ? SetPageGrid.CurrentLineIndex : SetPageGrid.TotalLineNum - 1 - SetPageGrid.CurrentLineIndex);
         }
     }
 
