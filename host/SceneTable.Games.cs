@@ -19,8 +19,8 @@ public static partial class SceneTable
             Player.AddRoot<UITipBar>("UITipBar");
             Player.AddRoot<GameRequestInterface>("GameRequestInterface");
             GameObject cell = Prefab<GameTableItem>();
-            // The tabs are awake before the list window lays them out in its Awake (Unity sets no order among a
-            // scene's objects; the scene's puts them first).
+            // The tabs wake before the list window, whose Awake lays them out (Unity sets no order of Awake among
+            // a scene's objects; this scene's must wake them first).
             GameTitlePanel tabs = Player.Add<GameTitlePanel>("TitlePanel", null, t =>
             {
                 t.title_MyGame = Add<GameTitleItem>("title_MyGame", t).gameObject;
@@ -33,10 +33,10 @@ public static partial class SceneTable
                 {
                     tabs.transform.SetParent(w.transform, false);
                     w.TitlePanel = tabs;
-                    w.MyGameTablePanel = Add<GameTablePanelBase>("MyGameTablePanel", w, p => Table(p, cell));
-                    w.SuggestedTablePanel = Add<GameTablePanelBase>("SuggestedTablePanel", w, p => Table(p, cell));
+                    w.MyGameTablePanel = Add<GameTablePanelBase>("MyGameTablePanel", w, p => GameTable(p, cell));
+                    w.SuggestedTablePanel = Add<GameTablePanelBase>("SuggestedTablePanel", w, p => GameTable(p, cell));
                 });
-                m.DetailWindow = Add<GameDetailWindow>("DetailWindow", m, Detail);
+                m.DetailWindow = Add<GameDetailWindow>("DetailWindow", m, GameDetail);
                 m.PreviewWindow = Add<DetailPreview>("PreviewWindow", m, p =>
                 {
                     p.PreviewPanelBj = Add<HorizontalPanel>("PreviewPanelBj", p, bj =>
@@ -54,7 +54,7 @@ public static partial class SceneTable
     }
 
     /// <summary>A table's cells (the prefab the grid copies), its page buttons and its layout: two lines of four to a page.</summary>
-    static void Table(GameTablePanelBase table, GameObject cell)
+    static void GameTable(GameTablePanelBase table, GameObject cell)
     {
         table.PagePanel = Add<PageControllerPanel>("PagePanel", table, p =>
         {
@@ -72,7 +72,7 @@ public static partial class SceneTable
     /// The detail's button row (one of start, refresh, download, install shows), the four screenshots (each holding
     /// its button; item.Id is the picture's index), the stars, and the hidden download message (0 closes, 1 goes on).
     /// </summary>
-    static void Detail(GameDetailWindow d)
+    static void GameDetail(GameDetailWindow d)
     {
         d.Panel_Btns = Add<HorizontalPanel>("Panel_Btns", d, b =>
         {

@@ -61,10 +61,10 @@ public sealed class GameServer : IDisposable
 
     public void Dispose() => listener.Close();
 
-    /// <summary>dotnet run --project stubs/Server/Games -- [port] [data folder]; Enter stops it.</summary>
+    /// <summary>dotnet run --project stubs/Server/Games [-- data-folder [port]]; Enter stops it.</summary>
     public static void Main(string[] args)
     {
-        using var server = new GameServer(args.Length > 1 ? args[1] : null, args.Length > 0 ? int.Parse(args[0]) : 8091);
+        using var server = new GameServer(args.Length > 0 ? args[0] : null, args.Length > 1 ? int.Parse(args[1]) : 8091);
         Console.WriteLine("game CMS stand-in: " + server.Url + " serving " + server.dataDir);
         Console.WriteLine("UNITY_HOST_MAP=" + server.HostMap);
         Console.ReadLine();
