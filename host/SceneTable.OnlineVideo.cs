@@ -6,7 +6,7 @@ using UnityEngine.Host;
 
 public static partial class SceneTable
 {
-    /// <summary>The online video scene (the launcher's 在线影院 tile): the catalogue, filter, voice search, detail and episode pickers.</summary>
+    /// <summary>The online video scene (the launcher's 在线影院 tile): the catalogue, filter, voice search, detail and episode pickers, and the players.</summary>
     static partial void RegisterOnlineVideo()
     {
         Player.Scenes["OnlineVideo"] = () =>
@@ -16,7 +16,7 @@ public static partial class SceneTable
             Player.AddRoot<TipsPanel>("TipsPanel");
             Player.AddRoot<OnlineVideoAndroidInterface>("OnlineVideoAndroidInterface");
             Player.AddRoot<OLRequestInterface>("OLRequestInterface");
-            Player.AddRoot<OnlineVideoUIVideoPlayerManager>("OnlineVideoUIVideoPlayerManager");
+            Player.AddRoot<AdjustmentView>("AdjustmentView");
 
             // Prefabs: active objects under a hidden holder, so only their copies wake.
             var prefabs = new GameObject("Prefabs");
@@ -183,8 +183,7 @@ public static partial class SceneTable
             });
             selectSet.gameObject.SetActive(false);
 
-            var settings = Player.Add<OnlineVideoPlayerSettingsWindow>("PlayerSettingsWindow", players.transform);
-            var player = Player.Add<OnlineVideoPlayerWindow>("PlayerManager", players.transform, p => p.SettingsWindow = settings);
+            var (player, settings) = OnlinePlayers(players.transform);
 
             Player.Add<OnlineVideoManager>("OnlineVideoManager", null, m =>
             {

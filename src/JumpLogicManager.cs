@@ -20,7 +20,8 @@ public class JumpLogicManager : MonoBehaviour
     }
 
     /// <summary>
-    /// A panorama launch carries "Type", a subscription launch "video_type", a local video launch "localfrom" or the file's "Path".
+    /// A panorama launch carries "Type", a subscription launch "video_type", a local video launch "localfrom" or the file's "Path",
+    /// an online video launch "ov_play_mode".
     /// </summary>
     static JumpLogicBase GetJumpLogic()
     {
@@ -35,6 +36,10 @@ public class JumpLogicManager : MonoBehaviour
         if (!string.IsNullOrEmpty(JumpLogicBase.GetIntentData("localfrom")) || !string.IsNullOrEmpty(JumpLogicBase.GetIntentData("Path")))
         {
             return new LocalVideoJumpLogic();
+        }
+        if (!string.IsNullOrEmpty(JumpLogicBase.GetIntentData("ov_play_mode")))
+        {
+            return new OnlineVideoJumpLogic();
         }
         return null;
     }

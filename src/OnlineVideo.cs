@@ -218,6 +218,8 @@ public class OnlineVideo
     public OnlineVideoDetail ParseVideoDetail()
     {
         OnlineVideoDetail detail = new OnlineVideoDetail();
+        detail.Id = Id;
+        detail.PlayUrl = PlayURL;
         detail.Total = 1;
         detail.Name = Name;
         detail.Is3D = (byte)m_Is3D;
@@ -610,6 +612,7 @@ public class OnlineVideoDetail
             Is3D = 0;
         }
 
+        PlayUrl = strURL;
         Albums = new List<AlbumData>();
         AlbumData album = new AlbumData();
         const int setCount = 1;

@@ -194,7 +194,7 @@ public class OnlineVideoManager : WindowManagerBase
         base.OnTelvafenInputConnectionChanged(connected);
         // Keeps the player window informed of controller changes while an overlay such as the
         // settings window holds input.
-        if (PlayerWindows.activeSelf && CurrentWindow != PlayerManager)
+        if (PlayerWindows.activeSelf && CurrentWindow != PlayerManager.PlayerWindow)
         {
             PlayerManager.PlayerWindow.OnTelvafenInputConnectionChanged(connected);
         }

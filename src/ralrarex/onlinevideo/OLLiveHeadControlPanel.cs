@@ -34,7 +34,7 @@ namespace ralrarex.onlinevideo
 			UpdateMuteButton();
 		}
 
-		public void HideAllGuide()
+		public override void HideAllGuide()
 		{
 			m_GuideObject.SetActive(false);
 		}

@@ -893,9 +893,8 @@ namespace ralrarex.onlinevideo
             {
                 _history.LastPlayProgress = PlayerWindow.GetCurrentPosition();
             }
-            // An index equal to VideoDatas.Count passes this check, but the inner range check then
-            // leaves PlayUrl unchanged for it.
-            if (_currentSet.Value < 0 || _currentSet.Value > playedAlbum.VideoDatas.Count)
+            // An index outside the album is saved as set 0.
+            if (_currentSet.Value < 0 || _currentSet.Value >= playedAlbum.VideoDatas.Count)
             {
                 _history.LastSetIndex = 0;
             }
