@@ -101,6 +101,7 @@ public class OnlineVideoPlayerTests : IDisposable
         string url = Episode(1101, 1, "720", 5400000);
         using var s = Play(1, History(1101, 0, 600000));
         Assert.True(Window.TelvafenControlPanel.gameObject.activeSelf);
+        Assert.NotNull(GameObject.Find("MojingMain/CameraObj/VR Camera Left"));
         Assert.Equal(("电影01", "高清", "0:10:00", "1:30:00"), (Info.NameLabel.text, Info.QualityLabel.text, Info.CurrentTimeLabel.text, Info.TotalTimeLabel.text));
         s.Do("ok", "wait 2");
         Assert.True(Info.PauseTip.activeSelf);
@@ -157,10 +158,14 @@ public class OnlineVideoPlayerTests : IDisposable
         s.Do("down", "ok", "wait 0.5");
         Assert.True(Window.LiveMode && Window.LiveTelvafenControlPanel.gameObject.activeSelf && Playing);
         Assert.Equal("直播间1", Info.TitleTips.text);
+        s.Do("wait 3", "menu", "down", "ok", "wait 0.3");
+        Assert.True(Settings.RefreshButton.Focused);
+        Assert.InRange(Media.GetSeekPosition(), 0, 1000);
+        s.Do("back");
         Serve("live.json", "\"room_status\":1,\"online_count\":1,", "\"room_status\":3,\"online_count\":1,");
-        s.Do("wait 19");
+        s.Do("wait 13");
         Assert.Null(Message);
-        s.Do("wait 2");
+        s.Do("wait 4");
         Assert.Equal("获取资源失败，请退出后再试", Message);
         s.Do("ok", "wait 0.5");
         Assert.True(OnlineVideoManager.Instance.ViewWindows.activeSelf);
