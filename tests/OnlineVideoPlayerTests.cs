@@ -34,7 +34,7 @@ public class OnlineVideoPlayerTests : IDisposable
         server.Dispose();
         Environment.SetEnvironmentVariable("UNITY_HOST_MAP", null);
         Directory.Delete(dir, true);
-        PlayerData.HeadControl = true;
+        (PlayerData.HeadControl, PlayerData.TrackRotation) = (true, false);
         OLPlayerData.TheaterMode = OLTheaterModeType.Theater;
         OLPlayerData.PlayerMovieDirectly = false;
     }
@@ -103,10 +103,12 @@ public class OnlineVideoPlayerTests : IDisposable
         Assert.True(Window.TelvafenControlPanel.gameObject.activeSelf);
         Assert.NotNull(GameObject.Find("MojingMain/CameraObj/VR Camera Left"));
         Assert.Equal(("电影01", "高清", "0:10:00", "1:30:00"), (Info.NameLabel.text, Info.QualityLabel.text, Info.CurrentTimeLabel.text, Info.TotalTimeLabel.text));
-        s.Do("ok", "wait 2");
-        Assert.True(Info.PauseTip.activeSelf);
+        s.Do("ok");
         int paused = Media.GetSeekPosition();
-        s.Do("ok", "wait 2", "up", "down", "down");
+        s.Do("wait 2");
+        Assert.True(Info.PauseTip.activeSelf);
+        Assert.Equal(paused, Media.GetSeekPosition());
+        s.Do("ok", "wait 2", "up", "down");
         Assert.False(Info.PauseTip.activeSelf);
         Assert.True(Media.GetSeekPosition() > paused + 1900);
         Assert.Contains("java: setVolume(8)\n", s.Output.ToString());
@@ -200,7 +202,7 @@ public class OnlineVideoPlayerTests : IDisposable
     }
 
     [Fact]
-    public void TheGazeToolbarChangesEpisodesPausesSetsTheVolumeAndLocksTheView()
+    public void TheGazeToolbarChangesEpisodesPausesSeeksSetsTheVolumeAndLocksTheView()
     {
         Episode(2101, 1, "720", 600000);
         Episode(2101, 2, "720", 600000);
@@ -219,6 +221,8 @@ public class OnlineVideoPlayerTests : IDisposable
         Assert.Equal("剧集01  第1集", Info.NameLabel.text);
         Gaze(s, Bar + "Pause");
         Assert.Equal((OLVideoPlayStatus.Paused, "btn_play"), (OnlineVideoPlayerWindow.Status, panel.PauseButtonSprite.spriteName));
+        Gaze(s, Bar + "ProgressBar");
+        Assert.InRange(Media.GetSeekPosition(), 300000, 301000);
         Gaze(s, Bar + "AddVolume");
         Assert.Contains("java: setVolume(8)", s.Output.ToString());
         Gaze(s, Bar + "Mute");
