@@ -24,17 +24,14 @@ public static class PlayerData
     public static bool ScreenFlipped { get; set; }
 
     /// <summary>
-    /// Turns head rotation tracking on or off on every VR head in the scene.
+    /// Starts or stops the head tracker.
     /// </summary>
     public static bool StartTracker
     {
         set
         {
             TrackRotation = value;
-            foreach (MojingVRHead head in Object.FindObjectsOfType<MojingVRHead>())
-            {
-                head.trackRotation = value;
-            }
+            Mojing.SDK.Tracking = value;
         }
     }
 

@@ -42,7 +42,7 @@ public class SceneInitializer : MonoBehaviour
     }
 
     /// <summary>
-    /// A locked view stops head tracking. resetView also turns the heads back to face forward.
+    /// A locked view no longer turns with the head (the tracker itself keeps running). resetView also turns the heads back to face forward.
     /// </summary>
     public void SetViewLock(bool bLock, bool resetView = true)
     {
@@ -50,13 +50,16 @@ public class SceneInitializer : MonoBehaviour
         {
             return;
         }
-        PlayerData.StartTracker = !bLock;
-        if (resetView)
+        foreach (MojingVRHead head in FindObjectsOfType<MojingVRHead>())
         {
-            foreach (MojingVRHead head in FindObjectsOfType<MojingVRHead>())
+            head.trackRotation = !bLock;
+            if (resetView)
             {
                 head.transform.localRotation = Quaternion.identity;
             }
+        }
+        if (resetView)
+        {
             if (ResetViewCallback != null)
             {
                 ResetViewCallback();

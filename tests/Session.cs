@@ -21,6 +21,8 @@ public sealed class Session : IDisposable
         Environment.SetEnvironmentVariable("UNITY_SCREEN", screen);
         Player.Out = Output;
         PTInputManager.isConnectBlueTooth = false;
+        Mojing.SDK.Tracking = true; // a fresh device: the tracker runs, the head looks ahead
+        Mojing.SDK.headPose.Orientation = UnityEngine.Quaternion.identity;
     }
 
     public string PrefsFile => Path.Combine(dir, "prefs.json");

@@ -76,15 +76,15 @@ public class StartPageTests
     public void TheRemoteSwitchesHeadControl()
     {
         using var s = new Session(Calibrated);
-        s.Start().Do("wait 0.2", "remote on");
-        MojingVRHead head = Object.FindObjectOfType<MojingVRHead>();
+        s.Start().Do("wait 0.2", "remote on", "head 0 30 0");
+        Transform head = Object.FindObjectOfType<MojingVRHead>().transform;
         Assert.False(PlayerData.HeadControl);
         Assert.False(CenterCross.Instance.gameObject.activeSelf);
-        Assert.False(head.trackRotation);
-        s.Do("remote off");
+        Assert.Equal(0f, head.localEulerAngles.y, 1);
+        s.Do("remote off", "head 0 30 0");
         Assert.True(PlayerData.HeadControl);
         Assert.True(CenterCross.Instance.gameObject.activeSelf);
-        Assert.True(head.trackRotation);
+        Assert.Equal(30f, head.localEulerAngles.y, 1);
         Assert.Equal("瞄准此处进入", Text(StartPage.Instance.mEnterLable));
     }
 

@@ -1,6 +1,6 @@
 // Stand-in for the Mojing VR head-tracking SDK (a stand-in, not the SDK's code). The head pose is a device
 // reading: the host sets Mojing.SDK.headPose.Orientation (its `gaze`/`head` commands), and a MojingVRHead
-// turns its transform to it each frame while trackRotation is on.
+// turns its transform to it each frame while the tracker runs and its trackRotation is on.
 using UnityEngine;
 
 public class Mojing
@@ -8,6 +8,8 @@ public class Mojing
     public static readonly Mojing SDK = new Mojing();
 
     public readonly HeadPose headPose = new HeadPose();
+    /// <summary>Whether the head tracker runs.</summary>
+    public bool Tracking = true;
 
     public class HeadPose
     {
@@ -24,7 +26,7 @@ public class MojingVRHead : AlroliaVRHead
 
     void Update()
     {
-        if (trackRotation) transform.localRotation = Mojing.SDK.headPose.Orientation;
+        if (trackRotation && Mojing.SDK.Tracking) transform.localRotation = Mojing.SDK.headPose.Orientation;
     }
 }
 
