@@ -34,7 +34,7 @@ public class SubscriptionTests : IDisposable
 
     static Session New(string answers, string backEnd = null)
     {
-        Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "http://album-test.example=" + (backEnd ?? Server.Address) + ",http://img.album.example=" + Server.Address + "/img");
+        Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "http://album-test.example=" + (backEnd ?? Server.Url) + ",http://img.album.example=" + Server.Url + "/img");
         return new Session(answers);
     }
 

@@ -8,16 +8,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 
-public sealed class GameServer : IDisposable
+public sealed class GameServer : LoopbackServer
 {
-    readonly HttpListener listener = new HttpListener();
     readonly string dataDir;
-
-    /// <summary>The address UNITY_HOST_MAP points the CMS hosts at.</summary>
-    public string Url { get; }
 
     /// <summary>The paths asked for, in order.</summary>
     public List<string> Requests { get; } = new List<string>();
@@ -26,40 +21,22 @@ public sealed class GameServer : IDisposable
     public GameServer(string dataDir = null, int port = 0)
     {
         this.dataDir = Path.GetFullPath(dataDir ?? Path.Combine(AppContext.BaseDirectory, "GameData"));
-        if (port == 0)
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-        }
-        Url = "http://127.0.0.1:" + port;
-        listener.Prefixes.Add(Url + "/");
-        listener.Start();
-        Task.Run(Serve);
+        Start(port);
     }
 
     /// <summary>The UNITY_HOST_MAP value for this server: the public CMS and the LAN test server.</summary>
     public string HostMap => "http://game-cms.example=" + Url + ",http://192.168.12.58:3333=" + Url;
 
-    async Task Serve()
+    protected override async Task Handle(HttpListenerContext context)
     {
-        while (listener.IsListening)
-        {
-            HttpListenerContext context;
-            try { context = await listener.GetContextAsync(); }
-            catch (Exception) { return; }
-            string path = Uri.UnescapeDataString(context.Request.Url.AbsolutePath);
-            lock (Requests) Requests.Add(path);
-            string file = Path.GetFullPath(Path.Combine(dataDir, path.TrimStart('/')));
-            bool found = file.StartsWith(dataDir + Path.DirectorySeparatorChar) && File.Exists(file);
-            context.Response.StatusCode = found ? 200 : 404;
-            if (found) await context.Response.OutputStream.WriteAsync(File.ReadAllBytes(file));
-            context.Response.Close();
-        }
+        string path = Uri.UnescapeDataString(context.Request.Url.AbsolutePath);
+        lock (Requests) Requests.Add(path);
+        string file = Path.GetFullPath(Path.Combine(dataDir, path.TrimStart('/')));
+        bool found = file.StartsWith(dataDir + Path.DirectorySeparatorChar) && File.Exists(file);
+        context.Response.StatusCode = found ? 200 : 404;
+        if (found) await context.Response.OutputStream.WriteAsync(File.ReadAllBytes(file));
+        context.Response.Close();
     }
-
-    public void Dispose() => listener.Close();
 
     /// <summary>dotnet run --project stubs/Server/Games [-- data-folder [port]]; Enter stops it.</summary>
     public static void Main(string[] args)

@@ -10,51 +10,30 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 
-public sealed class CatalogueServer : IDisposable
+public sealed class CatalogueServer : LoopbackServer
 {
     public const int PageSize = 20;
     static readonly JsonSerializerOptions Options = new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
-    readonly HttpListener listener = new HttpListener();
     readonly string dataDir;
-
-    /// <summary>The address UNITY_HOST_MAP points the client's catalogue host at.</summary>
-    public string Url { get; }
 
     /// <summary>Serves dataDir on the port (0: a free one) until disposed.</summary>
     public CatalogueServer(string dataDir, int port = 0)
     {
         this.dataDir = dataDir;
-        if (port == 0)
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-        }
-        Url = "http://127.0.0.1:" + port;
-        listener.Prefixes.Add(Url + "/");
-        listener.Start();
-        Task.Run(Serve);
+        Start(port);
     }
 
-    async Task Serve()
+    protected override async Task Handle(HttpListenerContext context)
     {
-        while (listener.IsListening)
-        {
-            HttpListenerContext context;
-            try { context = await listener.GetContextAsync(); }
-            catch (Exception) { return; }
-            byte[] body = Answer(Uri.UnescapeDataString(context.Request.Url.AbsolutePath));
-            context.Response.StatusCode = body == null ? 404 : 200;
-            await context.Response.OutputStream.WriteAsync(body ?? new byte[0]);
-            context.Response.Close();
-        }
+        byte[] body = Answer(Uri.UnescapeDataString(context.Request.Url.AbsolutePath));
+        context.Response.StatusCode = body == null ? 404 : 200;
+        await context.Response.OutputStream.WriteAsync(body ?? new byte[0]);
+        context.Response.Close();
     }
 
     /// <summary>The reply to a path, or null when the data folder has nothing for it.</summary>
@@ -101,6 +80,4 @@ public sealed class CatalogueServer : IDisposable
             if (filter[i] != "0" && item[keys[i]]?.ToString() != filter[i]) return false;
         return true;
     }
-
-    public void Dispose() => listener.Close();
 }

@@ -9,55 +9,37 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
 using System.Web;
 
-public sealed class SubscriptionServer : IDisposable
+public sealed class SubscriptionServer : LoopbackServer
 {
-    readonly HttpListener listener = new HttpListener();
     readonly string data;
-    public readonly string Address;
 
     /// <summary>Serves the data folder on 127.0.0.1, on the port given or else a free one.</summary>
     public SubscriptionServer(string dataFolder, int port = 0)
     {
         data = dataFolder;
-        if (port == 0)
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-        }
-        Address = "http://127.0.0.1:" + port;
-        listener.Prefixes.Add(Address + "/");
-        listener.Start();
-        Task.Run(Loop);
+        Start(port);
     }
 
     public static void Main(string[] args)
     {
         string folder = args.Length > 0 ? args[0] : Path.Combine(AppContext.BaseDirectory, "SubscriptionData");
         using var server = new SubscriptionServer(folder, args.Length > 1 ? int.Parse(args[1]) : 0);
-        Console.WriteLine("subscription server: " + server.Address + " serving " + Path.GetFullPath(folder));
-        Console.WriteLine("UNITY_HOST_MAP=http://album.example=" + server.Address + ",http://album-test.example=" + server.Address +
-                          ",http://img.album.example=" + server.Address + "/img");
+        Console.WriteLine("subscription server: " + server.Url + " serving " + Path.GetFullPath(folder));
+        Console.WriteLine("UNITY_HOST_MAP=http://album.example=" + server.Url + ",http://album-test.example=" + server.Url +
+                          ",http://img.album.example=" + server.Url + "/img");
         Console.ReadLine();
     }
 
-    async Task Loop()
+    protected override Task Handle(HttpListenerContext c)
     {
-        while (listener.IsListening)
-        {
-            HttpListenerContext c;
-            try { c = await listener.GetContextAsync(); }
-            catch (Exception) { return; }
-            try { Answer(c); }
-            catch (Exception e) { Reply(c, 500, e.Message); }
-        }
+        try { Answer(c); }
+        catch (Exception e) { Reply(c, 500, e.Message); }
+        return Task.CompletedTask;
     }
 
     void Answer(HttpListenerContext c)
@@ -110,6 +92,4 @@ public sealed class SubscriptionServer : IDisposable
         c.Response.OutputStream.Write(body, 0, body.Length);
         c.Response.Close();
     }
-
-    public void Dispose() => listener.Close();
 }
