@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// 启动跳转：从Android启动Intent读取参数，决定进入的场景
 /// </summary>
@@ -12,21 +10,16 @@ public abstract class JumpLogicBase
 
     public static string GetIntentData(string key)
     {
-        return Activity().CallStatic<string>("getIntentData", key);
+        return AndroidActivity.Current().CallStatic<string>("getIntentData", key);
     }
 
     public static int GetIntIntentData(string key)
     {
-        return Activity().CallStatic<int>("getIntIntentData", key);
+        return AndroidActivity.Current().CallStatic<int>("getIntIntentData", key);
     }
 
     public static bool GetBooleanIntentData(string key)
     {
-        return Activity().CallStatic<bool>("getBooleanIntentData", key);
-    }
-
-    private static AndroidJavaObject Activity()
-    {
-        return new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+        return AndroidActivity.Current().CallStatic<bool>("getBooleanIntentData", key);
     }
 }

@@ -18,8 +18,7 @@ public class SceneInitializer : MonoBehaviour
     {
         set
         {
-            new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity")
-                .CallStatic("enableBatteryAndTempWarn", value);
+            AndroidActivity.Current().CallStatic("enableBatteryAndTempWarn", value);
         }
     }
 

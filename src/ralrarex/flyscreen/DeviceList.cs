@@ -77,10 +77,7 @@ namespace ralrarex.flyscreen {
         /// The new list comes back through "refreshRet".
         /// </summary>
         public void OnRefreshBtn() {
-            using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
-            using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity")) {
-                jo.CallStatic("freshDevlistClick");
-            }
+            AndroidActivity.Current().CallStatic("freshDevlistClick");
         }
 
         /// <summary>

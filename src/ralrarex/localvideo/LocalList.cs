@@ -35,16 +35,9 @@ namespace ralrarex.localvideo
         void Start()
         {
             Init();
-            bool isFolder;
-            string json;
-            using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
-            {
-                using (AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
-                {
-                    isFolder = currentActivity.CallStatic<bool>("isLocalVideoViewMode", new object[0]);
-                    json = currentActivity.CallStatic<string>("getLocalVideoList");
-                }
-            }
+            AndroidJavaObject currentActivity = AndroidActivity.Current();
+            bool isFolder = currentActivity.CallStatic<bool>("isLocalVideoViewMode", new object[0]);
+            string json = currentActivity.CallStatic<string>("getLocalVideoList");
 
             JsonData folders = JsonMapper.ToObject(string.IsNullOrEmpty(json) ? "[]" : json);
             for (int i = 0; i < folders.Count; i++)
