@@ -37,11 +37,24 @@ namespace UnityEngine
             if (print) Player.Print("java: " + method + "(" + string.Join(", ", args.Select(Show)) + ")");
             string file = Environment.GetEnvironmentVariable("UNITY_JAVA_ANSWERS");
             if (string.IsNullOrEmpty(file) || !File.Exists(file)) return default;
-            using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file));
-            if (!doc.RootElement.TryGetProperty(method, out JsonElement v)) return default;
+            if (!Answers(file).TryGetProperty(method, out JsonElement v)) return default;
             if (v.ValueKind == JsonValueKind.Object)
                 if (args.Length == 0 || !v.TryGetProperty(args[0]?.ToString() ?? "", out v)) return default;
             return Convert<T>(v);
+        }
+
+        static (string file, DateTime written, long length, JsonElement root) answers;
+
+        /// <summary>The answers file, read again only when it has changed (some scripts ask every frame).</summary>
+        static JsonElement Answers(string file)
+        {
+            var info = new FileInfo(file);
+            if (answers.file != file || answers.written != info.LastWriteTimeUtc || answers.length != info.Length)
+            {
+                using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file));
+                answers = (file, info.LastWriteTimeUtc, info.Length, doc.RootElement.Clone());
+            }
+            return answers.root;
         }
 
         static T Convert<T>(JsonElement v)
