@@ -3,7 +3,7 @@ using System.Globalization;
 using UnityEngine;
 using UnityEngine.Host;
 
-/// <summary>The host's typed commands (see README.md): remote keys, Escape, touch, gaze and head, messages from the Android side, waiting, the screen dump.</summary>
+/// <summary>The host's typed commands (see README.md): remote keys, Escape, touch, gaze and head, messages from the Android side, pause and resume, waiting, the screen dump.</summary>
 public static class Shell
 {
     const string Remote = "PTInputManager";
@@ -45,6 +45,10 @@ public static class Shell
             case "send":
                 string[] a = rest.Split(' ', 3);
                 SendJava(a[0], a[1], a.Length > 2 ? a[2] : "");
+                break;
+            case "pause": case "resume": // the application leaves and comes back, as Unity tells every object
+                Player.SendAll("OnApplicationPause", w[0] == "pause");
+                Player.SendAll("OnApplicationFocus", w[0] == "resume");
                 break;
             case "wait":
                 Player.Run(float.Parse(rest, CultureInfo.InvariantCulture));

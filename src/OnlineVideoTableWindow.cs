@@ -236,9 +236,9 @@ public class OnlineVideoTableWindow : OnlineVideoWindow
                 }
             }
 		}
-        OnlineVideoManager.Instance.ShowSearchWindow();
-        // CurrentPanel must not be null here, since it is dereferenced without a check.
+        // The table's focus goes before the filter window takes the title bar into its own panels and unselects it.
         CurrentPanel.SetSelected(false);
+        OnlineVideoManager.Instance.ShowSearchWindow();
 	}
 
 	public override void GotoPrevious()

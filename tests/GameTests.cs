@@ -125,7 +125,10 @@ public class GameTests : IDisposable
         Assert.True(Detail.btn_ToStart.activeSelf);
         s.Do("ok");
         Assert.Equal("该游戏为第三方提供，可能出现以下情况:\n1.游戏崩溃或闪退\n2.无法完美退出\n3.可能不适配手柄", Message);
-        s.Do("ok");
+        s.Do("right", "ok");
+        Assert.Null(MessageBox.Current);
+        Assert.DoesNotContain("java: startApk(", s.Output.ToString());
+        s.Do("ok", "right", "left", "ok");
         Assert.Contains("java: startApk(com.other.racing)", s.Output.ToString());
         Assert.Equal("2,", PlayerPrefs.GetString("Third"));
         s.Do("ok");
@@ -143,8 +146,7 @@ public class GameTests : IDisposable
         Assert.Contains("java: gotoGameDetail(1)", s.Output.ToString());
 
         Answer(s, ", \"checkGameForUnity\": {\"com.game.galaxy\": 3}");
-        Player.SendAll("OnApplicationFocus", true);
-        s.Do("wait 0.1");
+        s.Do("pause", "resume", "wait 0.1");
         Assert.True(Detail.btn_ToStart.activeSelf);
         Assert.False(Detail.ContDown.activeSelf);
         s.Do("ok");
@@ -170,13 +172,18 @@ public class GameTests : IDisposable
         Assert.True(Preview.softMediaController.gameObject.activeSelf);
         Assert.True(Preview.btnPlayPause.gameObject.activeSelf);
         Assert.Equal("gamepause", Preview.Sprite_playstop.spriteName);
-        Assert.Equal("000000", string.Concat(Preview.Sprite_num.Select(n => n.spriteName)));
+        Assert.Equal("000030", string.Concat(Preview.Sprite_num.Select(n => n.spriteName)));
         s.Do("ok");
         Assert.Equal("gameplay", Preview.Sprite_playstop.spriteName);
-        s.Do("ok", "wait 1");
+        s.Do("ok", "wait 2");
         Assert.Equal("gamepause", Preview.Sprite_playstop.spriteName);
+        Assert.InRange(Preview.Slider_PlayProgress.value, 0.05f, 0.15f);
+        s.Do("wait 28");
+        Assert.False(Preview.softMediaController.gameObject.activeSelf);
+        Assert.True(Preview.btnBJ.gameObject.activeSelf);
 
         // The stream stalls: 30 s without progress.
+        s.Do("ok", "wait 1");
         Preview.softMediaController.GetComponent<BFMovie>().Pause();
         s.Do("wait 32");
         Assert.Equal("网络不给力，请稍后再试~", Message);

@@ -111,10 +111,11 @@ public class LauncherTests
         Assert.False(TipsPanel.Instance.IsShow);
         Assert.DoesNotContain("startApk(com.old)", s.Output.ToString());
 
-        int before = s.Output.ToString().Split("getInstallGameInfosForUnity").Length;
-        Player.SendAll("OnApplicationPause", true);
-        s.Do("wait 0.5");
-        Assert.True(s.Output.ToString().Split("getInstallGameInfosForUnity").Length > before);
+        // Back from the game, the launcher lists the games installed meanwhile.
+        s.Do("pause");
+        System.IO.File.WriteAllText(System.Environment.GetEnvironmentVariable("UNITY_JAVA_ANSWERS"), Answers().Replace("待更新", "新游戏"));
+        s.Do("resume", "wait 0.5");
+        Assert.Equal("新游戏", Name(Tile(LauncherContainer.Instance.RightPage, 4)));
     }
 
     [Fact]

@@ -13,16 +13,7 @@ public class LocalVideoTests : IDisposable
 
     public void Dispose() => Directory.Delete(dir, true);
 
-    /// <summary>A file whose header gives the duration in ms, as a video's does.</summary>
-    string Video(string name, int ms)
-    {
-        byte[] Be(params int[] v) => v.SelectMany(x => BitConverter.GetBytes(x).Reverse()).ToArray();
-        byte[] Box(string type, byte[] data) => Be(8 + data.Length).Concat(System.Text.Encoding.ASCII.GetBytes(type)).Concat(data).ToArray();
-        byte[] mvhd = Be(0, 0, 0, 1000, ms, 0x10000, 0x01000000, 0, 0, 0x10000, 0, 0, 0, 0x10000, 0, 0, 0, 0x40000000, 0, 0, 0, 0, 0, 0, 2);
-        string path = Path.Combine(dir, name);
-        File.WriteAllBytes(path, Box("ftyp", System.Text.Encoding.ASCII.GetBytes("isom\0\0\u0002\0isom")).Concat(Box("moov", Box("mvhd", mvhd))).ToArray());
-        return path;
-    }
+    string Video(string name, int ms) => Session.Video(Path.Combine(dir, name), ms);
 
     string V(string name, string extra = "") => "{\"name\": \"" + name + "\", \"path\": \"" + Path.Combine(dir, name) + "\", \"size\": \"1000\"" + extra + "}";
 

@@ -7,7 +7,7 @@ using Xunit;
 
 /// <summary>
 /// The online players' jobs, run through the host against the catalogue server stand-in. The server serves a copy of
-/// its data whose episodes are files of the run's folder, so that a played episode has a length and an end.
+/// its data in the run's folder, with the episodes a test writes there, so that a played episode has a length and an end.
 /// </summary>
 public class OnlineVideoPlayerTests : IDisposable
 {
@@ -23,10 +23,10 @@ public class OnlineVideoPlayerTests : IDisposable
         {
             string to = Path.Combine(data, Path.GetRelativePath(from, file));
             Directory.CreateDirectory(Path.GetDirectoryName(to));
-            File.WriteAllText(to, File.ReadAllText(file).Replace("http://vod.example/video/", "file://" + dir + "/video/"));
+            File.Copy(file, to);
         }
         server = new CatalogueServer(data);
-        Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "http://vod.example=" + server.Url);
+        Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "http://vod.example=" + server.Url + ",http://images.example=" + server.Url);
     }
 
     public void Dispose()
@@ -39,17 +39,21 @@ public class OnlineVideoPlayerTests : IDisposable
         OLPlayerData.PlayerMovieDirectly = false;
     }
 
-    /// <summary>An episode file of the catalogue (video/{id}/{episode}_{quality}.mp4) whose header gives its length.</summary>
-    string Episode(int id, int episode, string quality, int ms)
+    /// <summary>A video the catalogue server serves at that path, whose header gives its length; returns its URL.</summary>
+    string Served(string path, int ms)
     {
-        byte[] Be(params int[] v) => v.SelectMany(x => BitConverter.GetBytes(x).Reverse()).ToArray();
-        byte[] Box(string type, byte[] body) => Be(8 + body.Length).Concat(System.Text.Encoding.ASCII.GetBytes(type)).Concat(body).ToArray();
-        var mvhd = new int[25];
-        (mvhd[3], mvhd[4], mvhd[5], mvhd[6], mvhd[9], mvhd[13], mvhd[17], mvhd[24]) = (1000, ms, 0x10000, 0x1000000, 0x10000, 0x10000, 0x40000000, 2);
-        string path = Path.Combine(dir, "video", id.ToString(), episode + "_" + quality + ".mp4");
-        Directory.CreateDirectory(Path.GetDirectoryName(path));
-        File.WriteAllBytes(path, Box("ftyp", System.Text.Encoding.ASCII.GetBytes("isom\0\0\u0002\0isom")).Concat(Box("moov", Box("mvhd", Be(mvhd)))).ToArray());
-        return "file://" + path;
+        Session.Video(Path.Combine(dir, "data", path), ms);
+        return "http://vod.example/" + path;
+    }
+
+    /// <summary>An episode file of the catalogue (video/{id}/{episode}_{quality}.mp4).</summary>
+    string Episode(int id, int episode, string quality, int ms) => Served("video/" + id + "/" + episode + "_" + quality + ".mp4", ms);
+
+    /// <summary>The address the Android side's P2P proxy answers for a room: a stream the catalogue server serves.</summary>
+    string Proxy(int room)
+    {
+        File.WriteAllText(Path.Combine(dir, "data", room + ".m3u8"), "#EXTM3U");
+        return server.Url + "/" + room + ".m3u8";
     }
 
     /// <summary>The scene with the remote connected, or under head control.</summary>
@@ -102,11 +106,12 @@ public class OnlineVideoPlayerTests : IDisposable
         using var s = Play(1, History(1101, 0, 600000));
         Assert.True(Window.TelvafenControlPanel.gameObject.activeSelf);
         Assert.NotNull(GameObject.Find("MojingMain/CameraObj/VR Camera Left"));
-        Assert.Equal(("电影01", "高清", "0:10:00", "1:30:00"), (Info.NameLabel.text, Info.QualityLabel.text, Info.CurrentTimeLabel.text, Info.TotalTimeLabel.text));
+        Assert.Equal(("电影01", "高清", "0:10:00"), (Info.NameLabel.text, Info.QualityLabel.text, Info.CurrentTimeLabel.text));
         s.Do("ok");
         int paused = Media.GetSeekPosition();
         s.Do("wait 2");
         Assert.True(Info.PauseTip.activeSelf);
+        Assert.Equal("1:30:00", Info.TotalTimeLabel.text);
         Assert.Equal(paused, Media.GetSeekPosition());
         s.Do("ok", "wait 2", "up", "down");
         Assert.False(Info.PauseTip.activeSelf);
@@ -177,20 +182,21 @@ public class OnlineVideoPlayerTests : IDisposable
         s.Do("right", "ok", "wait 0.5");
         Assert.Contains(", http://vod.example/live/502.m3u8)", s.Output.ToString().Split('\n').Last(l => l.StartsWith("java: getIProxy(")));
         Assert.False(Playing);
-        s.Do(Hub + "P2PState 2,http://127.0.0.1:1/502", "wait 0.2");
+        s.Do(Hub + "P2PState 2," + Proxy(502), "wait 0.2");
         Assert.True(Playing);
     }
 
     [Fact]
     public void PartnerTilesPlayThroughTheP2PProxyWithTheTipForAMissing3DSource()
     {
+        Served("partner/2.mp4", 60000);
         using var s = Open();
         for (int i = 0; i < 7; i++) s.Do("right");
         s.Do("ok", "wait 0.5", "down", "right", "ok", "wait 0.2");
         Assert.Contains("java: p2pInit()", s.Output.ToString());
         Assert.EndsWith(", http://vod.example/plive/2.m3u8)", s.Output.ToString().Split('\n').Last(l => l.StartsWith("java: getIProxy(")));
         Assert.Equal("3D片源获取失败，你可以在2D状态下继续观看", Info.TitleTips.text);
-        s.Do(Hub + "P2PState 2,http://127.0.0.1:1/602", "wait 0.2");
+        s.Do(Hub + "P2PState 2," + Proxy(602), "wait 0.2");
         Assert.True(Playing);
         Serve("partner/live.json", "\"room_id\":602,\"room_name\":\"合作直播2\",\"live_status\":1", "\"room_id\":602,\"room_name\":\"合作直播2\",\"live_status\":0");
         s.Do("wait 21");
@@ -308,7 +314,7 @@ public class OnlineVideoPlayerTests : IDisposable
             Assert.True(Playing);
         }
 
-        File.Delete(new Uri(Episode(1101, 1, "720", 1)).LocalPath);
+        File.Delete(Path.Combine(dir, "data", "video", "1101", "1_720.mp4"));
         using (var s = Play(1))
         {
             Assert.Equal("网络不给力，请稍后再试~", Message);
@@ -319,7 +325,7 @@ public class OnlineVideoPlayerTests : IDisposable
             Assert.True(Playing);
         }
 
-        Serve("detail.json", "file://" + dir + "/video/1101/1_720.mp4", "yun://vod.example/1101");
+        Serve("detail.json", "http://vod.example/video/1101/1_720.mp4", "yun://vod.example/1101");
         using (var s = Play(1))
         {
             Assert.Contains("java: getIProxy(", s.Output.ToString());
@@ -400,6 +406,6 @@ public class OnlineVideoPlayerTests : IDisposable
         Assert.Equal(1, s.Output.ToString().Split('\n').Count(l => l.StartsWith("java: savePlayHistory(")));
         Assert.Matches("^java: savePlayHistory\\(\\{\"movie_id\":2101, \"movie_title\":\"\", \"movie_img\":\"\", \"duration\":2700, \"video_duration\":1800,\"typeid\":2, \"is_3d\":0, " +
             "\"lastPlayDate\":\\d+, \"lastIndex\":2, \"lastPlaytime\":60\\d{3}, \"finish\":0, \"seq_str\":\"8\", \"score\":8.1, \"play_time\":\"2015\", \"play_url\":\"" +
-            System.Text.RegularExpressions.Regex.Escape("file://" + dir) + "/video/2101/3_720.mp4\", \"cate\":\"", Saved(s));
+            "http://vod.example/video/2101/3_720.mp4\", \"cate\":\"", Saved(s));
     }
 }

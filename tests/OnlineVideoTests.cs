@@ -11,7 +11,7 @@ public class OnlineVideoTests : IDisposable
     const string Hub = "send OnlineVideoAndroidInterface ";
     readonly CatalogueServer server = new CatalogueServer(Path.Combine(AppContext.BaseDirectory, "OnlineVideoData"));
 
-    public OnlineVideoTests() => Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "http://vod.example=" + server.Url);
+    public OnlineVideoTests() => Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "http://vod.example=" + server.Url + ",http://images.example=" + server.Url);
 
     public void Dispose()
     {

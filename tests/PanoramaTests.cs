@@ -36,7 +36,12 @@ public partial class PanoramaTests : System.IDisposable
         s.Start(scene).Do("remote on", "wait 1");
     }
 
-    public void Dispose() => PlayerData.HeadControl = true; // as a run starts
+    public void Dispose()
+    {
+        PlayerData.HeadControl = true; // as a run starts
+        sources?.Dispose();
+        System.Environment.SetEnvironmentVariable("UNITY_HOST_MAP", null);
+    }
 
     static PanoramaTableWindow Window => PanoramaWindowManager.Instance.TableWindow;
     static PanoramaDetailWindow DetailWin => PanoramaWindowManager.Instance.DetailWindow;
@@ -167,7 +172,7 @@ public partial class PanoramaTests : System.IDisposable
         s.Do(List(1, 0, 1, true, item), "wait 1", "down", "wait 0.4", "ok", "wait 0.2", detail, "wait 0.2");
     }
 
-    const string Free3D = ",\"play_mode\":\"1\",\"video_dimension\":\"3D\",\"hd_download_url\":\"http://cdn.example/2.mp4\"";
+    const string Free3D = ",\"play_mode\":\"1\",\"video_dimension\":\"3D\",\"is_panorama\":\"1\",\"hd_download_url\":\"http://cdn.example/2.mp4\"";
 
     [Fact]
     public void TheDetailShowsTheReply()
@@ -271,6 +276,13 @@ public partial class PanoramaTests : System.IDisposable
         s.Do("ok");
         Assert.Equal(2, s.Output.ToString().Split("java: startDownloadForPanorama(").Length - 1);
         Assert.Equal("暂 停", DetailWin.DetailButton.Label.text);
+
+        // The download ends while the detail stays open: the hidden list's poll notices the file.
+        Answer(s, "{" + Lists + ", \"isLogin\": true, \"getHdTestResult\": 1, \"isFileExist\": \"0\", \"getNetworkStatus\": 4}");
+        s.Do(Reply("downloadingCallBack", "{\"id\":\"2\",\"progress\":100}"), "wait 2");
+        Assert.Equal("播 放", DetailWin.DetailButton.Label.text);
+        s.Do("ok");
+        Assert.Contains("scene: Pano3DVideo_360", s.Output.ToString());
     }
 
     [Theory]

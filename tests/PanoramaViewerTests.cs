@@ -13,28 +13,23 @@ public partial class PanoramaTests
 {
     static string Dir(Session s) => Path.GetDirectoryName(s.PrefsFile);
 
-    /// <summary>A video file in the run's folder whose header gives its length in ms.</summary>
-    static string Video(Session s, string name, int ms)
-    {
-        byte[] Int(params int[] v) => v.SelectMany(x => BitConverter.GetBytes(x).Reverse()).ToArray();
-        byte[] Atom(string tag, byte[] body) => Int(body.Length + 8).Concat(System.Text.Encoding.ASCII.GetBytes(tag)).Concat(body).ToArray();
-        var header = new int[25];
-        (header[3], header[4], header[5], header[6], header[9], header[13], header[17], header[24]) = (1000, ms, 0x10000, 0x1000000, 0x10000, 0x10000, 0x40000000, 2);
-        string path = Path.Combine(Dir(s), name);
-        File.WriteAllBytes(path, Atom("ftyp", System.Text.Encoding.ASCII.GetBytes("isom\0\0\u0002\0isom")).Concat(Atom("moov", Atom("mvhd", Int(header)))).ToArray());
-        return path;
-    }
+    static string Video(Session s, string name, int ms) => Session.Video(Path.Combine(Dir(s), name), ms);
+
+    /// <summary>Serves the run's folder as the online sources' host http://v.example (a missing file answers 404).</summary>
+    GameServer sources;
 
     /// <summary>
     /// A launch by the Android side with these intent extras ({dir} is the run's folder, which holds v.mp4 when a length
-    /// is given); the viewer's first half second runs.
+    /// is given, and the streams s, g and h of v.example); the viewer's first half second runs.
     /// </summary>
-    static Session Launch(string extras, string answers = "", int videoMs = 0, params string[] files)
+    Session Launch(string extras, string answers = "", int videoMs = 0, params string[] files)
     {
         var s = new Session();
         Answer(s, "{" + answers + "\"getIntentData\": {" + extras.Replace("{dir}", Dir(s)) + "}}");
         if (videoMs > 0) Video(s, "v.mp4", videoMs);
-        foreach (string file in files) File.WriteAllText(Path.Combine(Dir(s), file), file);
+        foreach (string file in files.Concat(new[] { "s", "g", "h" })) File.WriteAllText(Path.Combine(Dir(s), file), file);
+        sources = new GameServer(Dir(s));
+        Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "http://v.example=" + sources.Url);
         return s.Start().Do("wait 0.5");
     }
 
@@ -162,6 +157,18 @@ public partial class PanoramaTests
         using var s = Launch(Online("False", "http://v.example/s"));
         UnityEngine.Object.FindObjectOfType<Pano2DVideo_OnlineSceneManager>().m_VideoPlayerController.OnErrorBack(code, extra);
         Assert.Equal(panel, Shown("NetworkError(Clone)"));
+    }
+
+    [Fact]
+    public void AStreamThatAnswers404ShowsTheErrorPanelWhoseReloadPlaysItOnceServed()
+    {
+        using var s = Launch(Online("False", "http://v.example/none.mp4"));
+        Assert.True(Shown("NetworkError(Clone)"));
+        Assert.Null(Tip);
+        File.WriteAllText(Path.Combine(Dir(s), "none.mp4"), "none");
+        s.Do("gaze NetworkError(Clone)/btn_Load", "wait 1.6", "gaze", "wait 0.5");
+        Assert.False(Shown("NetworkError(Clone)"));
+        Assert.Equal("视频已连接", Tip);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine.Host;
 using Xunit;
 
@@ -26,6 +27,18 @@ public sealed class Session : IDisposable
     }
 
     public string PrefsFile => Path.Combine(dir, "prefs.json");
+
+    /// <summary>Writes a video file whose header gives its length in ms, as a real one's does; returns its path.</summary>
+    public static string Video(string path, int ms)
+    {
+        byte[] Be(params int[] v) => v.SelectMany(x => BitConverter.GetBytes(x).Reverse()).ToArray();
+        byte[] Box(string type, byte[] body) => Be(8 + body.Length).Concat(System.Text.Encoding.ASCII.GetBytes(type)).Concat(body).ToArray();
+        var mvhd = new int[25];
+        (mvhd[3], mvhd[4], mvhd[5], mvhd[6], mvhd[9], mvhd[13], mvhd[17], mvhd[24]) = (1000, ms, 0x10000, 0x1000000, 0x10000, 0x10000, 0x40000000, 2);
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        File.WriteAllBytes(path, Box("ftyp", System.Text.Encoding.ASCII.GetBytes("isom\0\0\u0002\0isom")).Concat(Box("moov", Box("mvhd", Be(mvhd)))).ToArray());
+        return path;
+    }
 
     public Session Start(string scene = "start") { Shell.Start(scene); return this; }
 

@@ -55,7 +55,7 @@ public class EventDelegate
     }
 
     // Walks the list by index so a callback may add or remove entries: when the entry at i changed, the
-    // one now there is run next. As on the device, an exception in one callback is logged and the rest run.
+    // one now there is run next. As on the device, an exception in one callback is reported and the rest run.
     public static void Execute(List<EventDelegate> list)
     {
         if (list == null) return;
@@ -65,7 +65,7 @@ public class EventDelegate
             if (d != null)
             {
                 try { d.Execute(); }
-                catch (System.Exception ex) { Debug.LogError(ex.ToString()); }
+                catch (System.Exception ex) { UnityEngine.Host.Player.Report(d.mCallback.Target, d.mCallback.Method.Name, ex); }
                 if (i >= list.Count) break;
                 if (list[i] != d) continue;
             }

@@ -1,8 +1,11 @@
 // Stand-ins for the video player plugins (MediaPlayerCtrl, the hard decoder; BFMovie with PlayMovietListener and
 // BFScreenSphereInside, the soft decoder): a renderer and a device that aren't here, not the plugins' code. A local
-// file that is missing reports an error; otherwise the video is ready on the next frame, its position runs on the
-// simulated clock while playing, its duration is read from the file with TagLibSharp where it can be (0 for a
-// stream or a file it can't read), and the end callback fires once at the end.
+// file that is missing reports an error (10200). An http(s) URL is requested (through UNITY_HOST_MAP, as WWW does);
+// no answer or an error status reports the error for an unreachable source: Android's MediaPlayer's what 1, extra
+// -1004 from MediaPlayerCtrl, 10200 from BFMovie. Otherwise the video is ready on the next frame, its position runs
+// on the simulated clock while playing, its duration is read from the file or the reply's body with TagLibSharp
+// where it can be (0, a live stream, for a URL it can't request or a body without a readable length), and the end
+// callback fires once at the end.
 using System;
 using System.IO;
 using UnityEngine;
@@ -12,26 +15,47 @@ class StandInMovie
 {
     public const int PlayError = 10200;
     public bool Ready, Playing, Failed;
+    /// <summary>The source couldn't be requested or answered an error status.</summary>
+    public bool Unreachable;
     public int Duration;
     float position;
     bool ended;
+    System.Threading.Tasks.Task<(byte[] body, string error)> request;
+    string requested;
 
     public int Position => (int)position;
 
-    /// <summary>A URL with a scheme other than file: is a stream; anything else is a file of this machine.</summary>
+    /// <summary>A URL with a scheme other than file: is a stream (http and https are requested); anything else is a file of this machine.</summary>
     public void Open(string url, int startTime)
     {
         string path = url.StartsWith("file:/") ? url.Substring("file:/".Length) : url;
         bool stream = path.Contains("://");
         Failed = !stream && !File.Exists(path);
-        Duration = 0;
-        if (!stream && !Failed)
-        {
-            try { using (var f = TagLib.File.Create(path)) Duration = (int)f.Properties.Duration.TotalMilliseconds; }
-            catch (Exception) { }
-        }
+        Unreachable = false;
+        requested = path;
+        request = path.StartsWith("http://") || path.StartsWith("https://") ? WWW.Request(path) : null;
+        Duration = !stream && !Failed ? Length(path) : 0;
         position = startTime;
         Ready = false; Playing = true; ended = false;
+    }
+
+    /// <summary>The source is open once a requested URL's reply is in (the clock doesn't run ahead of the network).</summary>
+    public void Opened()
+    {
+        if (request == null) return;
+        (byte[] body, string error) = request.Result;
+        request = null;
+        if (error != null) { Failed = Unreachable = true; return; }
+        string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + Path.GetExtension(new Uri(requested).AbsolutePath));
+        File.WriteAllBytes(file, body);
+        Duration = Length(file);
+        File.Delete(file);
+    }
+
+    static int Length(string file)
+    {
+        try { using (var f = TagLib.File.Create(file)) return (int)f.Properties.Duration.TotalMilliseconds; }
+        catch (Exception) { return 0; }
     }
 
     public void Seek(int ms) => position = Math.Max(0, Duration > 0 ? Math.Min(ms, Duration) : ms);
@@ -77,7 +101,8 @@ public partial class MediaPlayerCtrl : MonoBehaviour
         if (loading)
         {
             loading = false;
-            if (movie.Failed) { OnErrorBack?.Invoke(StandInMovie.PlayError, 0); return; }
+            movie.Opened();
+            if (movie.Failed) { OnErrorBack?.Invoke(movie.Unreachable ? 1 : StandInMovie.PlayError, movie.Unreachable ? -1004 : 0); return; }
             movie.Ready = true;
             OnReady?.Invoke();
             return;
@@ -136,6 +161,7 @@ public class BFMovie : MonoBehaviour
         if (loading)
         {
             loading = false;
+            movie.Opened();
             if (movie.Failed) { OnErrorCallback?.Invoke(StandInMovie.PlayError); return; }
             movie.Ready = true;
             OnStart?.Invoke();

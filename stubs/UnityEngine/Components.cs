@@ -28,6 +28,7 @@ namespace UnityEngine
         public bool enabled = true;
         public Material material = new Material((Shader)null);
         public Material sharedMaterial { get => material; set => material = value; }
+        protected internal override string DumpInfo() => enabled && material?.mainTexture != null ? "texture=" + material.mainTexture.name : null;
     }
     public partial class MeshRenderer : Renderer { }
 
@@ -65,6 +66,7 @@ namespace UnityEngine
         public bool loop, isPlaying;
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
+        protected internal override string DumpInfo() => clip == null && !isPlaying ? null : "clip=" + clip?.name + (isPlaying ? " playing" : "");
     }
     public partial class Animation : Behaviour
     {

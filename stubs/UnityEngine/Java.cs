@@ -1,7 +1,7 @@
 // Stand-in for the Android side (UnityEngine.AndroidJavaClass / AndroidJavaObject): the Java host isn't here.
 // Each call is printed as "java: method(args)"; its value comes from the JSON file the setting UNITY_JAVA_ANSWERS
-// names (method name -> value; where the value is an object, the call's first argument picks the entry), else
-// the type's default.
+// names (method name -> value; where the value is an object, the call's first argument picks the entry, and where
+// that entry is an object too, the next argument picks inside it), else the type's default.
 using System;
 using System.IO;
 using System.Linq;
@@ -38,8 +38,8 @@ namespace UnityEngine
             string file = Environment.GetEnvironmentVariable("UNITY_JAVA_ANSWERS");
             if (string.IsNullOrEmpty(file) || !File.Exists(file)) return default;
             if (!Answers(file).TryGetProperty(method, out JsonElement v)) return default;
-            if (v.ValueKind == JsonValueKind.Object)
-                if (args.Length == 0 || !v.TryGetProperty(args[0]?.ToString() ?? "", out v)) return default;
+            for (int i = 0; v.ValueKind == JsonValueKind.Object; i++)
+                if (i >= args.Length || !v.TryGetProperty(args[i]?.ToString() ?? "", out v)) return default;
             return Convert<T>(v);
         }
 

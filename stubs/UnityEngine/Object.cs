@@ -136,7 +136,8 @@ namespace UnityEngine
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
             if (from is Behaviour b) ((Behaviour)to).enabledFlag = b.enabledFlag;
-            for (Type t = from.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+            // A copy is a new object: the engine's own state (awoken, started, routines, invokes) isn't copied.
+            for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (Player.IsSerialized(f) || f.DeclaringType.Assembly == typeof(Object).Assembly)
                         f.SetValue(to, Remap(f.GetValue(from), map));

@@ -75,7 +75,7 @@ namespace UnityEngine.Host
             return true;
         }
 
-        internal static void Report(Object where, string what, Exception ex) =>
+        internal static void Report(object where, string what, Exception ex) =>
             Print("exception in " + where?.GetType().Name + "." + what + ": " + ex.GetType().Name + ": " + ex.Message
                   + Environment.NewLine + ex.StackTrace);
 
@@ -157,9 +157,12 @@ namespace UnityEngine.Host
                 if (!b.started && b.awoken && Alive(b)) { b.started = true; Send(b, "Start", null); }
             foreach (MonoBehaviour b in live) if (b.started && Alive(b)) Send(b, "Update", null);
             foreach (MonoBehaviour b in live)
+                if (!b.destroyed && b.gameObject.activeInHierarchy)
+                    foreach (Routine r in b.routines.ToArray()) if (r.Ready()) r.Step();
+            // Invokes go on while their object is inactive or the script disabled; only coroutines stop.
+            foreach (MonoBehaviour b in AllObjects().SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
             {
-                if (b.destroyed || !b.gameObject.activeInHierarchy) continue;
-                foreach (Routine r in b.routines.ToArray()) if (r.Ready()) r.Step();
+                if (b.destroyed) continue;
                 foreach (Timer t in b.invokes.ToArray())
                 {
                     if (t.due > Time.time + 1e-4f || !b.invokes.Contains(t)) continue;

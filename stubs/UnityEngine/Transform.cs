@@ -17,6 +17,9 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
+        /// <summary>What <c>show</c> prints: a rotation that isn't zero, as Euler angles.</summary>
+        protected internal override string DumpInfo() => localRotation == Quaternion.identity ? null : "rotation=" + localEulerAngles;
+
         public Transform parent { get => parentT; set => SetParent(value, true); }
         public Transform root => parentT == null ? this : parentT.root;
         public int childCount => children.Count;

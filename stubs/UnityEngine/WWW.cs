@@ -31,6 +31,9 @@ namespace UnityEngine
             return url;
         }
 
+        /// <summary>A GET as WWW makes it, for the video players' stand-ins: the body, or the error.</summary>
+        internal static Task<(byte[] body, string error)> Request(string url) => Fetch(Map(url), null, null);
+
         static async Task<(byte[], string)> Fetch(string url, byte[] post, Hashtable headers)
         {
             try

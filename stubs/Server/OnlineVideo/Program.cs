@@ -1,3 +1,4 @@
+// Stand-in for the online video catalogue server (a small replacement, not the product's server): starts CatalogueServer.
 using System;
 using System.Threading;
 
