@@ -28,6 +28,7 @@ public static partial class SceneTable
             });
             Player.Add<GameUIManager>("GameUIManager", null, m =>
             {
+                m.LockScreenWindow = LockScreen("LockScreenWindow", m.transform);
                 m.BusyFlag = Hidden(m, "BusyFlag");
                 m.TableWindow = Add<GameTableWindow>("TableWindow", m, w =>
                 {
@@ -37,6 +38,9 @@ public static partial class SceneTable
                     w.SuggestedTablePanel = Add<GameTablePanelBase>("SuggestedTablePanel", w, p => GameTable(p, cell));
                 });
                 m.DetailWindow = Add<GameDetailWindow>("DetailWindow", m, GameDetail);
+                Under(m.DetailWindow, m.DetailWindow.NormalUI, "OnlinePicture_bjpic", "Sprite_Selfmade", "game_Title", "game_Size", "game_Type",
+                    "game_Rate", "game_downloadtimes", "game_Describe", "playmode_HandObj", "playmode_HeadObj", "Label_handname",
+                    "bottomTex1PayIcon", "Sprite_Score_Star", "Panel_Btns", "Panel_bottom");
                 m.PreviewWindow = Add<DetailPreview>("PreviewWindow", m, p =>
                 {
                     p.PreviewPanelBj = Add<HorizontalPanel>("PreviewPanelBj", p, bj =>

@@ -16,11 +16,33 @@ public static partial class SceneTable
             Player.AddRoot<launcherMgr>("launcherMgr");
             Player.AddRoot<UITipBar>("UITipBar");
             Player.AddRoot<StateBarMgr>("StateBarMgr");
-            Player.AddRoot<LockScreenWin>("LockScreenWin");
+            LockScreen("LockScreenWin", null);
             Player.AddRoot<TipsPanel>("TipsPanel");
-            Player.AddRoot<AdjustmentView>("AdjustmentView");
-            Player.AddRoot<LauncherContainer>("LauncherContainer");
+            // The view being recentred holds the item whose selection starts it.
+            Player.Add<AdjustmentView>("AdjustmentView", null, a =>
+            {
+                a.m_AdjustObject = new GameObject("m_AdjustObject");
+                a.m_AdjustObject.transform.SetParent(a.transform, false);
+                a.m_AdjustItems = new OperatableItem[] { Player.Add<OperatableButton>("AdjustItem", a.m_AdjustObject.transform) };
+            });
+            // The three page containers are the pages themselves.
+            Player.Add<LauncherContainer>("LauncherContainer", null, c =>
+            {
+                (c.LeftPage, c.MidPage, c.RightPage) = (Page(c, "LeftPage"), Page(c, "MidPage"), Page(c, "RightPage"));
+                (c.mLeftTf, c.mMidTf, c.mRightTf) = (c.LeftPage.transform, c.MidPage.transform, c.RightPage.transform);
+            });
         };
+
+        // A page of tiles: its tile prefab's focus frame (select) shows only on the focused tile.
+        static LauncherPage Page(LauncherContainer c, string name)
+        {
+            var page = Player.Add<LauncherPage>(name, c.transform);
+            var tile = page.LancherItemPerfeb.GetComponent<NodeControl>();
+            Object.DestroyImmediate(tile.m_selectSprite);
+            tile.m_selectSprite = page.LancherItemPerfeb.transform.Find("select").gameObject;
+            tile.m_selectSprite.SetActive(false);
+            return page;
+        }
 
         Player.Scenes["PeepCamera"] = () =>
         {

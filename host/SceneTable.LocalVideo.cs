@@ -21,7 +21,7 @@ public static partial class SceneTable
             VrRig();
             Player.AddRoot<UITipBar>("UITipBar");
             Player.AddRoot<PlayVideoHandle>("PlayVideoHandle");
-            Player.AddRoot<LocalVideoQuitMessage>("LocalVideoQuitMessage");
+            Player.AddRoot<LocalVideoQuitMessage>("LocalVideoQuitMessage").Message.SetActive(false); // shown when a player asks
             Transform prefabs = new GameObject("Prefabs").transform;
             prefabs.gameObject.SetActive(false);
             PanoScreen();
@@ -102,12 +102,12 @@ public static partial class SceneTable
             w.HeadController = CenterCross.Instance;
             w.HeadControlPanel = Add<HeadControlPlayerControlPanel>("HeadControlPanel", w, hp =>
             {
-                hp.InfoPanel = Add<PlayerInfoPanelBase>("InfoPanel", hp, i => i.PlayerControlPanel = hp);
+                hp.InfoPanel = Tips(Add<PlayerInfoPanelBase>("InfoPanel", hp, i => i.PlayerControlPanel = hp));
                 Items(hp, Item.Backward, Item.Pause, Item.Forward, Item.DecreaseVolume, Item.AddVolume, Item.Mute, Item.Settings, Item.Cancel, Item.Jump);
             });
             w.TelvafenControlPanel = Add<TelvafenPlayerControlPanel>("TelvafenControlPanel", w, tp =>
             {
-                tp.InfoPanel = Add<TelvafenPlayerInfoPanel>("InfoPanel", tp, i => i.PlayerControlPanel = tp);
+                tp.InfoPanel = Tips(Add<TelvafenPlayerInfoPanel>("InfoPanel", tp, i => i.PlayerControlPanel = tp));
                 PlayerHeadControlItem[] row = Items(tp, Item.Jump, Item.DecreaseVolume, Item.Backward, Item.Pause, Item.Forward, Item.AddVolume);
                 tp.DecreaseVolumeButton = row[1]; tp.BackwardButton = row[2]; tp.PauseButton = tp.currentItem = row[3];
                 tp.FowardButton = row[4]; tp.AddVolumeButton = row[5];
@@ -123,20 +123,34 @@ public static partial class SceneTable
         vp.PlayerSetting = Add<VideoPlayerSetting>("PlayerSetting", vp, s =>
         {
             s.m_pVideoPlayer = window;
-            Transform content = Add<WinBase>("content", s).transform;
-            Transform left = Add<WinBase>("left", content).transform, right = Add<WinBase>("right", content).transform;
-            Transform d3 = Add<WinBase>("3d", right).transform;
-            Tools(left, ("Button_Theatre", Tool.Theatre), ("Button_Mode", Tool.PlayMode), ("Button_Rotation", Tool.Rotation));
-            Tools(Add<WinBase>("Subtitle", d3), ("Button_Subtitle", Tool.PlaySubtitle));
-            Tools(Add<WinBase>("font", d3), ("Checkbox_Small", Tool.PlaySmall), ("Checkbox_Middle", Tool.PlayMiddle), ("Checkbox_Big", Tool.PlayBig));
-            Tools(Add<WinBase>("Brightness", right), ("Button_Sub", Tool.PlaySub), ("Button_Add", Tool.PlayAdd));
-            Tools(Add<WinBase>("view", right), ("Checkbox_Lock", Tool.PlayLock), ("Checkbox_Unlock", Tool.PlayUnLock));
-            Tools(Add<WinBase>("decode", right), ("Button_Hard", Tool.PlayHard), ("Button_Soft", Tool.PlaySoft), ("Button_HardPlus", Tool.PlayHardPlus));
+            // Two columns: the left one's buttons top to bottom; the right one's rows (3D: subtitle and font size,
+            // brightness, view, decoder) top to bottom, each row's buttons left to right.
+            WinBase content = Add<WinBase>("content", s), left = Add<WinBase>("left", content), right = Add<WinBase>("right", content);
+            WinBase d3 = Add<WinBase>("3d", right), subtitle = Add<WinBase>("Subtitle", d3), font = Add<WinBase>("font", d3);
+            WinBase brightness = Add<WinBase>("Brightness", right), view = Add<WinBase>("view", right), decode = Add<WinBase>("decode", right);
+            Link(false, Tools(left, ("Button_Theatre", Tool.Theatre), ("Button_Mode", Tool.PlayMode), ("Button_Rotation", Tool.Rotation)));
+            Tools(subtitle, ("Button_Subtitle", Tool.PlaySubtitle));
+            Link(true, Tools(font, ("Checkbox_Small", Tool.PlaySmall), ("Checkbox_Middle", Tool.PlayMiddle), ("Checkbox_Big", Tool.PlayBig)));
+            Link(true, Tools(brightness, ("Button_Sub", Tool.PlaySub), ("Button_Add", Tool.PlayAdd)));
+            Link(true, Tools(view, ("Checkbox_Lock", Tool.PlayLock), ("Checkbox_Unlock", Tool.PlayUnLock)));
+            Link(true, Tools(decode, ("Button_Hard", Tool.PlayHard), ("Button_Soft", Tool.PlaySoft), ("Button_HardPlus", Tool.PlayHardPlus)));
+            Link(false, subtitle, font);
+            Link(false, d3, brightness, view, decode);
+            Link(true, left, right);
             s.closeBtn = Tools(s, ("Button_Close", Tool.Close))[0];
             s.transform.SetAsFirstSibling();
         });
-        vp.ErrorWindow = Add<OnlineVideoPlayerErrorWindow>("ErrorWindow", vp, e => e.ItemList = Buttons(e.ButtonPanel = Add<HorizontalPanel>("ButtonPanel", e), "Stop", "Retry"));
-        vp.TipWindow = Add<OnlineVideoPlayerNetworkTipWindow>("TipWindow", vp, e => e.ItemList = Buttons(e.ButtonPanel = Add<HorizontalPanel>("ButtonPanel", e), "Stop", "Continue"));
+        // The two windows take the remote's keys from the player's WinBase tree through the bridge beside them.
+        vp.ErrorWindow = Add<OnlineVideoPlayerErrorWindow>("ErrorWindow", vp, e =>
+        {
+            e.ItemList = Buttons(e.ButtonPanel = Add<HorizontalPanel>("ButtonPanel", e), "Stop", "Retry");
+            e.gameObject.AddComponent<WinBaseToOperatableWindow>();
+        });
+        vp.TipWindow = Add<OnlineVideoPlayerNetworkTipWindow>("TipWindow", vp, e =>
+        {
+            e.ItemList = Buttons(e.ButtonPanel = Add<HorizontalPanel>("ButtonPanel", e), "Stop", "Continue");
+            e.gameObject.AddComponent<WinBaseToOperatableWindow>();
+        });
         Add<subTitleWin>("subTitleWin", vp, sw =>
         {
             Transform panel = Add<WinBase>("panel", sw).transform;
@@ -150,6 +164,14 @@ public static partial class SceneTable
             sw.downSprite = Add<BottomToolItem>("down", sw, b => b.ItemType = BottomToolItem.Type.NextPage);
         });
     };
+
+    /// <summary>Links neighbours for the arrow keys, as their layout has them: left to right in a row, else top to bottom.</summary>
+    static void Link(bool row, params WinBase[] wins)
+    {
+        for (int i = 1; i < wins.Length; i++)
+            if (row) (wins[i - 1].RightWin, wins[i].LeftWin) = (wins[i], wins[i - 1]);
+            else (wins[i - 1].BottomWin, wins[i].TopWin) = (wins[i], wins[i - 1]);
+    }
 
     static LocalVideoSettingTool[] Tools(Component parent, params (string name, Tool type)[] tools) =>
         Array.ConvertAll(tools, t => Add<LocalVideoSettingTool>(t.name, parent, i => i.ItemType = t.type));
@@ -165,14 +187,19 @@ public static partial class SceneTable
         return items;
     }
 
-    static void PanoScreen() => Player.Add<LocalPanoScreen>("LocalPanoScreen", null, s =>
+    /// <summary>The panorama player's screens, hidden until a panorama plays, and its bottom panel.</summary>
+    static void PanoScreen()
     {
-        s.BottomPanel = Add<HorizontalPanel>("BottomPanel", s, bp =>
+        LocalPanoScreen screen = Player.Add<LocalPanoScreen>("LocalPanoScreen", null, s =>
         {
-            OperatableItem[] b = Buttons(bp, "ShowControlPanel", "Quit");
-            s.ControlPanelSwitchButton = (OperatableButton)b[0];
+            s.BottomPanel = Add<HorizontalPanel>("BottomPanel", s, bp =>
+            {
+                OperatableItem[] b = Buttons(bp, "ShowControlPanel", "Quit");
+                s.ControlPanelSwitchButton = (OperatableButton)b[0];
+            });
         });
-    });
+        foreach (BFScreenSphereInside sphere in new[] { screen.TwoDScreen, screen.ThreeDLeftScreen, screen.ThreeDRightScreen }) sphere.gameObject.SetActive(false);
+    }
 
     static void PanoPlayer(LocalPanoVideoPlayer pp) => pp.PlayerWindow = Add<LocalPanoVideoPlayerWindow>("PlayerWindow", pp, w =>
     {

@@ -121,9 +121,9 @@ public static partial class SceneTable
         Player.Add<TPanel>(name, parent, p => InfoPanel<TInfo>(p));
 
     /// <summary>A control panel's info panel, its name label as wide as the screen's.</summary>
-    static T InfoPanel<T>(OLPlayerControlPanelBase panel) where T : OLPlayerInfoPanelBase => (T)(panel.InfoPanel = Player.Add<T>("InfoPanel", panel.transform, i =>
+    static T InfoPanel<T>(OLPlayerControlPanelBase panel) where T : OLPlayerInfoPanelBase => (T)(panel.InfoPanel = Tips(Player.Add<T>("InfoPanel", panel.transform, i =>
     {
         i.PlayerControlPanel = panel;
         i.NameLabel = Player.Add<UILabel>("NameLabel", i.transform, l => l.width = 1200);
-    }));
+    })));
 }

@@ -187,6 +187,7 @@ public static partial class SceneTable
 
             Player.Add<OnlineVideoManager>("OnlineVideoManager", null, m =>
             {
+                m.LockScreenWindow = LockScreen("LockScreenWindow", m.transform);
                 m.ViewWindows = view;
                 m.PlayerWindows = players;
                 m.TableWindow = table;

@@ -27,6 +27,7 @@ public static partial class SceneTable
         GameObject cell = Prefab<PanoramaTableItem>();
         Player.Add<PanoramaWindowManager>("PanoramaWindowManager", null, m =>
         {
+            m.LockScreenWindow = LockScreen("LockScreenWindow", m.transform);
             m.BusyFlag = new GameObject("BusyFlag");
             m.BusyFlag.transform.SetParent(m.transform, false);
             m.BusyFlag.SetActive(false);

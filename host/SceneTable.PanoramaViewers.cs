@@ -38,6 +38,7 @@ public static partial class SceneTable
                 (m.MojingMain, m.VRhead) = (head.transform.parent.gameObject, head);
                 m.VirtualKey = BackKey(m.transform);
                 m.ppL = PlayPause(m.transform, out m.m_PlayPause);
+                m.VirtualKey.SetActive(false); // the gaze back key: shown under head control (m_PlayPause is found at Start)
             });
         };
         // The local 3D viewer; a 180 video plays in it too.
@@ -49,6 +50,7 @@ public static partial class SceneTable
                 (m.MojingMain, m.VRhead) = (head.transform.parent.gameObject, head);
                 m.VirtualKey = BackKey(m.transform);
                 m.ppL = PlayPause(m.transform, out m.m_PlayPause);
+                m.VirtualKey.SetActive(false); // the gaze back key: shown under head control (m_PlayPause is found at Start)
                 // The definition menu: its toggle slides the menu up, then the three choices.
                 m.m_ToggleKey = Panel("m_ToggleKey", m.transform);
                 Transform menu = Panel("Toggle", m.m_ToggleKey.transform).transform;

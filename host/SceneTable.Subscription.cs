@@ -21,6 +21,7 @@ public static partial class SceneTable
             foreach (GameObject flag in new[] { cell.HdFlag, cell.H3DFlag, cell.PanoVideoFlag, cell.NewFlag }) flag.SetActive(false);
             Player.Add<DYManager>("DYManager", null, m =>
             {
+                m.LockScreenWindow = LockScreen("LockScreenWindow", m.transform);
                 m.mHeadControl = CenterCross.Instance;
                 m.BusyFlag = new GameObject("BusyFlag");
                 m.BusyFlag.transform.SetParent(m.transform, false);
@@ -53,8 +54,18 @@ public static partial class SceneTable
         };
     }
 
-    /// <summary>A detail window: its action button in the button panel, a back item in the tool panel, five rating stars.</summary>
-    static void DetailWindow<T>(Component manager) where T : OperatableWindow => Add<T>(typeof(T).Name, manager, d =>
+    /// <summary>
+    /// A detail window: its action button in the button panel (which takes the focus before the reply), a back item in
+    /// the tool panel, five rating stars; what a reply fills sits in the panel shown with it.
+    /// </summary>
+    static void DetailWindow<T>(Component manager) where T : OperatableWindow
+    {
+        T window = Add<T>(typeof(T).Name, manager, DetailParts);
+        Under(window, ((dynamic)window).NormalPanel, "TitleLabel", "TypeLabel", "HdFlag", "H3DFlagLable", "RateObject", "RateLabel", "Stars",
+            "TimeObject", "StartTimeLabel", "EndTimeLabel", "DescriptionLabel", "DownloadTitleLabel", "DownloadLabel", "OnlinePicture");
+    }
+
+    static void DetailParts(OperatableWindow d)
     {
         dynamic w = d;
         w.ButtonPanel = Add<HorizontalPanel>("ButtonPanel", d);
@@ -68,18 +79,18 @@ public static partial class SceneTable
             stars[i].transform.SetParent(d.transform, false);
         }
         w.Stars = stars;
-    });
+    }
 
     static void DYPlayer(DYVideoPlayerWindow w)
     {
         w.HeadController = CenterCross.Instance;
         w.HeadControlPanel = Add<DYHeadControlPlayerControlPanel>("HeadControlPanel", w, hp =>
         {
-            hp.InfoPanel = Add<DYHeadControlInfoPanel>("InfoPanel", hp);
+            hp.InfoPanel = Tips(Add<DYHeadControlInfoPanel>("InfoPanel", hp));
             Item[] types = { Item.Backward, Item.Pause, Item.Forward, Item.DecreaseVolume, Item.AddVolume, Item.Mute, Item.Settings, Item.Cancel, Item.HidePanel };
             hp.ItemList = System.Array.ConvertAll(types, t => (OperatableItem)Add<DYPlayerHeadControlItem>(t.ToString(), hp, i => i.Type = t));
         });
-        w.TelvafenControlPanel = Add<DYTelvafenPlayerControlPanel>("TelvafenControlPanel", w, tp => tp.InfoPanel = Add<DYTelvafenPlayerInfoPanel>("InfoPanel", tp));
+        w.TelvafenControlPanel = Add<DYTelvafenPlayerControlPanel>("TelvafenControlPanel", w, tp => tp.InfoPanel = Tips(Add<DYTelvafenPlayerInfoPanel>("InfoPanel", tp)));
         Transform media = new GameObject("Player").transform;
         media.SetParent(w.transform, false);
         Player.Add<SoftMediaController>("SoftMedia", media);

@@ -17,7 +17,7 @@ public static partial class SceneTable
         {
             Player.AddRoot<JumpLogicManager>("JumpLogicManager");
             VrRig();
-            Player.AddRoot<StartPage>("StartPage");
+            Player.AddRoot<StartPage>("StartPage").mEnterLable.SetActive(false); // shown once the page is ready
             Player.AddRoot<WeatherHandler>("WeatherHandler");
         };
         RegisterLauncher();
@@ -35,6 +35,35 @@ public static partial class SceneTable
     static partial void RegisterPanorama();
     static partial void RegisterGames();
     static partial void RegisterSubscription();
+
+    /// <summary>The view lock window: its two buttons sit in the page it shows (mLockUI), whose children are its items.</summary>
+    internal static LockScreenWin LockScreen(string name, Transform parent) => Player.Add<LockScreenWin>(name, parent, l =>
+    {
+        l.mLockUI = new GameObject("mLockUI");
+        l.mLockUI.transform.SetParent(l.transform, false);
+        l.mLockControl = Player.Add<mj.common.NodeControl>("mLockControl", l.mLockUI.transform);
+        l.mUnLockControl = Player.Add<mj.common.NodeControl>("mUnLockControl", l.mLockUI.transform);
+    });
+
+    /// <summary>Puts a window's named parts (its fields, or their elements) under the object its code shows and hides with them.</summary>
+    internal static void Under(Component window, GameObject holder, params string[] fields)
+    {
+        foreach (string field in fields)
+        {
+            object value = window.GetType().GetField(field)?.GetValue(window);
+            foreach (object part in value as Array ?? new[] { value })
+                ((part as GameObject)?.transform ?? (part as Component)?.transform)?.SetParent(holder.transform, false);
+        }
+    }
+
+    /// <summary>A player's info panel: its eight tips sit in Tips, which its code hides with them, and start hidden, as the panel shows one at a time.</summary>
+    internal static T Tips<T>(T info) where T : Component
+    {
+        string[] tips = { "PauseTip", "LoadingTip", "AddVolumeTip", "DecreaseVolumeTip", "MuteTip", "UnMuteTip", "GoForwardTip", "GoBackwardTip" };
+        Under(info, (GameObject)info.GetType().GetField("Tips").GetValue(info), tips);
+        foreach (string tip in tips) ((GameObject)info.GetType().GetField(tip).GetValue(info)).SetActive(false);
+        return info;
+    }
 
     /// <summary>What every VR scene holds: the head with its two eye cameras, the remote's receiver, the gaze cursor, the scene set-up and the message box.</summary>
     internal static void VrRig()

@@ -66,6 +66,23 @@ public class LauncherTests
     }
 
     [Fact]
+    public void ThreePagesTurnForwardAndBackAndOkOpensTheFocusedTile()
+    {
+        using var s = Enter(true, Answers().Replace(Games, Games.TrimEnd(']') + "," + Games.TrimStart('[')));
+        var pages = new System.Collections.Generic.List<int>();
+        foreach (string key in new[] { "right", "right", "left", "left" })
+            for (int i = 0; i < 3; i++)
+            {
+                s.Do(key, "wait 1");
+                if (pages.LastOrDefault() != LauncherContainer.mPageIndex) pages.Add(LauncherContainer.mPageIndex);
+            }
+        Assert.Equal(new[] { 1, 2, 1, 0 }, pages);
+        Assert.Single(s.Show().Split('\n'), l => l.Trim().StartsWith("select  [UISprite"));
+        s.Do("ok", "wait 0.1");
+        Assert.Contains("scene: OnlineVideo", s.Output.ToString());
+    }
+
+    [Fact]
     public void GazeOnASidePagesEdgeTileTurnsThePage()
     {
         using var s = Enter(false);
@@ -153,7 +170,7 @@ public class LauncherTests
     }
 
     [Fact]
-    public void MenuOpensTheViewLockWindow()
+    public void MenuOpensTheViewLockWindowWhoseButtonsLockAndUnlock()
     {
         using var s = Enter(true);
         s.Do("menu");
@@ -163,11 +180,11 @@ public class LauncherTests
         s.Do("right", "wait 0.1");
         Assert.Equal("本地视频2", Sprite(Tile(LauncherContainer.Instance.MidPage, 2)));
 
-        s.Do("menu", "gaze LockScreenWin/mLockControl", "wait 1.6", "gaze");
+        s.Do("menu", "ok");
         Assert.True(PlayerData.GetViewLock());
         Assert.False(Object.FindObjectOfType<MojingVRHead>().trackRotation);
         Assert.False(LockScreenWin.Instance.IsShow);
-        s.Do("menu", "gaze LockScreenWin/mUnLockControl", "wait 1.6");
+        s.Do("menu", "gaze LockScreenWin/mLockUI/mUnLockControl", "wait 1.6");
         Assert.False(PlayerData.GetViewLock());
     }
 
@@ -208,9 +225,7 @@ public class LauncherTests
         using var s = Enter(false);
         AdjustmentView view = AdjustmentView.Instance;
         view.m_AdjustObject.transform.position = new Vector3(3, 4, 5);
-        var item = new GameObject("item").AddComponent<PageItem>();
-        view.OnSelectCallback(item);
-        s.Do("wait 0.2");
+        s.Do("gaze AdjustmentView/m_AdjustObject/AdjustItem", "wait 1.6", "gaze", "wait 0.2");
         Assert.Equal("5", view.m_LebelTime.text);
         s.Do("wait 4");
         Assert.Equal("1", view.m_LebelTime.text);

@@ -270,7 +270,16 @@ public class LocalVideoTests : IDisposable
         LocalVideoJumpLogic.PanoramaType = 0;
         s.Start("local_video").Do("wait 0.5", History(LocalVideoJumpLogic.CurrentPlayerUrl, 0), "wait 1");
         LocalVideoJumpLogic.VideoPlayType = VideoPlayType.None;
-        Assert.True(GameObject.Find("LocalVideo/LocalVideoPlayer/" + window).activeSelf);
+        GameObject shown = GameObject.Find("LocalVideo/LocalVideoPlayer/" + window);
+        Assert.True(shown.activeSelf);
+
+        // The remote answers it: OK on its focused button plays again (重试 restarts, 继续 resumes), Back stops.
+        int Plays() => s.Output.ToString().Split("java: setLocalPlayStartTime(").Length;
+        int before = Plays();
+        s.Do("ok", "wait 1");
+        Assert.True(Plays() > before || !shown.activeSelf);
+        s.Do("back", "wait 1");
+        Assert.Contains("java: saveLocalHistory(", s.Output.ToString());
     }
 
     [Fact]

@@ -216,12 +216,7 @@ public class SubscriptionTests : IDisposable
     }
 
     /// <summary>A downloaded video of ten minutes in the download folder.</summary>
-    string Downloaded()
-    {
-        string path = Path.Combine(dir, Name + ".mp4");
-        File.WriteAllBytes(path, Convert.FromBase64String("AAAAFGZ0eXBpc29tAAACAGlzb20AAAB0bW9vdgAAAGxtdmhkAAAAAAAAAAAAAAAAAAAD6AAJJ8AAAQAAAQAAAAAAAAAAAAAAAAEAAAAAAAAAAAAAAAAAAAABAAAAAAAAAAAAAAAAAABAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAg=="));
-        return path;
-    }
+    string Downloaded() => Session.Video(Path.Combine(dir, Name + ".mp4"), 600000);
 
     [Fact]
     public void ADownloadedVideoPlaysWithTheRemoteAndTwoBacksReturnToTheList()
@@ -237,7 +232,7 @@ public class SubscriptionTests : IDisposable
         s.Do("right", "right", "wait 2.5");
         Assert.Equal("0:00:13", Label(Info + "CurrentTimeLabel"));
         s.Do("ok");
-        Assert.True(GameObject.Find(Info + "PauseTip").activeSelf);
+        Assert.True(GameObject.Find(Info + "Tips/PauseTip").activeSelf);
         s.Do("back");
         Assert.True(GameObject.Find(Info + "QuitMessage").activeSelf);
         s.Do("back", "wait 0.5");
