@@ -180,6 +180,7 @@ public static partial class SceneTable
                     p.UPRightPanel = w.OrderPanel;
                     for (int i = 0; i < OnlineVideoSelectSetWindow.PageSize; i++) Player.Add<OnlineVideoSelectSetItem>("Set" + i, p.transform, c => c.Id = i);
                 });
+                w.PagePanel.NextPanel = w.SelectSetPanel; // the episodes lie below their ranges
             });
             selectSet.gameObject.SetActive(false);
 

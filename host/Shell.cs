@@ -34,9 +34,15 @@ public static class Shell
                 break;
             case "esc": Input.Press(KeyCode.Escape); break;
             case "touch": Input.Touch(); break;
-            case "gaze":
-                Physics.gazeTarget = rest == "" ? null : GameObject.Find(rest);
-                if (rest != "" && Physics.gazeTarget == null) Player.Print("gaze: no object " + rest);
+            case "gaze": // gaze <object path> [<x> <y>]: the ray hits the object's centre, or that local point of it
+                string[] g = rest.Split(' ');
+                float x = 0, y = 0;
+                bool at = g.Length > 2 && float.TryParse(g[^2], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+                    && float.TryParse(g[^1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
+                string path = at ? string.Join(" ", g[..^2]) : rest;
+                Physics.gazePoint = at ? new Vector3(x, y, 0) : Vector3.zero;
+                Physics.gazeTarget = path == "" ? null : GameObject.Find(path);
+                if (path != "" && Physics.gazeTarget == null) Player.Print("gaze: no object " + path);
                 break;
             case "head":
                 float[] e = Array.ConvertAll(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries), s => float.Parse(s, CultureInfo.InvariantCulture));

@@ -74,8 +74,8 @@ public class CenterCross : MonoBehaviour
     }
 
     /// <summary>
-    /// Times count from when the gaze reached the node: it is selected after HoverTime and clicked
-    /// once after ClickTime. A node that is not Clickable is not a target.
+    /// The cursor moves to the point the ray hits. Times count from when the gaze reached the node: it is selected
+    /// after HoverTime and clicked once after ClickTime. A node that is not Clickable is not a target.
     /// </summary>
     void Update()
     {
@@ -83,6 +83,7 @@ public class CenterCross : MonoBehaviour
         RaycastHit hit;
         if (Physics.Raycast(new Ray(_head.position, _head.forward), out hit, RayDistance))
         {
+            transform.position = hit.point;
             node = hit.transform.GetComponent<CrossNodeBase>();
         }
         if (node != null && !node.Clickable)

@@ -251,9 +251,11 @@ public class DYManager : WindowManagerBase
         parameter.SdPlayUrl = DetailData.dyPanoramaDetailData.sd_playurl;
         parameter.Id = Convert.ToString (dyItemData.res_id);
 
-        // IsHd is true only for dimension "HD", and IsOnline is false only for "3D".
+        // IsHd is true only for dimension "HD", and IsOnline is false only for "3D". An HD item is a
+        // flat online video, passed as "2D" with IsHd as the panorama list passes it.
         if (parameter.Dimension.Equals ("HD")) {
             parameter.IsHd = true;
+            parameter.Dimension = "2D";
         } else {
             parameter.IsHd = false; 
         }

@@ -340,10 +340,10 @@ public class OLDetailSetWindow : ralrarex.onlinevideo.Operate2UIWindow {
         if (_order == OnlineVideoSelectSetOrder.Ascend)
         {
             int startIndex = 0, pageIndex = 0;
-            // Ranges are inclusive index pairs. With Total 45 they are 0-19, 20-39 and 40-44. The
-            // last range always comes from the line after the loop, so even Total 1 gets one
-            // range.
-            for (; startIndex + PageSize < _videoDetail.Total - 1; startIndex += PageSize)
+            // Ranges are inclusive index pairs. With Total 45 they are 0-19, 20-39 and 40-44, with
+            // Total 21 0-19 and 20-20. The last range always comes from the line after the loop, so
+            // even Total 1 gets one range.
+            for (; startIndex + PageSize < _videoDetail.Total; startIndex += PageSize)
             {
                 int endIndex = startIndex + PageSize;
                 TitleDatas.Add(new OnlineVideoSelectSetPageItemData(startIndex, endIndex - 1, pageIndex));
@@ -353,9 +353,10 @@ public class OLDetailSetWindow : ralrarex.onlinevideo.Operate2UIWindow {
         }
         else if (_order == OnlineVideoSelectSetOrder.Descend)
         {
-            // Descending ranges run from high to low. With Total 45 they are 44-25, 24-5 and 4-0.
+            // Descending ranges run from high to low. With Total 45 they are 44-25, 24-5 and 4-0, with
+            // Total 21 20-1 and 0-0.
             int startIndex = _videoDetail.Total - 1, pageIndex = 0;
-            for (; startIndex - PageSize > 0; startIndex -= PageSize)
+            for (; startIndex - PageSize >= 0; startIndex -= PageSize)
             {
                 TitleDatas.Add(new OnlineVideoSelectSetPageItemData(startIndex, startIndex - PageSize + 1, pageIndex));
                 ++pageIndex;

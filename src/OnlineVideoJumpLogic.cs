@@ -1,5 +1,5 @@
 /// <summary>
-/// 在线视频直达播放：启动参数写入OLPlayerData，OnlineVideoManager.Start按它直接进入播放，播放结束后退出程序
+/// 在线视频直达播放：启动参数写入OLPlayerData，OnlineVideoManager.Start按它直接进入播放，播放结束后退出程序；没有可播放的内容时进入片库
 /// </summary>
 public class OnlineVideoJumpLogic : JumpLogicBase
 {
@@ -9,7 +9,6 @@ public class OnlineVideoJumpLogic : JumpLogicBase
     /// </summary>
     public override string GetTargetScene()
     {
-        OLPlayerData.PlayerMovieDirectly = true;
         OLPlayerData.CurPlayMode = (PLAY_MODE)int.Parse(GetIntentData("ov_play_mode"));
         OLPlayerData.JsonMoviePlayInfo = GetIntentData("ov_play_info");
         OLPlayerData.ScanPlayMode = GetBooleanIntentData("ov_scan");
@@ -18,6 +17,9 @@ public class OnlineVideoJumpLogic : JumpLogicBase
         OLPlayerData.CurrentOVMovieType_id = GetIntIntentData("ov_movie_typeid");
         OLPlayerData.VideoName = GetIntentData("ov_video_name");
         OLPlayerData.DirPageType = GetIntentData("ov_page_type");
+        // Straight into playback only when the launch carries something to play; else the catalogue opens as usual.
+        OLPlayerData.PlayerMovieDirectly = OLPlayerData.CurPlayMode == PLAY_MODE.partnerLive || OLPlayerData.CurPlayMode == PLAY_MODE.partnerVideo
+            || OLPlayerData.ScanPlayMode || OLPlayerData.CurrentOVMovieId != 0;
         return "OnlineVideo";
     }
 }

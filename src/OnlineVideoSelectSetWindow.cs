@@ -180,11 +180,11 @@ public class OnlineVideoSelectSetWindow : OnlineVideoWindow
         List<object> items = new List<object>();
 
         // Inclusive ranges as OLDetailSetWindow builds them: with Total 45, 0-20, 21-41 and 42-44
-        // ascending, 44-24, 23-3 and 2-0 descending.
+        // ascending, 44-24, 23-3 and 2-0 descending; with Total 22, 0-20 and 21-21, 21-1 and 0-0.
         if (_order == OnlineVideoSelectSetOrder.Ascend)
         {
             int i = 0;
-            for (; i + PageSize < _videoDetail.Total- 1; i += PageSize)
+            for (; i + PageSize < _videoDetail.Total; i += PageSize)
             {
                 items.Add(new OnlineVideoSelectSetPageItemData(i, i + PageSize - 1, items.Count));
             }
@@ -193,7 +193,7 @@ public class OnlineVideoSelectSetWindow : OnlineVideoWindow
         else if (_order == OnlineVideoSelectSetOrder.Descend)
         {
             int i = _videoDetail.Total - 1;
-            for (; i - PageSize > 0; i -= PageSize)
+            for (; i - PageSize >= 0; i -= PageSize)
             {
                 items.Add(new OnlineVideoSelectSetPageItemData(i, i - PageSize + 1, items.Count));
             }

@@ -25,13 +25,13 @@ public class OperatableItem : CrossNodeBase
     public bool Focused { get; protected set; }
 
     /// <summary>
-    /// 该元素获得焦点特效附加的子物体(一般仅激活显示)，当获得焦点或设置特效为显示时，该物体显示，反之则隐藏
-    /// </summary>
-    /// <summary>
     /// Whether the gaze shows its waiting (dwell) ring on this item.
     /// </summary>
     public bool ShowWaiting { get; set; } = true;
 
+    /// <summary>
+    /// 该元素获得焦点特效附加的子物体(一般仅激活显示)，当获得焦点或设置特效为显示时，该物体显示，反之则隐藏
+    /// </summary>
     public GameObject FocusedSprite;
 
     /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 场景初始化：记录UI根节点的深度，管理视角锁定
+/// 场景初始化：记录UI根节点的深度，管理视角锁定；头控随遥控器连接状态切换
 /// </summary>
 public class SceneInitializer : MonoBehaviour
 {
@@ -33,6 +33,8 @@ public class SceneInitializer : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        // Head control follows the remote in every scene, before the scene's own handlers read it.
+        PTInputManager.Instance.TelvafenStatusChanged += connected => PlayerData.HeadControl = !connected;
         UIRoot root = FindObjectOfType<UIRoot>();
         if (root != null)
         {

@@ -19,7 +19,7 @@ public class StartPage : MonoBehaviour
     /// path.
     /// </summary>
     private int _state; // 0: none, 1: show guide,  2: show video
-    private bool _flipScreen;
+    private bool _flipScreen { get { return PlayerData.ScreenFlipped; } set { PlayerData.ScreenFlipped = value; } } // the players read the flip as PlayerData.ScreenFlipped
     private bool _isLoading;
 
     public Camera mLeftCam;

@@ -139,6 +139,20 @@ public class LocalVideoTests : IDisposable
         Assert.Equal(LocalVideo.WINDOW_TYPE.local_list, LocalVideo.Instance.WinType);
     }
 
+    [Fact]
+    public void ARemoteConnectedInTheSceneDrivesThePlayer()
+    {
+        string m0 = Video("m0.mp4", 125000);
+        using var s = new Session(Answers());
+        s.Start("local_video").Do("wait 0.5", "remote on", "down", "wait 0.5", "ok", "wait 0.5", "ok", "wait 0.5", History(m0, 0), "wait 2", "ok", "ok");
+        VideoPlayerWindow window = UnityEngine.Object.FindObjectOfType<VideoPlayerWindow>();
+        int paused = window.GetCurrentPosition();
+        s.Do("wait 2");
+        Assert.Equal(paused, window.GetCurrentPosition());
+        Assert.Equal(("m0.mp4", "0:00:02", "0:02:05"), (Label(Telvafen + "InfoPanel/NameLabel"), Label(Telvafen + "InfoPanel/CurrentTimeLabel"),
+            Label(Telvafen + "InfoPanel/TotalTimeLabel")));
+    }
+
     const string Head = "LocalVideo/LocalVideoPlayer/VideoPlayer/PlayerWindow/HeadControlPanel/";
 
     [Fact]

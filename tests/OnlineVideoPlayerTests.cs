@@ -227,8 +227,8 @@ public class OnlineVideoPlayerTests : IDisposable
         Assert.Equal("剧集01  第1集", Info.NameLabel.text);
         Gaze(s, Bar + "Pause");
         Assert.Equal((OLVideoPlayStatus.Paused, "btn_play"), (OnlineVideoPlayerWindow.Status, panel.PauseButtonSprite.spriteName));
-        Gaze(s, Bar + "ProgressBar");
-        Assert.InRange(Media.GetSeekPosition(), 300000, 301000);
+        Gaze(s, Bar + "ProgressBar -200 0"); // a quarter of the 800 wide bar
+        Assert.InRange(Media.GetSeekPosition(), 150000, 151000);
         Gaze(s, Bar + "AddVolume");
         Assert.Contains("java: setVolume(8)", s.Output.ToString());
         Gaze(s, Bar + "Mute");

@@ -335,6 +335,25 @@ public class OnlineVideoTests : IDisposable
     }
 
     [Fact]
+    public void TheLastEpisodeOfARangeAndABitKeepsARangeOfItsOwnAndPlays()
+    {
+        using var s = OpenDetail(OnlineVideoTitleType.TV, 4);
+        Assert.Equal("剧集09", OnlineVideoManager.Instance.DetailWindow.TVWindow.PlayPanel.NameLabel.text);
+        Assert.Equal(new[] { "1-20", "21-21" }, Ranges(OnlineVideoManager.Instance.DetailWindow.TVWindow.SetWindow.TitlePagePanel));
+
+        s.Do("back", "wait 0.2");
+        Press(s, "right");
+        s.Do("ok", "wait 0.2", "right", "ok", "wait 0.2");
+        OnlineVideoSelectSetWindow window = OnlineVideoManager.Instance.SelectSetWindow;
+        Assert.Equal(new[] { "1-21", "22-22" }, Ranges(window.PagePanel));
+        s.Do("up", "right", "ok");
+        Assert.Equal(new[] { "22" }, window.SelectSetPanel.GetComponentsInChildren<OnlineVideoSelectSetItem>().Where(c => c.SetIndex != null).Select(c => c.TextLabel.text));
+        s.Do("down", "ok", "wait 0.5", Hub + "PlayHistory", "wait 0.5");
+        Assert.Equal(21, OnlineVideoPlayerWindow.CurrentSet);
+        Assert.Equal("剧集10  第 22 集", OnlineVideoManager.Instance.PlayerManager.PlayerWindow.ControlPanel.InfoPanel.NameLabel.text);
+    }
+
+    [Fact]
     public void MenuTogglesTheLockScreenAndBackFromTheTitlesLeavesForTheLauncher()
     {
         using var s = Open(answers: "{\"getInstallGameInfosForUnity\": \"[]\"}");

@@ -21,7 +21,7 @@ public sealed class Session : IDisposable
         Environment.SetEnvironmentVariable("UNITY_JAVA_ANSWERS", Path.Combine(dir, "java.json"));
         Environment.SetEnvironmentVariable("UNITY_SCREEN", screen);
         Player.Out = Output;
-        PTInputManager.isConnectBlueTooth = false;
+        (PTInputManager.isConnectBlueTooth, PlayerData.HeadControl) = (false, true); // no remote: head control
         Mojing.SDK.Tracking = true; // a fresh device: the tracker runs, the head looks ahead
         Mojing.SDK.headPose.Orientation = UnityEngine.Quaternion.identity;
     }

@@ -215,6 +215,18 @@ public class SubscriptionTests : IDisposable
         Assert.Contains("java: reportLog(WODIGE, [pagetype, D_album_detail, album_videoid, 103, album_typeid, 2, clicktype, play])", video.Output.ToString());
     }
 
+    [Fact]
+    public void AnHdPanoramaPlaysAsAFlatOnlineVideoAndBackReturns()
+    {
+        using var s = Open(Answers(uid: "1002"));
+        s.Do("down", "wait 0.5", "ok", "wait 0.5", "ok", "wait 0.5");
+        Assert.Contains("scene: Pano2DVideo_Online", s.Output.ToString());
+        var p = (PanoramaVideoParameter)PanoramaJumpLogic.PanoramaParameter;
+        Assert.Equal(("2D", true, true, "http://cdn.album.example/play/105_hd.m3u8"), (p.Dimension, p.IsHd, p.IsOnline, p.HdPlayUrl));
+        s.Do("back", "wait 0.5");
+        Assert.EndsWith("scene: Subscription", s.Output.ToString().Split('\n').Last(l => l.StartsWith("scene")).Trim());
+    }
+
     /// <summary>A downloaded video of ten minutes in the download folder.</summary>
     string Downloaded() => Session.Video(Path.Combine(dir, Name + ".mp4"), 600000);
 

@@ -95,6 +95,8 @@ public partial class MediaPlayerCtrl : MonoBehaviour
     public int GetSeekPosition() => movie.Position;
     public void SeekTo(int ms) => movie.Seek(ms);
     public void SetVolume(float v) => volume = v;
+    protected internal override string DumpInfo() =>
+        m_TargetMaterial == null ? null : "target=" + m_TargetMaterial.name + (m_TargetMaterial_right == null ? "" : " right=" + m_TargetMaterial_right.name);
 
     void Update()
     {

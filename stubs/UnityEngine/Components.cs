@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's rendering, physics, sound and camera types. Rendering is a text dump and art is
-// blank: these hold the values the scripts set and read. The gaze raycast hits what the host's `gaze` names.
+// blank: these hold the values the scripts set and read. The gaze raycast hits what the host's `gaze` names, at its point.
 using System;
 using UnityEngine.Host;
 
@@ -100,8 +100,9 @@ namespace UnityEngine
 
     public static partial class Physics
     {
-        /// <summary>Set by the host's <c>gaze</c>: the object the gaze rests on.</summary>
+        /// <summary>Set by the host's <c>gaze</c>: the object the gaze rests on, and the point of it that the ray hits (local).</summary>
         public static GameObject gazeTarget;
+        public static Vector3 gazePoint;
         public static bool Raycast(Ray ray, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = -1)
         {
             hit = default;
@@ -109,7 +110,7 @@ namespace UnityEngine
             if (go == null || !go.activeInHierarchy) return false;
             Collider c = go.GetComponent<Collider>();
             if (c == null || !c.enabled) return false;
-            hit.collider = c; hit.point = go.transform.position; hit.distance = Vector3.Distance(ray.origin, hit.point);
+            hit.collider = c; hit.point = go.transform.TransformPoint(gazePoint); hit.distance = Vector3.Distance(ray.origin, hit.point);
             return true;
         }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = -1) =>

@@ -37,7 +37,7 @@ namespace UnityEngine.Host
             DestroyNow(roots.ToArray<Object>(), false);
             roots.Clear(); pendingDestroy.Clear(); timers.Clear(); pendingLevel = null;
             Scenes.Clear(); Extras.Clear();
-            Time.Reset(); Input.EndFrame(); Physics.gazeTarget = null;
+            Time.Reset(); Input.EndFrame(); (Physics.gazeTarget, Physics.gazePoint) = (null, Vector3.zero);
             QuitRequested = false; Application.loadedLevelName = ""; Application.loadedLevel = 0;
             PlayerPrefs.Load();
             Screen.Load();

@@ -1,13 +1,18 @@
 using System;
+using UnityEngine;
 
 namespace ralrarex.localvideo
 {
     /// <summary>
-    /// 硬解(decodeType 1)：MediaPlayerCtrl播放平面视频；准备好后回调开始，只在本次播放中回调一次结束
+    /// 硬解(decodeType 1)：MediaPlayerCtrl播放平面视频；准备好后回调开始，只在本次播放中回调一次结束。
+    /// 3D时画面左右分别绘制到两块屏幕上
     /// </summary>
     public class HardMediaController : FlatMediaController
     {
         public MediaPlayerCtrl MediaPlayerCtrl;
+        public GameObject TwoDScreen;
+        public GameObject ThreeDLeftScreen;
+        public GameObject ThreeDRightScreen;
         private Action _startCallback;
         private Action _endCallback;
         private bool _isPlaying;
@@ -29,6 +34,7 @@ namespace ralrarex.localvideo
         {
             _isPlaying = true;
             MediaPlayerCtrl.Load(url, startTime);
+            SetPlayMode(is3D);
             LoadSubTitle(url);
         }
 
@@ -37,7 +43,11 @@ namespace ralrarex.localvideo
         public override void SetSeekPosition(int position) { MediaPlayerCtrl.SeekTo(position); }
         public override int GetDownLoadSpeed() { return 0; }
         public override void TrunVideoScreen() { }
-        public override void SetPlayMode(bool bIs3DMode) { }
+        public override void SetPlayMode(bool bIs3DMode)
+        {
+            MediaPlayerCtrl.m_TargetMaterial = bIs3DMode ? ThreeDLeftScreen : TwoDScreen;
+            MediaPlayerCtrl.m_TargetMaterial_right = bIs3DMode ? ThreeDRightScreen : null;
+        }
         public override void SetInfoCallBack(Action<int, object> onInfo) { }
         public override void SetErrorCallBack(Action<int, int> onError) { MediaPlayerCtrl.OnErrorBack = onError; }
         public override void SetOnEndCallBack(Action onEnd) { _endCallback = onEnd; }

@@ -21,5 +21,13 @@ public class PlayVideoHandle : MonoBehaviour {
         EventManager.Instance.Notify("LocalHistoryCallback", new object[] { param });
 	}
 
+	/// <summary>
+	/// A network change from the Android side, forwarded the same way as a NetWorkChangeCallback event.
+	/// </summary>
+	public void NetWorkChangeCallback(string param)
+	{
+		EventManager.Instance.Notify("NetWorkChangeCallback", new object[] { param });
+	}
+
 }
 }
