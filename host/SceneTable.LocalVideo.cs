@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ralrarex.localvideo;
+using ralrarex.sdk;
 using UnityEngine;
 using UnityEngine.Host;
 using Item = ralrarex.localvideo.PlayerHeadControlItemType;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using ralrarex.localvideo;
+using ralrarex.sdk;
 using ralrarex.onlinevideo;
 using UnityEngine;
 using UnityEngine.Host;

@@ -1,4 +1,5 @@
 using ralrarex.localvideo;
+using ralrarex.sdk;
 using UnityEngine;
 using UnityEngine.Host;
 using Item = DYPlayerHeadControlItemType;

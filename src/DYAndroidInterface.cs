@@ -172,9 +172,9 @@ public class DYAndroidInterface : MonoBehaviour
 
         DYDownloadData dyDownloadData = new DYDownloadData (json);
 
-        if (null != OnDownloadedCallBack) 
+        if (null != OnDownloadingCallBack) 
         {
-            OnDownloadedCallBack.Invoke (dyDownloadData);
+            OnDownloadingCallBack.Invoke (dyDownloadData);
         }
     }
 }

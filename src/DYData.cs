@@ -33,6 +33,11 @@ public class DYData
 
         TotalNumber = dataItems.Count;
 
+        if (TotalNumber > 0)
+        {
+            // Items fill a list of their own; an empty result keeps the empty list the field starts with.
+            dyItemsDataList = new List<DYItemData>();
+        }
         for (int i = 0; i < TotalNumber; i++)
         {
             DYItemData dyData = new DYItemData(dataItems[i]);

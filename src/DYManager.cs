@@ -83,10 +83,9 @@ public class DYManager : WindowManagerBase
         dyLocalVideoDetailWin.gameObject.SetActive (false);
 
 
-        // Progress and completion updates are both routed here. Every window reacts to them through
+        // Only progress updates are routed here. Every window reacts to them through
         // A2U_ReturnDownloadingCallback.
         DYAndroidInterface.GetIns ().OnDownloadingCallBack = A2U_ReturnDownloadingCallback;
-        DYAndroidInterface.GetIns ().OnDownloadedCallBack = A2U_ReturnDownloadingCallback;
 
 
         // Without a Bluetooth controller, head control is forced on as the only input.

@@ -59,6 +59,7 @@ public static class HttpHelper
 
     public static string Md5(string text)
     {
-        return Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(text)));
+        byte[] hash = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(text));
+        return BitConverter.ToString(hash).Replace("-", string.Empty);
     }
 }

@@ -13,7 +13,7 @@ public class MessageBox : OperatableWindow
     public UILabel TitleLabel;
     public UILabel ContentLabel;
     public NodeControl OkButton;
-    public NodeControl CancelButton;
+    public NodeControl NoButton;
 
     /// <summary>
     /// Called with true for the OK button, false for Cancel or Back.
@@ -76,13 +76,16 @@ public class MessageBox : OperatableWindow
         box.TitleLabel.text = title;
         box.ContentLabel.text = msg;
         box.OkButton.GetComponent<UILabel>().text = okText;
-        box.CancelButton.gameObject.SetActive(cancelText != null);
+        box.NoButton.gameObject.SetActive(cancelText != null);
         if (cancelText != null)
         {
-            box.CancelButton.GetComponent<UILabel>().text = cancelText;
+            box.NoButton.GetComponent<UILabel>().text = cancelText;
         }
         box.OkButton.ClickCallback = () => box.Close(true);
-        box.CancelButton.ClickCallback = () => box.Close(false);
+        box.NoButton.ClickCallback = () => box.Close(false);
+        // A button given the focus (GotFocus, the gaze) becomes the one OK answers with.
+        box.OkButton.SelectedCallback = focused => { if (focused) box.Focus(true); };
+        box.NoButton.SelectedCallback = focused => { if (focused) box.Focus(false); };
         box.Show(false);
         box.Focus(true);
         return box;
@@ -92,7 +95,7 @@ public class MessageBox : OperatableWindow
     {
         _okFocused = ok;
         OkButton.SetSelect(ok);
-        CancelButton.SetSelect(!ok);
+        NoButton.SetSelect(!ok);
     }
 
     private void Close(bool ok)
@@ -111,7 +114,7 @@ public class MessageBox : OperatableWindow
 
     public override void OnOkButtonClick()
     {
-        Close(_okFocused || !CancelButton.gameObject.activeSelf);
+        Close(_okFocused || !NoButton.gameObject.activeSelf);
     }
 
     public override void OnBackButtonClick()
@@ -126,6 +129,6 @@ public class MessageBox : OperatableWindow
 
     public override void OnRightButtonClick()
     {
-        Focus(!CancelButton.gameObject.activeSelf);
+        Focus(!NoButton.gameObject.activeSelf);
     }
 }

@@ -52,6 +52,14 @@ public class NodeControl : WinBase
         }
     }
 
+    /// <summary>
+    /// Gives this node the focus, as selecting it does.
+    /// </summary>
+    public void GotFocus()
+    {
+        SetSelect(true);
+    }
+
     public override void OnClick()
     {
         if (ClickCallback != null)

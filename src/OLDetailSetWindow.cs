@@ -430,7 +430,7 @@ public class OLDetailSetWindow : ralrarex.onlinevideo.Operate2UIWindow {
         // Shows the last-page tip when the top line reaches the final page.
         if (SetPageGrid.CurrentLineIndex == SetPageGrid.TotalItemCount - SetPageGrid.PageShowNum)
         {
-            UITipBar.Instance.ShowTip("已经是最后一页啦~", 2L);
+            UITipBar.Instance.ShowTip("已经是最后一页啦~", 2L, null);
         }
         if (SetPageScolling && PlayerData.HeadControl)
         {

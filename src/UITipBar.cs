@@ -14,13 +14,16 @@ public class UITipBar : MonoBehaviour
         Instance = this;
     }
 
+    private System.Action _hidden;
+
     /// <summary>
-    /// A new tip replaces the shown one and gets its full time.
+    /// A new tip replaces the shown one and gets its full time; hidden, when given, is called once it hides.
     /// </summary>
-    public void ShowTip(string tip, float seconds = 2)
+    public void ShowTip(string tip, float seconds = 2, System.Action hidden = null)
     {
         mTipLabel.text = tip;
         mTipLabel.gameObject.SetActive(true);
+        _hidden = hidden;
         CancelInvoke("HideTip");
         Invoke("HideTip", seconds);
     }
@@ -28,5 +31,9 @@ public class UITipBar : MonoBehaviour
     void HideTip()
     {
         mTipLabel.gameObject.SetActive(false);
+        if (_hidden != null)
+        {
+            _hidden();
+        }
     }
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using LitJson;
 using ralrarex.flyscreen;
 using ralrarex.localvideo;
+using ralrarex.sdk;
 using UnityEngine;
 using Xunit;
 

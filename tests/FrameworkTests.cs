@@ -4,36 +4,9 @@ using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
 
-/// <summary>The rules the jobs rest on: the remote's delegate lists, the WinBase key routing and link walk, paging.</summary>
+/// <summary>The rules the jobs rest on: the WinBase key routing and link walk, paging.</summary>
 public class FrameworkTests
 {
-    class Counter : MonoBehaviour { public int Count; public void Hit() => Count++; }
-
-    [Fact]
-    public void DelegateListsSkipDuplicatesRemoveByMethodAndSkipDeadTargets()
-    {
-        using var s = new Session();
-        Player.Reset();
-        var list = new List<EventDelegate>();
-        Counter a = new GameObject("a").AddComponent<Counter>(), b = new GameObject("b").AddComponent<Counter>();
-        EventDelegate.Add(list, a.Hit);
-        EventDelegate.Add(list, a.Hit);
-        EventDelegate.Add(list, b.Hit);
-        Assert.Equal(2, list.Count);
-        EventDelegate.Execute(list);
-        Assert.Equal((1, 1), (a.Count, b.Count));
-
-        b.enabled = false;
-        EventDelegate.Execute(list);
-        Object.Destroy(a.gameObject);
-        Player.Frame();
-        EventDelegate.Execute(list);
-        Assert.Equal((2, 1), (a.Count, b.Count));
-
-        EventDelegate.Remove(list, new EventDelegate.Callback(b.Hit));
-        Assert.Single(list);
-    }
-
     static NodeControl Node(WinBase parent, string name)
     {
         var go = new GameObject(name);

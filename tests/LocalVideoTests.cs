@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using ralrarex.localvideo;
+using ralrarex.sdk;
 using UnityEngine;
 using UnityEngine.Host;
 using Xunit;

@@ -308,7 +308,7 @@ public class OnlineVideoPlayerTests : IDisposable
         using (var s = Play(1, answers: ", \"getNetworkStatus\": 2"))
         {
             Assert.Equal("正在使用移动网络，将消耗流量，是否继续？", Message);
-            Assert.Equal(("继续", "退出"), (MessageBox.Current.OkButton.GetComponent<UILabel>().text, MessageBox.Current.CancelButton.GetComponent<UILabel>().text));
+            Assert.Equal(("继续", "退出"), (MessageBox.Current.OkButton.GetComponent<UILabel>().text, MessageBox.Current.NoButton.GetComponent<UILabel>().text));
             Assert.False(Playing);
             s.Do("left", "ok", "wait 0.5");
             Assert.True(Playing);
@@ -318,7 +318,7 @@ public class OnlineVideoPlayerTests : IDisposable
         using (var s = Play(1))
         {
             Assert.Equal("网络不给力，请稍后再试~", Message);
-            Assert.Equal(("退出", "重试"), (MessageBox.Current.OkButton.GetComponent<UILabel>().text, MessageBox.Current.CancelButton.GetComponent<UILabel>().text));
+            Assert.Equal(("退出", "重试"), (MessageBox.Current.OkButton.GetComponent<UILabel>().text, MessageBox.Current.NoButton.GetComponent<UILabel>().text));
             Episode(1101, 1, "720", 5400000);
             s.Do("right", "ok", "wait 0.5");
             Assert.Null(Message);

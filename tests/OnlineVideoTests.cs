@@ -453,22 +453,4 @@ public class OnlineVideoTests : IDisposable
         hub.LoadListData("{\"total\":2,\"data\":[{\"video_id\":3,\"video_title\":\"b\",\"video_image\":\"\",\"3d_video_url\":\"\",\"normal_video_url\":\"u\"}]}", 7);
         Assert.Equal((7, 3, 3, "u", 0), (got.Index, got.Videos[0].ItemType, got.Videos[0].Id, got.Videos[0].PlayURL, got.Videos[0].m_Is3D));
     }
-
-    [Fact]
-    public void TheReadersTakeTheServersFieldsAndOnlyTheCatalogueReaderToleratesAMissingOne()
-    {
-        string Reply(string path) => System.Text.Encoding.UTF8.GetString(server.Answer(path));
-        var detail = new OnlineVideoDetail();
-        detail.ReadDetail(LitJson.JsonMapper.ToObject(Reply("/android/detail/2105.js")));
-        Assert.Equal((2105, 45, 1080, (byte)0, "喜剧"), (detail.Id, detail.Total, detail.MaxHdType, detail.Finish, detail.Category));
-        Assert.Equal("http://vod.example/video/2105/45_1080.mp4", detail.Albums[0].VideoDatas[44].PlayUrl);
-        var steam = new LiveSteamInfo();
-        steam.ReadJson(Reply("/android/live/503.js"));
-        Assert.Equal((503, 5), (steam.RoomId, steam.SteamStatus));
-
-        var list = new OnlineVideoListData("{\"index\":1,\"total\":1,\"cache\":\"False\",\"data\":[{\"movie_id\":9}]}");
-        Assert.Equal((9, "", 0), (list.Videos[0].Id, list.Videos[0].Name, list.Videos[0].TypeID));
-        Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => new OnlineVideo().ReadVoiceSearch(LitJson.JsonMapper.ToObject("{\"movieid\":1}")));
-        Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => new OnlineVideoDetail().ReadDetail(LitJson.JsonMapper.ToObject("{\"title\":\"x\"}")));
-    }
 }

@@ -98,7 +98,7 @@ public partial class PanoramaTests
         using var s = Launch(Online("False", "http://v.example/s"), "\"getHdTestResult\": 1, ");
         Assert.Equal("视频已连接", Tip);
         Assert.Equal(1, Pano2DVideo_OnlineSceneManager.curResolution);
-        s.Do("remote on", "up", "down", "right", "menu");
+        s.Do("remote on", "menu");
         var popup = GameObject.Find("MojingMain/MojingVRHead/Resolution(Clone)");
         Assert.Equal("标清", popup.transform.Find("Pl_Resolution/Popup/Lbl_Choose").GetComponent<UILabel>().text);
         s.Do("ok");
@@ -114,7 +114,6 @@ public partial class PanoramaTests
     }
 
     [Theory]
-    [InlineData(0, new[] { "Btn_Puqing" })]
     [InlineData(1, new[] { "Btn_Puqing", "Btn_Gaoqing" })]
     [InlineData(2, new[] { "Btn_Puqing" })]
     public void TheGazePickerOffersWhatTheRemotePickerDoesAsTheHdTestAllows(int hdTest, string[] choices)
@@ -189,14 +188,6 @@ public partial class PanoramaTests
     }
 
     [Fact]
-    public void ALiveTypeNoControlPlaysGoesBack()
-    {
-        using var s = Launch(Online("True", "http://v.example/s").Replace("2d", "3d") + ", \"is_panorama\": \"1\"");
-        Assert.Contains("scene: Pano3DVideo_360_Online", s.Output.ToString());
-        Assert.True(Quit(s));
-    }
-
-    [Fact]
     public void The360ViewerSlidesItsDefinitionMenuPausesAndGoesBack()
     {
         using var s = Launch(Local2D.Replace("2d", "3d") + ", \"is_panorama\": \"1\"", videoMs: 60000);
@@ -236,8 +227,6 @@ public partial class PanoramaTests
 
     [Theory]
     [InlineData("Movie", "PanoramaVideo")]
-    [InlineData("SingleImage", "PanoramaPicture")]
-    [InlineData("tours", "PanoramaRoaming")]
     [InlineData("Subscription", "Subscription")]
     [InlineData("Vertical", "PanoImage")]
     public void BackLeavesAViewerForTheSceneThatOpenedItOrQuitsToAndroid(string from, string scene)

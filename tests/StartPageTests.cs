@@ -21,6 +21,7 @@ public class StartPageTests
         Assert.True(page.mResolutionLable.activeSelf);
         s.Do("wait 2.3");
         Assert.InRange(page.progressBar.value, 0.45f, 0.55f);
+        Assert.False(page.mEnterLable.activeSelf);
         s.Do("ok", "wait 2");
         Assert.DoesNotContain("scene: launcher", s.Output.ToString());
         s.Do("wait 1");
@@ -37,7 +38,7 @@ public class StartPageTests
         first.Start().Do("wait 0.2");
         Assert.False(StartPage.Instance.mGyroLable.activeSelf);
         Assert.False(StartPage.Instance.mResolutionLable.activeSelf);
-        Assert.NotNull(StartPage.Instance.mEnterLable.GetComponent<NodeControl>().ClickCallback);
+        Assert.True(StartPage.Instance.mEnterLable.activeSelf);
 
         using var second = new Session(Uncalibrated, "1280x720", first.PrefsFile);
         second.Start().Do("wait 0.2");

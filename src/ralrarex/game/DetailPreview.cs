@@ -1,5 +1,5 @@
 using UnityEngine;
-using ralrarex.localvideo;
+using ralrarex.sdk;
 
 namespace ralrarex.game
 {

@@ -354,7 +354,7 @@ namespace ralrarex.onlinevideo
             messageBox.transform.localScale = new Vector3(5.4f, 5.4f, 1);
             if (!PlayerData.HeadControl)
             {
-                messageBox.OnLeftButtonClick();
+                messageBox.OkButton.GotFocus();
             }
         }
 
@@ -1276,7 +1276,7 @@ namespace ralrarex.onlinevideo
             m.transform.localPosition = temp;
             m.transform.localScale = new Vector3(5.4f, 5.4f, 1);
             //弹出时让窗口获取焦点，头控模式较好用
-            m.OnRightButtonClick();
+            m.NoButton.GotFocus();
         }
 
         //使用移动网络时暂停播放

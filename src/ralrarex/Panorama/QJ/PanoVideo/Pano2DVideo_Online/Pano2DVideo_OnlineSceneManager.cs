@@ -116,12 +116,6 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                 m_CurrentProductType = m_CurrentProductCtrl.GetProductType;
             }
 
-            // A type with no controller has already gone back.
-            if (m_CurrentProductCtrl == null)
-            {
-                return;
-            }
-
             m_CurrentProductCtrl.Init(this, m_VideoPlayerController, m_PanoParameter);
 
             InitMethod_WaitForRefactor();
@@ -273,7 +267,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                 case PanoramaProductType.Live3DVideo_180:
                     m_CurrentProductCtrl = new Live2DVideoCtrl();
                     break;
-                default:
+                case PanoramaProductType.None:
                     SceneCtrl.CreateInstance().Back();
                     return;
             }
@@ -1041,7 +1035,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                 return;
             }
 
-            if (m_CurResolutionInstans == null || !m_CurResolutionInstans.transform.FindChild("Pl_Resolution/Popup/List").gameObject.gameObject.activeSelf)
+            if (!m_CurResolutionInstans.transform.FindChild("Pl_Resolution/Popup/List").gameObject.gameObject.activeSelf)
             {
                 return;
             }
@@ -1083,7 +1077,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                 return;
             }
 
-            if (m_CurResolutionInstans == null || !m_CurResolutionInstans.transform.FindChild("Pl_Resolution/Popup/List").gameObject.gameObject.activeSelf)
+            if (!m_CurResolutionInstans.transform.FindChild("Pl_Resolution/Popup/List").gameObject.gameObject.activeSelf)
             {
                 return;
             }
@@ -1146,7 +1140,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                 return;
             }
 
-            if (!isOnLeft || m_CurResolutionInstans == null)
+            if (!isOnLeft)
             {
                 return;
             }
@@ -1155,7 +1149,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
             curHightLight = 0;
             SetCurHighit();
             // Pressing right moves focus to the panel's back button and collapses the quality
-            // list.
+            // list. This requires the popup to exist.
             m_CurResolutionInstans.transform.FindChild("Pl_Resolution/Btn_Back/Sp_Highlight").transform.GetComponent<UISprite>().enabled = true;
             m_CurResolutionInstans.transform.FindChild("Pl_Resolution/Popup/List").gameObject.SetActive(false);
         }

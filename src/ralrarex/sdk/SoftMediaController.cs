@@ -1,6 +1,7 @@
 using System;
+using ralrarex.localvideo;
 
-namespace ralrarex.localvideo
+namespace ralrarex.sdk
 {
     /// <summary>
     /// 软解(decodeType 0)：BFMovie播放平面视频
