@@ -78,8 +78,8 @@ public class LauncherTests
             }
         Assert.Equal(new[] { 1, 2, 1, 0 }, pages);
         Assert.Single(s.Show().Split('\n'), l => l.Trim().StartsWith("select  [UISprite"));
-        s.Do("ok", "wait 0.1");
-        Assert.Contains("scene: OnlineVideo", s.Output.ToString());
+        s.Do("right", "ok", "wait 0.1");
+        Assert.Contains("scene: local_video", s.Output.ToString());
     }
 
     [Fact]

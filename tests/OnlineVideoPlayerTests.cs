@@ -26,7 +26,7 @@ public class OnlineVideoPlayerTests : IDisposable
             File.Copy(file, to);
         }
         server = new CatalogueServer(data);
-        Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "http://vod.example=" + server.Url + ",http://images.example=" + server.Url);
+        Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "http://vod.example=" + server.Url + ",http://images.example=" + server.Url + ",http://v.example=" + server.Url);
     }
 
     public void Dispose()

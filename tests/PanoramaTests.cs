@@ -36,10 +36,21 @@ public partial class PanoramaTests : System.IDisposable
         s.Start(scene).Do("remote on", "wait 1");
     }
 
+    /// <summary>The online sources' hosts (v.example, cdn.example): a folder served on loopback, where a missing file answers 404.</summary>
+    readonly string served = Directory.CreateTempSubdirectory("sources").FullName;
+    readonly GameServer sources;
+
+    public PanoramaTests()
+    {
+        sources = new GameServer(served);
+        System.Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "http://v.example=" + sources.Url + ",http://cdn.example=" + sources.Url);
+    }
+
     public void Dispose()
     {
         PlayerData.HeadControl = true; // as a run starts
-        sources?.Dispose();
+        sources.Dispose();
+        Directory.Delete(served, true);
         System.Environment.SetEnvironmentVariable("UNITY_HOST_MAP", null);
     }
 

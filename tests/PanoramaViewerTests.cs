@@ -15,21 +15,17 @@ public partial class PanoramaTests
 
     static string Video(Session s, string name, int ms) => Session.Video(Path.Combine(Dir(s), name), ms);
 
-    /// <summary>Serves the run's folder as the online sources' host http://v.example (a missing file answers 404).</summary>
-    GameServer sources;
-
     /// <summary>
     /// A launch by the Android side with these intent extras ({dir} is the run's folder, which holds v.mp4 when a length
-    /// is given, and the streams s, g and h of v.example); the viewer's first half second runs.
+    /// is given); the viewer's first half second runs. The streams s, g and h are served.
     /// </summary>
     Session Launch(string extras, string answers = "", int videoMs = 0, params string[] files)
     {
         var s = new Session();
         Answer(s, "{" + answers + "\"getIntentData\": {" + extras.Replace("{dir}", Dir(s)) + "}}");
         if (videoMs > 0) Video(s, "v.mp4", videoMs);
-        foreach (string file in files.Concat(new[] { "s", "g", "h" })) File.WriteAllText(Path.Combine(Dir(s), file), file);
-        sources = new GameServer(Dir(s));
-        Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "http://v.example=" + sources.Url);
+        foreach (string file in files) File.WriteAllText(Path.Combine(Dir(s), file), file);
+        foreach (string stream in new[] { "s", "g", "h" }) File.WriteAllText(Path.Combine(served, stream), stream);
         return s.Start().Do("wait 0.5");
     }
 
@@ -164,7 +160,7 @@ public partial class PanoramaTests
         using var s = Launch(Online("False", "http://v.example/none.mp4"));
         Assert.True(Shown("NetworkError(Clone)"));
         Assert.Null(Tip);
-        File.WriteAllText(Path.Combine(Dir(s), "none.mp4"), "none");
+        File.WriteAllText(Path.Combine(served, "none.mp4"), "none");
         s.Do("gaze NetworkError(Clone)/btn_Load", "wait 1.6", "gaze", "wait 0.5");
         Assert.False(Shown("NetworkError(Clone)"));
         Assert.Equal("视频已连接", Tip);

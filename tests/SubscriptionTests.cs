@@ -34,7 +34,8 @@ public class SubscriptionTests : IDisposable
 
     static Session New(string answers, string backEnd = null)
     {
-        Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "http://album-test.example=" + (backEnd ?? Server.Url) + ",http://img.album.example=" + Server.Url + "/img");
+        Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "http://album-test.example=" + (backEnd ?? Server.Url) + ",http://img.album.example=" + Server.Url + "/img"
+            + ",http://cdn.album.example=" + Server.Url);
         return new Session(answers);
     }
 
