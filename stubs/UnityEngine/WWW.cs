@@ -40,6 +40,8 @@ namespace UnityEngine
             {
                 if (url.StartsWith("file://")) return (await System.IO.File.ReadAllBytesAsync(new Uri(url).LocalPath), null);
                 var req = new HttpRequestMessage(post == null ? HttpMethod.Get : HttpMethod.Post, url);
+                // No connection is kept for later: a stand-in server that stops (each test starts its own) leaves none behind.
+                req.Headers.ConnectionClose = true;
                 if (post != null) req.Content = new ByteArrayContent(post);
                 if (headers != null)
                     foreach (DictionaryEntry h in headers)
