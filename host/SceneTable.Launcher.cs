@@ -21,8 +21,7 @@ public static partial class SceneTable
             // The view being recentred holds the item whose selection starts it.
             Player.Add<AdjustmentView>("AdjustmentView", null, a =>
             {
-                a.m_AdjustObject = new GameObject("m_AdjustObject");
-                a.m_AdjustObject.transform.SetParent(a.transform, false);
+                a.m_AdjustObject = Panel("m_AdjustObject", a.transform);
                 a.m_AdjustItems = new OperatableItem[] { Player.Add<OperatableButton>("AdjustItem", a.m_AdjustObject.transform) };
             });
             // The three page containers are the pages themselves.

@@ -39,8 +39,7 @@ public static partial class SceneTable
     /// <summary>The view lock window: its two buttons sit in the page it shows (mLockUI), whose children are its items.</summary>
     internal static LockScreenWin LockScreen(string name, Transform parent) => Player.Add<LockScreenWin>(name, parent, l =>
     {
-        l.mLockUI = new GameObject("mLockUI");
-        l.mLockUI.transform.SetParent(l.transform, false);
+        l.mLockUI = Panel("mLockUI", l.transform);
         l.mLockControl = Player.Add<mj.common.NodeControl>("mLockControl", l.mLockUI.transform);
         l.mUnLockControl = Player.Add<mj.common.NodeControl>("mUnLockControl", l.mLockUI.transform);
     });
