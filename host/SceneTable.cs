@@ -42,6 +42,7 @@ public static partial class SceneTable
         l.mLockUI = Panel("mLockUI", l.transform);
         l.mLockControl = Player.Add<mj.common.NodeControl>("mLockControl", l.mLockUI.transform);
         l.mUnLockControl = Player.Add<mj.common.NodeControl>("mUnLockControl", l.mLockUI.transform);
+        l.mLockUI.SetActive(false); // shown by the window's Show
     });
 
     /// <summary>Puts a window's named parts (its fields, or their elements) under the object its code shows and hides with them.</summary>

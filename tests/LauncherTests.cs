@@ -173,6 +173,7 @@ public class LauncherTests
     public void MenuOpensTheViewLockWindowWhoseButtonsLockAndUnlock()
     {
         using var s = Enter(true);
+        Assert.False(LockScreenWin.Instance.mLockUI.activeSelf);
         s.Do("menu");
         Assert.True(LockScreenWin.Instance.IsShow);
         s.Do("menu");

@@ -358,6 +358,7 @@ public class OnlineVideoTests : IDisposable
     {
         using var s = Open(answers: "{\"getInstallGameInfosForUnity\": \"[]\"}");
         LockScreenWin lockScreen = OnlineVideoManager.Instance.LockScreenWindow;
+        Assert.False(lockScreen.mLockUI.activeSelf);
         s.Do("menu");
         Assert.True(lockScreen.IsShow);
         s.Do("menu");

@@ -184,6 +184,17 @@ public partial class PanoramaTests
     }
 
     [Fact]
+    public void ALive3D360StreamPlaysInThe360ViewerAndBackLeaves()
+    {
+        using var s = Launch(Online("True", "http://v.example/s", "", "").Replace("2d", "3d") + ", \"is_panorama\": \"1\"");
+        Assert.Contains("scene: Pano3DVideo_360_Online", s.Output.ToString());
+        Assert.Contains("java: reportLog(VideoPlayer, [stage, 2, ", s.Output.ToString());
+        Assert.Equal("直播源已连接 ", Tip);
+        s.Do("back");
+        Assert.True(Quit(s));
+    }
+
+    [Fact]
     public void The360ViewerSlidesItsDefinitionMenuPausesAndGoesBack()
     {
         using var s = Launch(Local2D.Replace("2d", "3d") + ", \"is_panorama\": \"1\"", videoMs: 60000);

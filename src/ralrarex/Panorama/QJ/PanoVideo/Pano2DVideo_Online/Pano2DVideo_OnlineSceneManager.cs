@@ -265,6 +265,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                     m_CurrentProductCtrl = new Online2DVideoCtrl();
                     break;
                 case PanoramaProductType.Live3DVideo_180:
+                case PanoramaProductType.Live3DVideo_360:
                     m_CurrentProductCtrl = new Live2DVideoCtrl();
                     break;
                 case PanoramaProductType.None:
