@@ -39,10 +39,9 @@ public static partial class SceneTable
     /// <summary>The view lock window: its two buttons sit in the page it shows (mLockUI), whose children are its items.</summary>
     internal static LockScreenWin LockScreen(string name, Transform parent) => Player.Add<LockScreenWin>(name, parent, l =>
     {
-        l.mLockUI = Panel("mLockUI", l.transform);
+        l.mLockUI = Hidden(l, "mLockUI"); // shown by the window's Show
         l.mLockControl = Player.Add<mj.common.NodeControl>("mLockControl", l.mLockUI.transform);
         l.mUnLockControl = Player.Add<mj.common.NodeControl>("mUnLockControl", l.mLockUI.transform);
-        l.mLockUI.SetActive(false); // shown by the window's Show
     });
 
     /// <summary>Puts a window's named parts (its fields, or their elements) under the object its code shows and hides with them.</summary>
