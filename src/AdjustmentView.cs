@@ -178,7 +178,8 @@ public class AdjustmentView : MonoBehaviour
 
         // Read by the running coroutine after its wait, so it returns without applying the
         // animation.
-        m_TerminateAdjustmentView = true;
+        if (!m_EnableAdjust)
+            m_TerminateAdjustmentView = true;
 
         m_ReferenceObject.SetActive(false);
 
