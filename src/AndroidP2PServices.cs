@@ -84,7 +84,7 @@ public class AndroidP2PServices : IP2PServices
 		if(_P2PServices != null)
 		{
 			_P2PServices.CallStatic("p2pStopPlay");
-			P2PTaskId = 1;
+			P2PState = 1;
 		}
 	}
 	
