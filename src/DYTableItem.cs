@@ -180,6 +180,8 @@ public class DYTableItem : PageItem
         TitleLabel.text = StringHelper.Truncate(CurrentData.res_name, 16);
         FocusedTitleLabel.text = TitleLabel.text;
         NewFlag.SetActive(false);
+        PanoVideoFlag.SetActive(false);
+        H3DFlag.SetActive(false);
 
         SizeLabel.text = "大小:" + CurrentData.res_size_render;
         FocusedSizeLabel.text = "大小:" + CurrentData.res_size_render;
