@@ -122,7 +122,7 @@ public class DYWin : OperatableWindow
             case DYResourceType.PanoramaRoam:
                 {
                     NDebug.v("DYWin.OnPageItemSelected", "游戏，漫游空实现");
-                    break;
+                    return;
                 }
 
             case DYResourceType.PanoramaPicture:
@@ -153,7 +153,7 @@ public class DYWin : OperatableWindow
         {
             item.SetSelect(false);
         }
-		// The list is always hidden, even for types that open nothing.
+		// The list is hidden for the types that open another view.
 		Hide(this);
 	}
 	public override void OnBackButtonClick()
