@@ -71,6 +71,8 @@ public class HttpNetwork : MonoBehaviour
     Hashtable headInfo = null;
     private IEnumerator Post(byte[] bytes)
     {
+        System.Action<string> receiveCallback = this.ReceiveCallback;
+        System.Action<string> errorCallback = this.ErrorCallback;
         headInfo = new Hashtable();
         headInfo.Add("CONTENT_TYPE", "text/plain");
         // Posts to the URL from SetUrl, which must be set first.
@@ -79,27 +81,29 @@ public class HttpNetwork : MonoBehaviour
         // Exactly one callback runs per request, and the one that runs must be non-null.
         if (www.error != null)
         {
-            this.ErrorCallback.Invoke(www.error);
+            errorCallback.Invoke(www.error);
         }
         else
         {
-            this.ReceiveCallback.Invoke(www.text);
+            receiveCallback.Invoke(www.text);
         }
     }
 
     private IEnumerator Get(string URL)
     {        
+        System.Action<string> receiveCallback = this.ReceiveCallback;
+        System.Action<string> errorCallback = this.ErrorCallback;
         headInfo = new Hashtable();
         headInfo.Add("CONTENT_TYPE", "text/plain");
         WWW www = new WWW(URL);
         yield return www;
         if (www.error != null)
         {
-            this.ErrorCallback.Invoke(www.error);
+            errorCallback.Invoke(www.error);
         }
         else
         {
-            this.ReceiveCallback.Invoke(www.text);
+            receiveCallback.Invoke(www.text);
         }
     }
   
