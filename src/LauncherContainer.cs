@@ -598,7 +598,7 @@ public class LauncherContainer : WinBase
     private void fillPageInfo()
     {
         //从详情页面返回
-        if (LastItemIndex > 0)
+        if (LastItemIndex > 0 && LastItemIndex <= mItemList.Count)
         {
             // Example: LastItemIndex 8 → ceil(8/6) = 2 > 1, so page (8-1)/6 = 1 and tile 8-6-1 =
             // 1. Items on the first page leave mPageIndex unchanged.
