@@ -241,6 +241,7 @@ public class LauncherPage : MonoBehaviour
                     grid.control.m_eEventId = NodeControl.LAUNCHER_EVENT.LAUNCHER_EVENT_OpenGame;
                     grid.none.gameObject.SetActive(false);
                     grid.ptexture.mainTexture = item.texture;
+                    grid.control.gameItem = item;
                     ObjectUtil.UpdateActive2Object(grid.Sprite_SefeMade.gameObject, true);
                     if (item.Is_SelfMade)
                     {
@@ -291,6 +292,7 @@ public class LauncherPage : MonoBehaviour
             else
             {
                 ObjectUtil.UpdateActive2Object(grid.transform.gameObject,false);
+                grid.Enable = false;
                 continue;
             }
 
