@@ -667,7 +667,7 @@ public class OLPageControllerPanel : OperatablePanel, IPagePanel
         {
             if (!PlayerData.HeadControl)
             {
-                SetItemFocusByIndex(focusIndex, true);
+                SetItemFocusByIndex(FocusedItemIndex.Value, true);
             }
             Selected = true;
         }
