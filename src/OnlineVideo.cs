@@ -141,7 +141,7 @@ public class OnlineVideo
         string strBfStatus = "0";	//摆放状态 0下架，1上架
         // room_bf_status may be absent or sent as the text "null". Both cases, like an empty
         // value, count as 0 (taken down).
-        if (data["room_bf_status"] != null)
+        if (data.ContainsKey("room_bf_status") && data["room_bf_status"] != null)
         {
             strBfStatus = data["room_bf_status"].ToString();
         }
@@ -293,7 +293,7 @@ public class OnlineVideoListData
 
         // A "data" value that is not an array is ignored, which leaves Videos empty rather than
         // null.
-        if (!String.IsNullOrEmpty(list.ToString()) && list.IsArray)
+        if (list != null && !String.IsNullOrEmpty(list.ToString()) && list.IsArray)
         {
             for (int i = 0; i < list.Count; ++i)
             {
