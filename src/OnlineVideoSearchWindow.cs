@@ -147,6 +147,7 @@ public class OnlineVideoSearchWindow : OnlineVideoWindow
         // still needs the filtered list back in the table.
         if (NeedReDoFilter)
         {
+            NeedReDoFilter = false;
             TabWindow.SetSelectMod(OnlineVideoTitleType.Filter);
             OnlineVideoManager.Instance.ResetVideoTable();
             OLServices.OnlineVideoService.LoadOnlineVideoData(_areaFilterId, _categoryFilterId, _yearFilterId,
