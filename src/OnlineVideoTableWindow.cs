@@ -427,10 +427,10 @@ public class OnlineVideoTableWindow : OnlineVideoWindow
                 if (VoiceSearchPanel.gameObject.activeInHierarchy) {
                     this.StopVoiceSearch();
                     this.UpdateTitleSelect();
-                    changeData = true;
+                    changeData = TitleType != null;
                     // Closing voice search through its own tab falls back to the tab selected
                     // before it.
-                    titleType = (OnlineVideoTitleType)TitleType;
+                    if (changeData) titleType = (OnlineVideoTitleType)TitleType;
                 } else {
                     OnlineVideoManager.Instance.OnVoiceSearchToolItemClick();
                 }
