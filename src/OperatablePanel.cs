@@ -145,7 +145,17 @@ public abstract class OperatablePanel : MonoBehaviour, IOperableObject
         // Items are ordered by Id, which defines the order used by left/right and up/down.
         // Duplicate Ids keep no guaranteed order.
         LastFocusedItemIndex = null;
+        var focusedItem = FocusedItemIndex != null ? Items[FocusedItemIndex.Value] : null;
+        var selectedItem = SelectedItemIndex != null ? Items[SelectedItemIndex.Value] : null;
         Items.Sort((x, y) => x.Id.CompareTo(y.Id));
+        if (focusedItem != null)
+        {
+            FocusedItemIndex = Items.IndexOf(focusedItem);
+        }
+        if (selectedItem != null)
+        {
+            SelectedItemIndex = Items.IndexOf(selectedItem);
+        }
         foreach (var item in Items)
         {
             item.GotFocuseCallback = OnItemGotFocus;
