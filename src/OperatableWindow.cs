@@ -17,7 +17,7 @@ public class OperatableWindow : MonoBehaviour
         // When several panels are Selected, the first one in list order receives the input.
         get
         {
-            return Panels.FirstOrDefault(p => p.Selected);
+            return Panels.FirstOrDefault(p => p != null && p.Selected);
         }
     }
 
