@@ -229,17 +229,16 @@ public class PagePanel : HorizontalPanel, IPagePanel
             return;
         }
 
-        // Indexes on the first page can be focused in place, which assumes the panel still shows
-        // page 0.
-        if (index < MaxPageItem)
+        // Indexes on the visible page can be focused in place.
+        if (index >= CurrentStartIndex && index < CurrentStartIndex + MaxPageItem)
         {
             this.Items[index - CurrentStartIndex].GotFocus();
             return;
         }
         var page = Mathf.FloorToInt((float)index / MaxPageItem);
-        // Shifts the current tween target by whole pages, so this assumes the panel sits at page
-        // 0; for example page 2 with 5 items of width 250 moves it by 2500.
-        this.PanelTween.to = new Vector3(PanelTween.to.x - page * MaxPageItem * (ItemSize.x + ItemSpacing), PanelTween.to.y, PanelTween.to.z);
+        // Places the tween target whole pages from the initial position; for example page 2 with
+        // 5 items of width 250 sits 2500 from it.
+        this.PanelTween.to = new Vector3(GetInitialPosition() - page * MaxPageItem * (ItemSize.x + ItemSpacing), PanelTween.to.y, PanelTween.to.z);
         this._transform.localPosition = PanelTween.to;
 
         this.CurrentStartIndex = page * MaxPageItem;
@@ -251,7 +250,7 @@ public class PagePanel : HorizontalPanel, IPagePanel
         this.RemoveAllPageItems();
         // Rebuilds a window of one page before, the current page and one page after, capped at the
         // total count.
-        for (int i = CurrentStartIndex - MaxPageItem; i < Mathf.Min(CurrentStartIndex +  2 * MaxPageItem, TotalItemCount); i++)
+        for (int i = Mathf.Max(0, CurrentStartIndex - MaxPageItem); i < Mathf.Min(CurrentStartIndex +  2 * MaxPageItem, TotalItemCount); i++)
         {
             float x = i * (ItemSize.x + ItemSpacing);
             _pageItems.Add(CreatePageItem(i, new Vector3(x, 0, 0)));
