@@ -107,8 +107,7 @@ public class PeepManager : MonoBehaviour {
             var devices = WebCamTexture.devices;
             DebugHelper.Log("device:" + devices.Length);
             int perfectIndex = 0;
-            // There is no break, so with several rear cameras each one starts a texture and only
-            // the last is kept; the earlier ones keep running.
+            // Only the first rear camera is started; the loop stops once it is found.
             for (int cameraIndex = 0; cameraIndex < devices.Length; cameraIndex++)
             {
                 if (!devices[cameraIndex].isFrontFacing)
@@ -119,9 +118,11 @@ public class PeepManager : MonoBehaviour {
                     isPlay = true; 
                     camTexture.mainTexture = webTexture;
                     CheckSize();
+                    while (webTexture != null && !webTexture.didUpdateThisFrame) yield return null;
+                    if (webTexture == null) yield break;
                     CaculateTexSize();
                     mRedayQuit = false;
-
+                    break;
                 }
             }
  

@@ -20,6 +20,7 @@ namespace UnityEngine
         {
             name = deviceName; width = requestedWidth; height = requestedHeight;
         }
+        public bool didUpdateThisFrame => isPlaying;
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
     }
