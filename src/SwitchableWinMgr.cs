@@ -27,7 +27,10 @@ public class SwitchableWinMgr : WindowManager
         if (mCurWin)
         {
             // Remembers the previous owner on the new panel so DropControl can return to it.
-            win.mLastWin = mCurWin;
+            if (win != mCurWin && mCurWin.mLastWin != win)
+            {
+                win.mLastWin = mCurWin;
+            }
             mCurWin.IsSelected = false;
             mCurWin.OnLostControl();
         }
