@@ -344,9 +344,9 @@ public class UIScrollGrid : UIGrid
     protected virtual void HorizontalMoveByLine(int perLineNum,bool isTween = true)
     {
         int targetLine = CurrentLineIndex + perLineNum;  //要移动到行数
-        // The upper clamp limit subtracts the step size, not the visible line count, so a large
-        // step stops earlier than a small one.
-        targetLine = Mathf.Clamp(targetLine, 0, Mathf.Max(0, TotalLineNum - perLineNum));
+        // The upper clamp limit subtracts the visible line count, so the last full page stays in
+        // view.
+        targetLine = Mathf.Clamp(targetLine, 0, Mathf.Max(0, TotalLineNum - PageShowNum/maxPerLine));
         //移动格子
         Vector3 dir = new Vector3(0, cellHeight * (targetLine - CurrentLineIndex));
 		if(isTween)
@@ -372,7 +372,7 @@ public class UIScrollGrid : UIGrid
     protected virtual void VerticalMoveByLine(int perLineNum, bool isTween = true)
     {
         int targetLine = CurrentLineIndex + perLineNum; //要移动到行数
-        targetLine = Mathf.Clamp(targetLine, 0, Mathf.Max(TotalLineNum - perLineNum, 0));
+        targetLine = Mathf.Clamp(targetLine, 0, Mathf.Max(TotalLineNum - PageShowNum/maxPerLine, 0));
         //移动格子
         Vector3 dir = new Vector3(cellWidth * (targetLine - CurrentLineIndex), 0);
 		if(isTween)
@@ -396,14 +396,14 @@ public class UIScrollGrid : UIGrid
 		{
 			int num = index/maxPerLine;
 			// Caps the first line so a full page of lines stays visible at the end of the list.
-			num = num > TotalLineNum - PageShowNum/maxPerLine ? TotalLineNum - PageShowNum/maxPerLine : num;
+			num = Mathf.Max(0, num > TotalLineNum - PageShowNum/maxPerLine ? TotalLineNum - PageShowNum/maxPerLine : num);
 			
 			if(arrangement == Arrangement.Horizontal)
 			{
-				this.transform.localPosition += new Vector3(0, num * cellHeight, 0);
+				this.transform.localPosition += new Vector3(0, (num - CurrentLineIndex) * cellHeight, 0);
 			} else if(arrangement == Arrangement.Vertical)
 			{
-				this.transform.localPosition -= new Vector3(num * cellWidth, 0, 0);
+				this.transform.localPosition -= new Vector3((num - CurrentLineIndex) * cellWidth, 0, 0);
 			}
 			CurrentLineIndex = num;
 		}
@@ -467,7 +467,10 @@ public class UIScrollGrid : UIGrid
                 keyList.Add(item.Key);
                 if (UsePool && PathologicalGames.PoolManager.Pools.ContainsKey("GridItem"))
                 {
-                    DestoryCallBack(item.Value, item.Key);
+                    if (DestoryCallBack != null)
+                    {
+                        DestoryCallBack(item.Value, item.Key);
+                    }
 					PathologicalGames.PoolManager.Pools["GridItem"].Despawn(item.Value);
 				} else
 				{
