@@ -35,6 +35,9 @@ public class ViewAdjustmentPanel : HorizontalPanel
 
     UnityEngine.Camera m_MainCamera;
 
+    private bool? m_LastAdjustState = null;
+    private bool m_LastTrackRotation;
+
     protected override void Awake()
     {
         base.Awake();
@@ -71,15 +74,23 @@ public class ViewAdjustmentPanel : HorizontalPanel
 
     void Update()
     {
-        // Runs every frame, so the item visibility is reset and the view recentred each frame.
+        // Runs every frame, but the item visibility is reset and the view recentred only when the state or the
+        // rotation tracking changes.
+        bool? adjustState = null;
         if (PlayerData.HeadControl)
         {
             if(m_AdjustItem.gameObject.transform.parent.gameObject.name == "Titles")
-                OnAdjustViewCallback(true); //isChange为真，代表处于VR模式
+                adjustState = true; //isChange为真，代表处于VR模式
         }
         else
         {
-            OnAdjustViewCallback(false);
+            adjustState = false;
+        }
+        if (adjustState.HasValue && (adjustState != m_LastAdjustState || PlayerData.TrackRotation != m_LastTrackRotation))
+        {
+            m_LastAdjustState = adjustState;
+            m_LastTrackRotation = PlayerData.TrackRotation;
+            OnAdjustViewCallback(adjustState.Value);
         }
     }
 
