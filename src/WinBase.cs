@@ -205,12 +205,30 @@ public class WinBase : CrossNodeBase, IOperableObject
             // Deselecting comes after selecting the target. This way, when the target shares this
             // node's parent, the parent stays selected.
             IsSelected = false;
+            // Old ancestors that do not also contain the target are cleared, so only one branch
+            // keeps receiving keys.
+            for (WinBase old = parent; old != null && old != tempWin && !old.IsAncestorOf(tempWin); old = old.parent)
+            {
+                old._isSelected = false;
+            }
             return true;
         }
         else
         {
             return false;
         }
+    }
+
+    private bool IsAncestorOf(WinBase win)
+    {
+        for (WinBase p = win.parent; p != null; p = p.parent)
+        {
+            if (p == this)
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
     /// <summary>
