@@ -49,9 +49,10 @@ public class DYManager : WindowManagerBase
         HttpHelper.bOnlineURL = javaObject.CallStatic<bool>("getCurrentHuanjing");
     }
 
-    void OnDestroy()
+    protected override void OnDestroy()
     {
         ins = null;
+        base.OnDestroy();
     }
 
 

@@ -31,11 +31,12 @@ public class OnlineVideoManager : WindowManagerBase
 		}
 	}
 
-    void OnDestroy()
+    protected override void OnDestroy()
     {
         // Clears the static so the next access after a scene change finds or creates a fresh
         // instance instead of returning a destroyed one.
         _instance = null;
+        base.OnDestroy();
     }
 
     public OnlineVideoWindow BackgroundWindow { get; private set; }

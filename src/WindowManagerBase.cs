@@ -35,6 +35,15 @@ public class WindowManagerBase : MonoBehaviour {
         PTInputManager.Instance.TelvafenStatusChanged += OnTelvafenInputConnectionChanged;
     }
 
+    protected virtual void OnDestroy()
+    {
+        if (PTInputManager.Instance == null)
+        {
+            return;
+        }
+        PTInputManager.Instance.TelvafenStatusChanged -= OnTelvafenInputConnectionChanged;
+    }
+
     protected virtual void Start() { }
 
     /// <summary>

@@ -88,9 +88,10 @@ namespace ralrarex.Panorama.List.Scripts
             PanoramaAndroidInterface.Instance.OnPanoramaDetailCallback = OnPanoramaDetailCallback;
         }
 
-        void OnDestroy()
+        protected override void OnDestroy()
         {
             _instance = null;
+            base.OnDestroy();
         }
 
         protected override void Start()
