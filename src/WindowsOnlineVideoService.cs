@@ -189,6 +189,15 @@ public class OLDetailMoviePanel : HorizontalPanel
         OnlineVideoAndroidInterface.Instance.PlayHistoryCallback += OnHistoryReady;
     }
 
+    // A destroyed panel removes its own handler from the shared callback.
+    void OnDestroy()
+    {
+        if (OnlineVideoAndroidInterface.Instance != null)
+        {
+            OnlineVideoAndroidInterface.Instance.PlayHistoryCallback -= OnHistoryReady;
+        }
+    }
+
     public override void SetSelected(bool selected)
     {
         // Drops the previous item's focus highlight before the panel is reselected.
