@@ -33,7 +33,7 @@ namespace ralrarex.Panorama.List.Scripts.Data
             // The integer is cast straight to the enum, so unknown numbers are kept as is.
             ResourceType = (PanoramaResourceType)(int.Parse(packageUpdateResult["res_type"].ToString()));
 
-            if (json.Contains("index"))
+            if (packageUpdateResult.ContainsKey("index"))
             {
                 Index = int.Parse(packageUpdateResult["index"].ToString());
             } 
