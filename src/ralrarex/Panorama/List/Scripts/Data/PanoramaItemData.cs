@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using LitJson;
 using UnityEngine;
 using System.Collections.Generic;
@@ -124,7 +125,7 @@ namespace ralrarex.Panorama.List.Scripts.Data
             // An empty duration string is skipped so float.Parse does not throw.
             if (str.Contains("video_duration") && !string.IsNullOrEmpty(str["video_duration"].ToString()))
             {
-                Duration = float.Parse(str["video_duration"].ToString());
+                Duration = float.Parse(str["video_duration"].ToString(), CultureInfo.InvariantCulture);
             }
             if (str.Contains("video_is_live"))
             {
@@ -170,7 +171,7 @@ namespace ralrarex.Panorama.List.Scripts.Data
 
             if (str.Contains("payment")&& !string.IsNullOrEmpty(str["payment"].ToString()))
             {
-                Price = float.Parse(str["payment"].ToString());
+                Price = float.Parse(str["payment"].ToString(), CultureInfo.InvariantCulture);
             }
 
             if (str.Contains("isBuy"))
@@ -332,8 +333,8 @@ namespace ralrarex.Panorama.List.Scripts.Data
         public string PlaybackId { get; set; }
 
         /// <summary>
-        /// Built by hand from strings; values are not escaped, so quotes in a title or description
-        /// would break the JSON. Size and LogoUrl are written under two keys each.
+        /// Built by hand from strings; quotes and backslashes in values are escaped.
+        /// Size and LogoUrl are written under two keys each.
         /// </summary>
         public string DownloadParameter
         {
@@ -489,7 +490,7 @@ namespace ralrarex.Panorama.List.Scripts.Data
             // Entries are key and value pairs; an odd-length array would throw on the last key.
             for (int i = 0; i < param.Length; i += 2)
             {
-                json += "\"" + param[i] + "\":\"" + param[i + 1] + "\"";
+                json += "\"" + param[i] + "\":\"" + EscapeJson(param[i + 1]) + "\"";
                 // A comma goes after every pair except the last, so two pairs give
                 // {"a":"1","b":"2"}.
                 if (i < param.Length - 2)
@@ -499,6 +500,15 @@ namespace ralrarex.Panorama.List.Scripts.Data
             }
             json += "}";
             return json;
+        }
+
+        private static string EscapeJson(string value)
+        {
+            if (value == null)
+            {
+                return null;
+            }
+            return value.Replace("\\", "\\\\").Replace("\"", "\\\"");
         }
 
         private string ResourceDownloadUrl
