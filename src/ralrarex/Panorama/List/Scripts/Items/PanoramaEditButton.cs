@@ -9,7 +9,7 @@ namespace ralrarex.Panorama.List.Scripts.Items
     {
         public UILabel Label;
 
-        private readonly Color _defaultColor = new Color(140f / 255f, 153 / 255f, 161f / 255f, 1);
+        private readonly Color _defaultColor = new Color(140f / 255f, 153f / 255f, 161f / 255f, 1);
 
         private readonly Color _whiteColor = Color.white;
 
