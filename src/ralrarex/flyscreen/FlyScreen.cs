@@ -40,6 +40,9 @@ namespace ralrarex.flyscreen {
                 return winType;
             }
             set {
+                if (value == WINDOW_TYPE.lock_panel && winType != WINDOW_TYPE.lock_panel) {
+                    lastType = winType;
+                }
                 winType = value;
                 Debug.LogWarning(" winType " + winType.ToString());
                 UpdateWin();
