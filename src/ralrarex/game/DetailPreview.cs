@@ -610,6 +610,7 @@ namespace ralrarex.game
                 else
                 {
                     resetPlay();
+                    setBtnAndBJUI();
                 }
             };
             SetMessageBoxDepth();
