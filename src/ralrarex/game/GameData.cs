@@ -26,7 +26,7 @@ namespace ralrarex.game {
             if (index != null) {
                 this.Index = (int)index;
             }
-            else if (json.Contains("index")) {
+            else if (tJsonData.ContainsKey("index")) {
                 this.Index = int.Parse(tJsonData["index"].ToString());
             }
             if (json.Contains("end")) {
