@@ -398,7 +398,7 @@ namespace ralrarex.game
         /// </summary>
         void setScoreStar()
         {
-            int num = (int)float.Parse(detailData.Rate);
+            int num = (int)DataUtil.StringToFloat(detailData.Rate);
             for(int i=0;i<5;i++)
             {
                 Sprite_Score_Star[i].SetActive(false);
