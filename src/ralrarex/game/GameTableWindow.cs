@@ -83,6 +83,7 @@ namespace ralrarex.game
             }
             else
             {
+                isAplicationFocusatTable = false;
                 SetSelectedPanel(null);
             }
         }
