@@ -96,8 +96,9 @@ namespace ralrarex.localvideo
             }
             listItems.Clear();
             itemCount = 0;
-            // CurrentIndex is not reset here, so a selection left from a longer list can point
+            // CurrentIndex is reset here, so a selection left from a longer list cannot point
             // past the end of the new one.
+            CurrentIndex = 0;
             grid.transform.localPosition = Vector3.one;
             for (int i = 0; i < datas.Length; ++i) {
                 object oItemData = datas [i];
@@ -175,8 +176,8 @@ namespace ralrarex.localvideo
         }
 
         /// <summary>
-        /// Jumps straight to index, selects and clicks it, and scrolls so it becomes the last
-        /// visible row when it lies beyond the first window.
+        /// Jumps straight to index, selects and clicks it, and when it lies outside the visible
+        /// window scrolls so it becomes the last visible row, or the first window when above it.
         /// </summary>
         public void SetSelectIndex(int index)
         {
@@ -188,12 +189,13 @@ namespace ralrarex.localvideo
             listItems[CurrentIndex].SetSelect(true);
             listItems[index].SetClick();
             CurrentItem = index;
-            if (CurrentIndex >= maxItemCount && posIndex + maxItemCount < listItems.Count)
+            if (CurrentIndex < posIndex || CurrentIndex >= posIndex + maxItemCount)
             {
+                int prevPosIndex = posIndex;
                 // Puts index at the bottom of the window, e.g. index 7 with maxItemCount 5 gives
                 // posIndex 3, showing items 3 to 7.
-                posIndex = CurrentIndex - maxItemCount + 1;
-                Vector3 vOffsetPos = new Vector3(0, grid.cellHeight * posIndex, 0);
+                posIndex = Mathf.Max(0, CurrentIndex - maxItemCount + 1);
+                Vector3 vOffsetPos = new Vector3(0, grid.cellHeight * (posIndex - prevPosIndex), 0);
                 Vector3 vCurPos = grid.transform.localPosition;
                 SpringPanel scroll = grid.gameObject.GetComponent<SpringPanel>();
                 // While a spring is still moving, offsets are added to its target rather than the
@@ -291,9 +293,9 @@ namespace ralrarex.localvideo
                 EventDelegate.Execute(OnDownEndDo);
             }
 
-            // Scrolls one row once the selection passes the first window and more items remain
-            // below it.
-            if (CurrentIndex >= maxItemCount && posIndex + maxItemCount < listItems.Count)
+            // Scrolls one row once the selection passes the bottom of the window and more items
+            // remain below it.
+            if (CurrentIndex >= posIndex + maxItemCount && posIndex + maxItemCount < listItems.Count)
             {
                 posIndex ++;
                 Vector3 vOffsetPos = new Vector3(0, grid.cellHeight, 0);
