@@ -167,9 +167,12 @@ namespace ralrarex.localvideo
             {
                 return;
             }
-            // The volume is re-read from the system on pause, so that changes made outside the app
-            // show up in the panel.
-            InitVolume();
+            // While not muted, the volume is re-read from the system on pause, so that changes made
+            // outside the app show up in the panel.
+            if (!Mute)
+            {
+                InitVolume();
+            }
             InfoPanel.TogglePause(true);
             if (MediaController)
             {
