@@ -176,6 +176,7 @@ namespace ralrarex.localvideo
         {
             if (PTInputManager.isConnectBlueTooth)
             {
+                _isChangingProgress = false;
                 return;
             }
             CenterCross.Instance.Show(false);
