@@ -36,6 +36,14 @@ namespace ralrarex.localvideo
             _BottomTool.OnBack = OnBackClick;
         }
 
+        private void OnDestroy()
+        {
+            if (PTInputManager.Instance != null)
+            {
+                PTInputManager.Instance.TelvafenStatusChanged -= OnTelvafenCnn;
+            }
+        }
+
         /// <summary>
         /// Without a Bluetooth pad nothing should hold pad focus, so the list and the title bar are
         /// both deselected.
