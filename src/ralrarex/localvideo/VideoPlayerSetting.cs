@@ -372,6 +372,9 @@ namespace ralrarex.localvideo {
             if (subOnSetSubTitle != null) {
                 subOnSetSubTitle.Deatch();
             }
+            if (PTInputManager.Instance != null) {
+                PTInputManager.Instance.TelvafenStatusChanged -= OnTelvafenCnn;
+            }
         }
 
         void OnSetSubTitle(params object[] param) {
