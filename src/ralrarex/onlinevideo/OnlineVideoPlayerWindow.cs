@@ -415,11 +415,11 @@ namespace ralrarex.onlinevideo
                 {
                     //从分集界面进入
                     setIndex = _currentSet.Value;
-                    // LastPlayProgress is stored in milliseconds and VideoDuration in seconds,
-                    // hence the multiply by 1000. Only an exact match counts as finished;
+                    // LastPlayProgress is stored in milliseconds and VideoDuration in whole
+                    // seconds, hence the divide by 1000. Only an exact match counts as finished;
                     // SavePlayHistory(true) writes the full duration so the two line up, for
-                    // example a 1800 s episode saved at end gives 1800000 == 1800 * 1000.
-                    if (_history.LastPlayProgress == _history.VideoDuration * 1000)
+                    // example a 1800.4 s episode saved at end gives 1800400 / 1000 == 1800.
+                    if (_history.LastPlayProgress / 1000 == _history.VideoDuration)
                     {
                         //如果通过历史记录进入，并且上次已经看完了
                         startTime = 0;
@@ -435,7 +435,7 @@ namespace ralrarex.onlinevideo
                     // Finished last time: move on to the next set if one exists, otherwise wrap
                     // back to set 0. With Total 10 and LastSetIndex 9 the next index 10 is not
                     // below 10, so playback restarts at set 0 from the beginning.
-                    if (_history.LastPlayProgress == _history.VideoDuration * 1000)
+                    if (_history.LastPlayProgress / 1000 == _history.VideoDuration)
                     {
                         //如果通过历史记录进入，并且上次已经看完了
                         if (_history.LastSetIndex + 1 < _detail.Total)
@@ -570,7 +570,10 @@ namespace ralrarex.onlinevideo
             // the current mode.
             if (state != 2)
             {
-                ShowErrorWindow();
+                Loom.QueueOnMainThread(() =>
+                {
+                    ShowErrorWindow();
+                });
                 return;
             }
             Loom.QueueOnMainThread(() =>
@@ -1290,6 +1293,15 @@ namespace ralrarex.onlinevideo
         {
             _NetWorkStop = false;
             Continue();
+            // Continue on a paused live room already refreshes the stream through OnContinueCallback.
+            if (OLPlayerData.IsLivePlayMode)
+            {
+                if (_status != OLVideoPlayStatus.LoadingDetail)
+                {
+                    LiveRefreshSteam(true);
+                }
+                return;
+            }
             //首先要确认是否具有视频详情，加载详情失败的话就重新去加载
             //否则重新播放
             if (_detail == null)
