@@ -66,7 +66,7 @@ namespace ralrarex.onlinevideo
             // With no selected panel the key is not consumed and the window stays shown.
             if (CurrentPanel != null)
             {
-                CurrentPanel.OnOkButtonClick();
+                CurrentPanel.OnBackButtonClick();
                 Hide();
                 return true;
             }
