@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using LitJson;
 
 /// <summary>
@@ -344,17 +345,17 @@ public class DYManager : WindowManagerBase
             switch (resType) {
                 case DYResourceType.LocalDownloadVideo:
                     // Rounds half up, so 3.5 gives 4 and 3.4 gives 3.
-                    data.res_grade = (int)(Convert.ToSingle (avgScore) + 0.5);
+                    data.res_grade = (int)(Convert.ToSingle (avgScore, CultureInfo.InvariantCulture) + 0.5);
                     data.res_gradeNum = Convert.ToInt32 (peopleCount);
                     dyLocalVideoDetailWin.SetDetailData (data);
                     break;
                 case DYResourceType.PanoramaVideo:
-                    data.res_grade = (int)(Convert.ToSingle (avgScore) + 0.5);
+                    data.res_grade = (int)(Convert.ToSingle (avgScore, CultureInfo.InvariantCulture) + 0.5);
                     data.res_gradeNum = Convert.ToInt32 (peopleCount);
                     dyPanoramaDetailWin.SetDetailData (data);
                     break;
                 case DYResourceType.OnlineVideo:
-                    data.res_grade = (int)(Convert.ToSingle (avgScore) + 0.5);
+                    data.res_grade = (int)(Convert.ToSingle (avgScore, CultureInfo.InvariantCulture) + 0.5);
                     data.res_gradeNum = Convert.ToInt32 (peopleCount);
                     dyOnlineVideoDetailWin.SetDetailData (data);
                     break;

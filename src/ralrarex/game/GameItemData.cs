@@ -1,5 +1,6 @@
 using LitJson;
 using System;
+using System.Globalization;
 //娓告垙鐘舵€?
 public enum GameItemStatus
 {
@@ -69,7 +70,7 @@ namespace ralrarex.game
             // An empty payment is skipped, but any other non-numeric text makes float.Parse throw
             // and aborts the constructor.
             if (dic.Contains("payment") && !string.IsNullOrEmpty(dic["payment"].ToString()))
-                Price = float.Parse(dic["payment"].ToString());
+                Price = float.Parse(dic["payment"].ToString(), CultureInfo.InvariantCulture);
             if (dic.Contains("new_flag"))
                 IsNewRes = dic["new_flag"].ToString() == "1";
             if (dic.Contains("game_is_self_made"))

@@ -1,6 +1,7 @@
 namespace ralrarex.Panorama.List.Scripts.Data
 {
     using System.Collections;
+    using System.Globalization;
 
     using LitJson;
 
@@ -29,11 +30,11 @@ namespace ralrarex.Panorama.List.Scripts.Data
             LogoUrl = data["res_thumb"].ToString();
             Description = data["res_describe"].ToString();
             IsPayment = data["res_is_payment"].ToString() == "1";
-            Price = float.Parse(data["res_payment"].ToString());
+            Price = float.Parse(data["res_payment"].ToString(), CultureInfo.InvariantCulture);
             // ToJson is used here while the other flags use ToString, so this comparison follows
             // LitJson's serialized form of the value.
             IsNewRes = data["res_new_flag"].ToJson() == "1";
-            Rate = float.Parse(data["res_score"].ToString());
+            Rate = float.Parse(data["res_score"].ToString(), CultureInfo.InvariantCulture);
             RateTimes = int.Parse(data["res_score_count"].ToString());
 
             // These three keys are optional, and each property stays null when its key is absent.
@@ -181,7 +182,7 @@ namespace ralrarex.Panorama.List.Scripts.Data
             // for every on-demand video.
             Dimension = json["res_video_dimension"].ToString();
             PlayMode = json["res_video_play_mode"].ToString();
-            Duration = float.Parse(json["res_video_duration"].ToString());
+            Duration = float.Parse(json["res_video_duration"].ToString(), CultureInfo.InvariantCulture);
             DownloadTimes = int.Parse(json["res_download_count"].ToString());
             GdPlayUrl = json["res_general_playurl"].ToString();
             SdPlayUrl = json["res_standard_playurl"].ToString();
