@@ -261,7 +261,10 @@ namespace ralrarex.localvideo
             }
             DebugHelper.Log(string.Format("pause----------------"));
 
-            InitVolume();
+            if (!Mute)
+            {
+                InitVolume();
+            }
             InfoPanel.ShowPauseTip(true);
 
             if (MediaController)

@@ -260,7 +260,10 @@ namespace ralrarex.onlinevideo
                 return;
             }
             Debug.LogWarning(string.Format("pause----------------"));
-            InitVolume();
+            if (!Mute)
+            {
+                InitVolume();
+            }
             InfoPanel.ShowPauseTip(true);
 
             if(MediaController)
