@@ -852,7 +852,7 @@ public class LiveSteamInfo
         // counts as taken down, and the room shows finished (3) unless it is both live and placed.
         int iLiveStatus = Int32.Parse(data["live_status"].ToString());
         string strBfStatus = "0";	//摆放状态 0下架，1上架
-        if (data["room_bf_status"] != null)
+        if (data.ContainsKey("room_bf_status") && data["room_bf_status"] != null)
         {
             strBfStatus = data["room_bf_status"].ToString();
         }
@@ -900,7 +900,7 @@ public class LiveSteamInfo
         // both, and in OnlineVideo.ReadPartnerLiveInfo.
         int iLiveStatus = Int32.Parse(data["live_status"].ToString());
         string strBfStatus = "0";	//摆放状态 0下架，1上架
-        if (data["room_bf_status"] != null)
+        if (data.ContainsKey("room_bf_status") && data["room_bf_status"] != null)
         {
             strBfStatus = data["room_bf_status"].ToString();
         }

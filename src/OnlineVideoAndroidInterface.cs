@@ -296,7 +296,7 @@ public class OnlineVideoAndroidInterface : MonoBehaviour
     private static List<OnlineVideo> ReadVideos(JsonData items, Action<OnlineVideo, JsonData> read)
     {
         var videos = new List<OnlineVideo>();
-        for (int i = 0; i < items.Count; ++i)
+        for (int i = 0; items != null && i < items.Count; ++i)
         {
             var video = new OnlineVideo();
             read(video, items[i]);
