@@ -213,6 +213,9 @@ public class GameTests : IDisposable
         Assert.Equal("正在使用移动网络，将消耗流量，是否继续？", Message);
         s.Do("ok", "wait 0.1");
         Assert.Equal("gamepause", Preview.Sprite_playstop.spriteName);
+        s.Do("send GameAndroidInterface NetworkStatusChanged 2", "right", "ok", "wait 0.1");
+        Assert.True(Preview.btnBJ.gameObject.activeSelf);
+        Assert.False(Preview.btnPlayPause.gameObject.activeSelf);
     }
 
     [Fact]
