@@ -233,6 +233,10 @@ public class OnlineVideoPlayerTests : IDisposable
         Assert.Contains("java: setVolume(8)", s.Output.ToString());
         Gaze(s, Bar + "Mute");
         Assert.Equal(("java: setVolume(0)", "btn_nosound"), (s.Output.ToString().Split('\n').Last(l => l.StartsWith("java: setVolume")), panel.MuteButtonSprite.spriteName));
+        File.WriteAllText(Environment.GetEnvironmentVariable("UNITY_JAVA_ANSWERS"), "{" + Answers.Replace("\"getVolume\": 7", "\"getVolume\": 0") + "}");
+        Gaze(s, Bar + "Pause");
+        Gaze(s, Bar + "Mute");
+        Assert.Equal((OLVideoPlayStatus.Paused, "java: setVolume(8)"), (OnlineVideoPlayerWindow.Status, s.Output.ToString().Split('\n').Last(l => l.StartsWith("java: setVolume"))));
         Gaze(s, Bar + "AdjustView");
         Assert.Equal("5", AdjustmentView.Instance.m_LebelTime.text);
         Gaze(s, Bar + "LockView");
