@@ -84,6 +84,15 @@ public partial class PanoramaTests : System.IDisposable
     }
 
     [Fact]
+    public void APageWithoutAnIndexShowsItsItemsThoughATitleHoldsTheWord()
+    {
+        using var s = new Session("{" + Lists + "}");
+        Open(s, "PanoramaVideo");
+        s.Do(Reply("listDataCallBack", "{\"total_num\":1,\"res_type\":1,\"end\":true,\"data\":[" + Item("1", "index", 1) + "]}"), "wait 1");
+        Assert.Equal(new[] { "index" }, Cells(Window.NormalTablePanel).Select(c => c.TitleLabel.text));
+    }
+
+    [Fact]
     public void EachTabLoadsItsOwnListAndTellsAnEmptyOrFailedOne()
     {
         using var s = new Session("{}");
