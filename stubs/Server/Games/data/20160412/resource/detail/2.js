@@ -8,7 +8,7 @@
  "download_url": "http://game-cms.example/20160412/apk/com.other.racing.apk",
  "install_num": "56",
  "describe": "驾驶顶级跑车在城市中飞驰。",
- "rate": "0",
+ "rate": "",
  "rate_times": "0",
  "play_mode2": "1"
 }
