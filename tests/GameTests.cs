@@ -229,6 +229,14 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void AReconnectedRemoteAfterAResumeStartsAtTheTitles()
+    {
+        using var s = Enter();
+        s.Do("down", "wait 0.4", "pause", "resume", "remote off", "remote on");
+        Assert.True(Ui.TableWindow.TitlePanel.Selected);
+    }
+
+    [Fact]
     public void PagesAfterTheFirstUseTheVersionItGaveAndOnlyTheRecommendedListIsFetched()
     {
         using var s = new Session().Start("Game");
