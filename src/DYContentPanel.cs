@@ -13,8 +13,8 @@ public class DYContentPanel : OperatablePanel
         for (int i = 0, length = pageControllerPanel.Items.Count; i < length; i++)
         {
             DYTableItem targetItem = (DYTableItem)pageControllerPanel.Items[i];
-            DYItemData urinateData = (DYItemData)targetItem.Data;
-            if (urinateData != null)
+            DYItemData itemData = (DYItemData)targetItem.Data;
+            if (itemData != null)
             {
                 targetItem.CheckDownloadState();
             }

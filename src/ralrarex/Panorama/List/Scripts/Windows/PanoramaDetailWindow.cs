@@ -38,7 +38,7 @@ namespace ralrarex.Panorama.List.Scripts.Windows
         protected PanoramaTableWindow ParentWindow { get; private set; }
 
         //视频按钮显示状态
-        private void VideoBtnRefactor()
+        private void LayoutDetailButtons()
         {
             if (Data.Type == PanoramaResourceType.PanoramaVideo)
             {
@@ -257,13 +257,13 @@ namespace ralrarex.Panorama.List.Scripts.Windows
 
                     if (Data.PlaybackId == "0" && Detail != null)
                     {
-                        UpdatedUiTwice();
+                        ShowLoadedDetail();
                         return;
                     }
 
                     else if (Data.PlaybackId != "0" && Detail != null && PlaybackDetail != null)
                     {
-                        UpdatedUiTwice();
+                        ShowLoadedDetail();
                         return;
                     }
                     
@@ -271,19 +271,19 @@ namespace ralrarex.Panorama.List.Scripts.Windows
 
                 else
                 {
-                    UpdatedUiTwice();
+                    ShowLoadedDetail();
                     return;
                 }
             }
             else
             {
                 Detail = detail;
-                UpdatedUiTwice();
+                ShowLoadedDetail();
                 return;
             }
         }
 
-        private void UpdatedUiTwice()
+        private void ShowLoadedDetail()
         {
             LoadingSprite.SetActive(false);
             NormalPanel.SetActive(true);
@@ -292,7 +292,7 @@ namespace ralrarex.Panorama.List.Scripts.Windows
 
             DetailButton.Data = Data;
             DetailButton.SetStatus(Data.Status);
-            VideoBtnRefactor();
+            LayoutDetailButtons();
         }
 
         public override void OnDoloadingDataCallBack(PanoramaDownLoadingData downloadingData)
@@ -317,7 +317,7 @@ namespace ralrarex.Panorama.List.Scripts.Windows
 
         public void PaySuccessful()
         {
-            VideoBtnRefactor();
+            LayoutDetailButtons();
         }
 
         public override void SetItemStatus(string id, PanoramaItemStatus status)

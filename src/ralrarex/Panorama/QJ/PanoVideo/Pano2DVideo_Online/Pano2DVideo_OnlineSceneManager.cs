@@ -85,7 +85,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
 
 
         public static int curResolution = 1;//0：普清，1：标清，2：高清
-        GameObject m_WTFGO, m_PuqingGO, m_BiaoqingGO, m_GaoqingGO;
+        GameObject m_ChooseGO, m_PuqingGO, m_BiaoqingGO, m_GaoqingGO;
         private int curHightLight = 0;//普清，标清，高清中highlight的图片名称后缀值
         private bool isOnLeft = true;
 
@@ -118,7 +118,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
 
             m_CurrentProductCtrl.Init(this, m_VideoPlayerController, m_PanoParameter);
 
-            InitMethod_WaitForRefactor();
+            StartLoadTiming();
 
             // 播放视频
             SetListenrMediaPlayer();
@@ -231,7 +231,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
             return m_CurrentProductType;
         }
 
-        private void InitMethod_WaitForRefactor()
+        private void StartLoadTiming()
         {
             if (m_CurrentProductType == PanoramaProductType.Live2DVideo)
             {
@@ -657,7 +657,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
             {
                 TimeSpan tslTime = new TimeSpan(DateTime.Now.Ticks);
                 // Duration() keeps the value positive. The timer is only set in
-                // InitMethod_WaitForRefactor for these two types, so it measures the time from
+                // StartLoadTiming for these two types, so it measures the time from
                 // entering the scene to the first ready event. A switch of resolution triggers
                 // another ready event and another report, measured from the same start.
                 m_Tsltime = tslTime.Subtract(m_TstempTime).Duration();
@@ -678,7 +678,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
         private void Biaoqing(GameObject tGO)
         {
             // With no HD URL, the menu offers only the other SD entry. Every list starts with
-            // m_WTFGO at index 0, so the header counts in the highlight index.
+            // m_ChooseGO at index 0, so the header counts in the highlight index.
             if (m_PanoParameter.HdPlayUrl == string.Empty)//暂时只有标清、普清
             {
                 m_PuqingGO.SetActive(true);
@@ -690,7 +690,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                 tGO.transform.FindChild("Pl_Resolution/Popup/List/Sp_BG").transform.GetComponent<UISprite>().height = 60;
                 m_PuqingGO.transform.localPosition = new Vector3(0, -60, 0);
 
-                sellectGOs = new GameObject[] { m_WTFGO, m_PuqingGO };//从Top到Bottom
+                sellectGOs = new GameObject[] { m_ChooseGO, m_PuqingGO };//从Top到Bottom
             }
             else
             {
@@ -705,7 +705,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                         m_GaoqingGO.SetActive(false);
                         tGO.transform.FindChild("Pl_Resolution/Popup/List/Sp_BG").transform.GetComponent<UISprite>().height = 60;
                         m_PuqingGO.transform.localPosition = new Vector3(0, -60, 0);
-                        sellectGOs = new GameObject[] { m_WTFGO, m_PuqingGO };
+                        sellectGOs = new GameObject[] { m_ChooseGO, m_PuqingGO };
                         break;
                     case 1:
                         if (m_PanoParameter.GdPlayUrl == string.Empty)
@@ -715,7 +715,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                             m_GaoqingGO.SetActive(true);
                             tGO.transform.FindChild("Pl_Resolution/Popup/List/Sp_BG").transform.GetComponent<UISprite>().height = 60;
                             m_GaoqingGO.transform.localPosition = new Vector3(0, -60, 0);
-                            sellectGOs = new GameObject[] { m_WTFGO, m_GaoqingGO };
+                            sellectGOs = new GameObject[] { m_ChooseGO, m_GaoqingGO };
                         }
                         else
                         {
@@ -725,7 +725,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                             tGO.transform.FindChild("Pl_Resolution/Popup/List/Sp_BG").transform.GetComponent<UISprite>().height = 110;
                             m_PuqingGO.transform.localPosition = new Vector3(0, -60, 0);
                             m_GaoqingGO.transform.localPosition = new Vector3(0, -110, 0);
-                            sellectGOs = new GameObject[] { m_WTFGO, m_PuqingGO, m_GaoqingGO };
+                            sellectGOs = new GameObject[] { m_ChooseGO, m_PuqingGO, m_GaoqingGO };
                         }
                         break;
                 }
@@ -742,7 +742,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                 m_GaoqingGO.SetActive(false);
                 tGO.transform.FindChild("Pl_Resolution/Popup/List/Sp_BG").transform.GetComponent<UISprite>().height = 60;
                 m_BiaoqingGO.transform.localPosition = new Vector3(0, -60, 0);
-                sellectGOs = new GameObject[] { m_WTFGO, m_BiaoqingGO };
+                sellectGOs = new GameObject[] { m_ChooseGO, m_BiaoqingGO };
             }
             else
             {
@@ -755,7 +755,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                         m_GaoqingGO.SetActive(false);
                         tGO.transform.FindChild("Pl_Resolution/Popup/List/Sp_BG").transform.GetComponent<UISprite>().height = 60;
                         m_BiaoqingGO.transform.localPosition = new Vector3(0, -60, 0);
-                        sellectGOs = new GameObject[] { m_WTFGO, m_BiaoqingGO };
+                        sellectGOs = new GameObject[] { m_ChooseGO, m_BiaoqingGO };
                         break;
                     case 1:
                         m_PuqingGO.gameObject.SetActive(false);
@@ -765,7 +765,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                         m_BiaoqingGO.transform.localPosition = new Vector3(0, -60, 0);
                         m_GaoqingGO.transform.localPosition = new Vector3(0, -110, 0);
 
-                        sellectGOs = new GameObject[] { m_WTFGO, m_BiaoqingGO, m_GaoqingGO };
+                        sellectGOs = new GameObject[] { m_ChooseGO, m_BiaoqingGO, m_GaoqingGO };
                         break;
                 }
             }
@@ -780,7 +780,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                 m_GaoqingGO.SetActive(false);
                 tGO.transform.FindChild("Pl_Resolution/Popup/List/Sp_BG").transform.GetComponent<UISprite>().height = 60;
                 m_BiaoqingGO.transform.localPosition = new Vector3(0, -60, 0);
-                sellectGOs = new GameObject[] { m_WTFGO, m_BiaoqingGO };
+                sellectGOs = new GameObject[] { m_ChooseGO, m_BiaoqingGO };
             }
             else
             {
@@ -790,7 +790,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                 tGO.transform.FindChild("Pl_Resolution/Popup/List/Sp_BG").transform.GetComponent<UISprite>().height = 110;
                 m_PuqingGO.transform.localPosition = new Vector3(0, -60, 0);
                 m_BiaoqingGO.transform.localPosition = new Vector3(0, -110, 0);
-                sellectGOs = new GameObject[] { m_WTFGO, m_PuqingGO, m_BiaoqingGO };
+                sellectGOs = new GameObject[] { m_ChooseGO, m_PuqingGO, m_BiaoqingGO };
             }
         }
         #endregion
@@ -880,19 +880,19 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                 curHightLight = 0;
 
                 #region 新UI元素赋值
-                GameObject WTFGO,
+                GameObject ChooseGO,
                 PuqingGO,
                 BiaoqingGO,
                 GaoqingGO;
 
-                WTFGO = Changinstans.transform.FindChild("Pl_Resolution/Popup/Lbl_Choose").gameObject;
+                ChooseGO = Changinstans.transform.FindChild("Pl_Resolution/Popup/Lbl_Choose").gameObject;
 
                 //Puqing/Biaoqing/Gaoqing
                 PuqingGO = Changinstans.transform.FindChild("Pl_Resolution/Popup/List/Btn_Puqing").gameObject;
                 BiaoqingGO = Changinstans.transform.FindChild("Pl_Resolution/Popup/List/Btn_Biaoqing").gameObject;
                 GaoqingGO = Changinstans.transform.FindChild("Pl_Resolution/Popup/List/Btn_Gaoqing").gameObject;
 
-                m_WTFGO = WTFGO; m_PuqingGO = PuqingGO; m_BiaoqingGO = BiaoqingGO; m_GaoqingGO = GaoqingGO;
+                m_ChooseGO = ChooseGO; m_PuqingGO = PuqingGO; m_BiaoqingGO = BiaoqingGO; m_GaoqingGO = GaoqingGO;
                 #endregion
 
                 if (curResolution == 0)
