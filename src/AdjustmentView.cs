@@ -135,9 +135,9 @@ public class AdjustmentView : MonoBehaviour
         {
             // When rotation tracking is off the item is always hidden; otherwise it is hidden in
             // VR mode (isChange true) and shown outside it.
-            bool trackRotation = !PlayerData.TrackRotation;
-            if (trackRotation)
-                oi.gameObject.SetActive(!trackRotation);
+            bool trackingOff = !PlayerData.TrackRotation;
+            if (trackingOff)
+                oi.gameObject.SetActive(!trackingOff);
             else
                 oi.gameObject.SetActive(!isChange);
         }

@@ -29,9 +29,9 @@ public class OLPlayerSceneManager : MonoBehaviour
         while(VRHeadTrans.childCount>0)
         {
             Transform child = VRHeadTrans.GetChild(0);
-            Quaternion position =child.localRotation;
+            Quaternion rotation =child.localRotation;
             child.parent = CameraTrans;
-            child.localRotation = position;
+            child.localRotation = rotation;
         }
         CameraTrans.parent = VRHeadTrans;
     }

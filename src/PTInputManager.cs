@@ -167,7 +167,7 @@ public class PTInputManager : MonoBehaviour
     /// </summary>
     public void TelvafenStatus(string currentStatus)
     {
-        bool connected = isConnectBlueTooth;
+        bool wasConnected = isConnectBlueTooth;
         this.currentStatus = currentStatus;
         switch (this.currentStatus)
         {
@@ -184,7 +184,7 @@ public class PTInputManager : MonoBehaviour
                 isConnectBlueTooth = true;
                 break;
         }
-        if (connected != isConnectBlueTooth && TelvafenStatusChanged != null)
+        if (wasConnected != isConnectBlueTooth && TelvafenStatusChanged != null)
         {
             TelvafenStatusChanged(isConnectBlueTooth);
         }

@@ -99,9 +99,9 @@ public class ViewAdjustmentPanel : HorizontalPanel
     {
         // With rotation tracking off the item is always hidden; otherwise it is hidden when obj is
         // true.
-        bool trackRotation = !PlayerData.TrackRotation;
-        if (trackRotation)
-            m_AdjustItem.gameObject.SetActive(!trackRotation);
+        bool trackingOff = !PlayerData.TrackRotation;
+        if (trackingOff)
+            m_AdjustItem.gameObject.SetActive(!trackingOff);
         else
             m_AdjustItem.gameObject.SetActive(!obj);
         OnResetViewCallback();

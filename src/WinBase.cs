@@ -293,18 +293,18 @@ public class WinBase : CrossNodeBase, IOperableObject
         }
     }
 
-    public virtual void SetOnSelectCallback(Action<WinBase, bool> clickCallback)
+    public virtual void SetOnSelectCallback(Action<WinBase, bool> selectCallback)
     {
         if (_Childs.Count > 0)
         {
             foreach (var item in _Childs)
             {
-                item.SetOnSelectCallback(clickCallback);
+                item.SetOnSelectCallback(selectCallback);
             }
         }
         else
         {
-            OnItemSelected = clickCallback;
+            OnItemSelected = selectCallback;
         }
     }
 

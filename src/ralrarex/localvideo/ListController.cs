@@ -148,14 +148,14 @@ namespace ralrarex.localvideo
         void OnSelectItem(bool isSelect, PageItemBase item)
         {
             if (isSelect) {
-                int oldIdx = listItems.IndexOf (item);
-                if (oldIdx < 0 || oldIdx >= listItems.Count) {
+                int newIdx = listItems.IndexOf (item);
+                if (newIdx < 0 || newIdx >= listItems.Count) {
                     return;
                 }
                 // Must run before CurrentIndex changes, otherwise the newly selected item would be
                 // the one deselected.
                 listItems [CurrentIndex].SetSelect (false);
-                CurrentIndex = oldIdx;
+                CurrentIndex = newIdx;
             }
         }
 
