@@ -304,18 +304,18 @@ public class DYPlayerControlPanelBase : OperatablePanel
 		}
 		this._OperateStartTime = Time.realtimeSinceStartup;
 		this._OperateProgress += value;
-		int num = this._CurrentSeekPosition;
-		num += 1000 * this._OperateProgress;
-		int num2 = this.GetTotalTime ();
-		if (num > num2)
+		int position = this._CurrentSeekPosition;
+		position += 1000 * this._OperateProgress;
+		int total = this.GetTotalTime ();
+		if (position > total)
 		{
-			num = num2;
+			position = total;
 		}
-		if (num <= 0)
+		if (position <= 0)
 		{
-			num = 0;
+			position = 0;
 		}
-		this.InfoPanel.UpdatePlayProgres (num, num2);
+		this.InfoPanel.UpdatePlayProgres (position, total);
 		this.InfoPanel.ShowProgressChangedTip (forward);
 	}
 	
@@ -327,18 +327,18 @@ public class DYPlayerControlPanelBase : OperatablePanel
 		}
 		// Applied relative to the position at this moment, not to _CurrentSeekPosition. Playback
 		// that moves during the 2 s wait shifts the target by the same amount.
-		int num = this.MediaController.GetSeekPosition ();
-		int num2 = this.MediaController.GetDuration ();
-		num += 1000 * value;
-		if (num > num2)
+		int position = this.MediaController.GetSeekPosition ();
+		int duration = this.MediaController.GetDuration ();
+		position += 1000 * value;
+		if (position > duration)
 		{
-			num = num2;
+			position = duration;
 		}
-		if (num <= 0)
+		if (position <= 0)
 		{
-			num = 0;
+			position = 0;
 		}
-		this.MediaController.SetSeekPosition (num);
+		this.MediaController.SetSeekPosition (position);
 	}
 	
 	public void SeekComplate()

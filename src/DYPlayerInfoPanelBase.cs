@@ -99,15 +99,15 @@ public class DYPlayerInfoPanelBase : MonoBehaviour
 	
 	public virtual void UpdatePlayProgres(int nSeek, int nAllSeek)
 	{
-		string text = this.FormatIntToTimeStr (nSeek);
-		string text2 = this.FormatIntToTimeStr (nAllSeek);
+		string currentTime = this.FormatIntToTimeStr (nSeek);
+		string totalTime = this.FormatIntToTimeStr (nAllSeek);
 		// A duration of zero or less gives an empty bar, which avoids division by zero.
 		float value = (nAllSeek > 0) ? ((float)nSeek / (float)nAllSeek) : 0f;
-		this.CurrentTimeLabel.text = text;
-		this.TotalTimeLabel.text = text2;
+		this.CurrentTimeLabel.text = currentTime;
+		this.TotalTimeLabel.text = totalTime;
 		this.PlayProgressSlider.value = value;
-		this.GoForwardTipLabel.text = text;
-		this.GoBackwardTipLabel.text = text;
+		this.GoForwardTipLabel.text = currentTime;
+		this.GoBackwardTipLabel.text = currentTime;
 	}
 	
 	/// <summary>
@@ -115,22 +115,22 @@ public class DYPlayerInfoPanelBase : MonoBehaviour
 	/// </summary>
 	private string FormatIntToTimeStr(int nSeek)
 	{
-		int num = 0;
-		int num2 = 0;
-		int num3 = nSeek / 1000;
-		if (num3 >= 60)
+		int hours = 0;
+		int minutes = 0;
+		int seconds = nSeek / 1000;
+		if (seconds >= 60)
 		{
-			num2 = num3 / 60;
-			num3 %= 60;
+			minutes = seconds / 60;
+			seconds %= 60;
 		}
-		if (num2 >= 60)
+		if (minutes >= 60)
 		{
-			num = num2 / 60;
-			num2 %= 60;
+			hours = minutes / 60;
+			minutes %= 60;
 		}
-		string text = (num2 >= 10) ? num2.ToString() : ("0" + num2);
-		string text2 = (num3 >= 10) ? num3.ToString() : ("0" + num3);
-		return num + ":" + text + ":" + text2;
+		string minutesText = (minutes >= 10) ? minutes.ToString() : ("0" + minutes);
+		string secondsText = (seconds >= 10) ? seconds.ToString() : ("0" + seconds);
+		return hours + ":" + minutesText + ":" + secondsText;
 	}
 	
 	public void ShowBasicInfo(bool autoHide)

@@ -98,23 +98,23 @@ public class DYVideoPlayerManager : WinBase
 			// back to SceneInitializer.
 			localPosition.z = 3.5f;
 			uIRoot.transform.localPosition = localPosition;
-			float num = 98f;
+			float referenceFov = 98f;
 			// The reference FOV is 98 by default, 110 for glasses near 88 degrees (within 1), and
 			// 88 below that.
-			float num2 = MojingSDK.Unity_GetGlassesFOV();
-			if (Mathf.Abs (num2 - 88f) < 1f)
+			float glassesFov = MojingSDK.Unity_GetGlassesFOV();
+			if (Mathf.Abs (glassesFov - 88f) < 1f)
 			{
-				num = 110f;
+				referenceFov = 110f;
 			}
-			if (num2 < 88f)
+			if (glassesFov < 88f)
 			{
-				num = 88f;
+				referenceFov = 88f;
 			}
 			// Scales the UI by the ratio of half-angle tangents so it covers the same part of the
 			// view on each headset. Example: a 98 degree FOV against a 98 degree reference gives a
 			// scale of 1.
-			float num3 = Mathf.Tan (num2 / 2f * 0.0174532924f) / Mathf.Tan (num / 2f * 0.0174532924f);
-			this.ScalTransform.localScale = new Vector3 (num3, num3, 1f);
+			float scale = Mathf.Tan (glassesFov / 2f * Mathf.Deg2Rad) / Mathf.Tan (referenceFov / 2f * Mathf.Deg2Rad);
+			this.ScalTransform.localScale = new Vector3 (scale, scale, 1f);
 		}
 		else
 		{
