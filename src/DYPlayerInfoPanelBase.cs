@@ -305,11 +305,11 @@ public class DYPlayerInfoPanelBase : MonoBehaviour
 	
 	private void CheckStatus()
 	{
-		if (this._startHideBasicInfo && Time.time - this._basicInfoShowTime > 5f)
+		if (this._startHideBasicInfo && Time.time - this._basicInfoShowTime > DelayTime)
 		{
 			this.BasicInfo.SetActive (false);
 		}
-		if (this._startHideTipInfo && Time.time - this._tipInfoShowTime > 5f)
+		if (this._startHideTipInfo && Time.time - this._tipInfoShowTime > DelayTime)
 		{
 			if (this._paused)
 			{
@@ -338,7 +338,7 @@ public class DYPlayerInfoPanelBase : MonoBehaviour
 	
 	private IEnumerator DelayHideQuitMessage()
 	{
-		yield return new WaitForSeconds (5f);
+		yield return new WaitForSeconds (DelayTime);
 		this.HideQuitMessage ();
 	}
 	

@@ -120,11 +120,9 @@ public class LocalVideoJumpLogic : JumpLogicBase
         {
             if (!_theaterMode.HasValue)
             {
-                // The literal must stay equal to TheatherModeKey, or stored values are no longer
-                // found.
-                if (PlayerPrefsProxy.HasKey("TheatherMode"))
+                if (PlayerPrefsProxy.HasKey(TheatherModeKey))
                 {
-                    _theaterMode = (TheaterModeType)PlayerPrefsProxy.Get<int>("TheatherMode");
+                    _theaterMode = (TheaterModeType)PlayerPrefsProxy.Get<int>(TheatherModeKey);
                 }
                 else
                 {
@@ -137,7 +135,7 @@ public class LocalVideoJumpLogic : JumpLogicBase
         set
         {
             _theaterMode = value;
-            PlayerPrefsProxy.Set("TheatherMode", (int)value);
+            PlayerPrefsProxy.Set(TheatherModeKey, (int)value);
         }
     }
 }

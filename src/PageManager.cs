@@ -70,11 +70,11 @@ public class PageManager : MonoBehaviour
     {
         // Tool item Ids are fixed: 0 goes back a page, 1 goes forward, 2 invokes OnBackClick. The
         // ToolItemSelected handler runs for every Id after this.
-        if (operatableItem.Id == 0)
+        if (operatableItem.Id == (int)FilterType.PageUp)
             PagePanel.GotoPreviousPage();
-        else if (operatableItem.Id == 1)
+        else if (operatableItem.Id == (int)FilterType.PageDown)
             PagePanel.GotoNextPage();
-        else if (operatableItem.Id == 2)
+        else if (operatableItem.Id == (int)FilterType.BackButton)
         {
 			if(OnBackClick != null)
             	OnBackClick();

@@ -21,7 +21,7 @@ namespace ralrarex.game {
             if (json.Contains("total_num")) {
                 this.TotalNumber = int.Parse(tJsonData["total_num"].ToString());
             }
-            this.ResourceType = 2; 
+            this.ResourceType = (int)ralrarex.game.ResourceType.Game;
             // An explicit index overrides the one in the JSON and is passed on to every item.
             if (index != null) {
                 this.Index = (int)index;

@@ -81,7 +81,7 @@ namespace ralrarex.localvideo
             {
                 // A value of 1, or no value stored, means the help has never been opened; the help
                 // button then keeps its highlighted sprite.
-                int firstRun = PlayerPrefs.GetInt("First_Run_Local_Video1000", 1);
+                int firstRun = PlayerPrefs.GetInt(FIRST_RUN, 1);
                 if (firstRun != 1)
                 {
                     _CommitBtn.m_Bg.GetComponent<UISprite>().spriteName = "commitno1";
@@ -217,10 +217,10 @@ namespace ralrarex.localvideo
                     {
                         // The first help visit saves 0 and swaps the help button to its normal
                         // sprites.
-                        int firstRun = PlayerPrefs.GetInt("First_Run_Local_Video1000", 1);
+                        int firstRun = PlayerPrefs.GetInt(FIRST_RUN, 1);
                         if (firstRun == 1)
                         {
-                            PlayerPrefs.SetInt("First_Run_Local_Video1000", 0);
+                            PlayerPrefs.SetInt(FIRST_RUN, 0);
                             _CommitBtn.m_Bg.GetComponent<UISprite>().spriteName = "commitno1";
                             _CommitBtn.m_Focus.GetComponent<UISprite>().spriteName = "commitno2";
                             FirstCommit.SetActive(false);

@@ -51,7 +51,7 @@ namespace ralrarex.onlinevideo
 		{
             // Basic info and tips auto-hide 5 seconds after they were shown; hiding basic info
             // also runs the guide callback.
-            if (_startHideBasicInfo && Time.time - _basicInfoShowTime > 5.0f)
+            if (_startHideBasicInfo && Time.time - _basicInfoShowTime > DelayTime)
             {
                 BasicInfo.SetActive(false);
                 if (GuideCallback != null)
@@ -60,7 +60,7 @@ namespace ralrarex.onlinevideo
                 }
             }
 	
-			if (_startHideTipInfo && Time.time - _tipInfoShowTime > 5.0f)
+			if (_startHideTipInfo && Time.time - _tipInfoShowTime > DelayTime)
 			{
                 // While paused the pause tip replaces the expired tip instead of hiding the tip
                 // area.

@@ -70,7 +70,7 @@ namespace ralrarex.onlinevideo
 		/// </summary>
 		protected override void CheckStatus()
 		{
-            if (_startHideBasicInfo && Time.time - _basicInfoShowTime > 5.0f)
+            if (_startHideBasicInfo && Time.time - _basicInfoShowTime > DelayTime)
             {
                 BasicInfo.SetActive(false);
                 if (GuideCallback != null)
@@ -79,7 +79,7 @@ namespace ralrarex.onlinevideo
                 }
             }
 	
-			if (_startHideTipInfo && Time.time - _tipInfoShowTime > 5.0f)
+			if (_startHideTipInfo && Time.time - _tipInfoShowTime > DelayTime)
 			{
                 if (_paused)
 				    ShowTip (OLPlayerInfoPanelBase.TipType.Pause);

@@ -152,7 +152,7 @@ namespace ralrarex.Panorama.List.Scripts.Items
                 case PanoramaLiveStatus.End:
                     NotStartedSprite.SetActive(true);
                     StartedSprite.SetActive(false);
-                    StatusLabel.text = "已结束";
+                    StatusLabel.text = EndString;
                     break;
                 case PanoramaLiveStatus.Replay:
                     NotStartedSprite.SetActive(true);
@@ -162,7 +162,7 @@ namespace ralrarex.Panorama.List.Scripts.Items
                 case PanoramaLiveStatus.WaitReplay:
                     NotStartedSprite.SetActive(true);
                     StartedSprite.SetActive(false);
-                    StatusLabel.text = "已结束";
+                    StatusLabel.text = WaitReplayString;
                     break;
             }
 
