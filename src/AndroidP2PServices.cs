@@ -32,7 +32,7 @@ public class AndroidP2PServices : IP2PServices
 			P2PTaskId = _P2PServices.CallStatic<int>("getIProxy" , AndroidActivity.Current(),url);
 			P2PState = 2;
 		}
-		return (int)P2PTaskId;
+		return P2PTaskId;
 	}
 	
 	public override void P2PInit()
@@ -73,7 +73,7 @@ public class AndroidP2PServices : IP2PServices
 			P2PState = 2;
 		}
 		
-		return (int)P2PTaskId;
+		return P2PTaskId;
 	}
 	
 	public override  void P2PStopPlay()
@@ -99,7 +99,7 @@ public class AndroidP2PServices : IP2PServices
 		// Gives 0 without a native call while inactive.
 		if(_P2PServices == null || !P2PActive())
 			return 0;
-		int speed = (int)_P2PServices.CallStatic<int>("p2pGetSpeed", P2PTaskId);
+		int speed = _P2PServices.CallStatic<int>("p2pGetSpeed", P2PTaskId);
 		return speed;
 	}
 }

@@ -510,7 +510,7 @@ public class DYManager : WindowManagerBase
                     DYAndroidInterface.GetIns().AddDownloadTimes();
 
                     // json格式见documents\全景视频1.txt							
-                    DYAndroidInterface.GetIns().Download(Convert.ToString(json));
+                    DYAndroidInterface.GetIns().Download(json);
                     return true;
                 }
             }
@@ -521,7 +521,7 @@ public class DYManager : WindowManagerBase
             if (CheckNetwork())
             {
                 // json格式见documents\全景视频1.txt							
-                DYAndroidInterface.GetIns().Download(Convert.ToString(json));
+                DYAndroidInterface.GetIns().Download(json);
 
                 return true;
             }

@@ -384,7 +384,7 @@ public class DYVideoWin : OperatableWindow
         NDebug.v("DYLocalVideoWin.Play", "开始播放本地视频3");
         videoPlayerManager.gameObject.SetActive(true);
         // The manager object must be active before StartPlay is called on it.
-        videoPlayerManager.StartPlay(videoName, quality, path, is3d, (int)startTime, isSoft);
+        videoPlayerManager.StartPlay(videoName, quality, path, is3d, startTime, isSoft);
     }
 
     #endregion

@@ -14,7 +14,7 @@ public class SwitchableWin : WinBase
         //调用WinBase中的init获取子物体
         Init();
         // Uses the first manager found; if there is none, the control requests below do nothing.
-        mMgr = (SwitchableWinMgr)FindObjectOfType<SwitchableWinMgr>();
+        mMgr = FindObjectOfType<SwitchableWinMgr>();
     }
 
     /// <summary>

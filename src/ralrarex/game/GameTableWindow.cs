@@ -92,7 +92,7 @@ namespace ralrarex.game
         {
             if (GameUIManager.Instance.IsBackFromVertical)
             {
-                int temCount = SetGameTitle();
+                SetGameTitle();
                 // Refreshes only when the detail view was opened from the downloaded list and the
                 // app was paused from there, so that list can pick up install changes.
                 if (GameUIManager.Instance.isMyGameToDetail && GameUIManager.Instance.isMyGameDetailToPause)
@@ -128,7 +128,7 @@ namespace ralrarex.game
                 // The flag is set only for the length of SetGameTitle and cleared straight after.
                 GameUIManager.Instance.IsBackFromVertical = true;
 
-                int temCount = SetGameTitle();
+                SetGameTitle();
                 GameUIManager.Instance.IsBackFromVertical = false;
 
                 if (isMyGameTableToPause)

@@ -102,7 +102,7 @@ namespace ralrarex.localvideo
             grid.transform.localPosition = Vector3.one;
             for (int i = 0; i < datas.Length; ++i) {
                 object oItemData = datas [i];
-                PageItemBase item = (PageItemBase)GameObject.Instantiate(itemPrefab);
+                PageItemBase item = GameObject.Instantiate(itemPrefab);
                 item.name = "item" + itemCount;
                 item.transform.parent = grid.transform;
                 item.transform.localPosition = Vector3.zero;

@@ -331,7 +331,7 @@ namespace ralrarex.localvideo
                     // Play duration in whole seconds: the current epoch ms minus the start time
                     // stored on the Android side at Preparing, divided by 1000. Example:
                     // 1,500,000,090,500 - 1,500,000,000,000 gives 90.
-                    int movietime = (int)((getTime() - long.Parse((strTime).ToString())) / 1000);
+                    int movietime = (int)((getTime() - long.Parse(strTime)) / 1000);
                     DebugHelper.Log("movieTime=" + movietime);
                     list.Add(new KeyValuePair<string, string>("utime3", movietime.ToString()));
                 }
@@ -998,7 +998,7 @@ namespace ralrarex.localvideo
             // ms). Example: a span of 15,000,000,000,000 ticks returns 1,500,000,000 ms.
             DateTime d2 = DateTime.UtcNow;
             TimeSpan ts = new TimeSpan(d2.Ticks - d1.Ticks);
-            long time = (long)(ts.Ticks / 10000);
+            long time = ts.Ticks / 10000;
             return time;
         }
 

@@ -256,7 +256,7 @@ namespace ralrarex.onlinevideo
                 }
                 if (bButton != null)
                 {
-                    m_Theatre = ((OnlineVideoSwitchCinemaItem)operatableItem).m_TheatreType;
+                    m_Theatre = bButton.m_TheatreType;
                     // SwitchMode adds one to m_Theatre, so one is taken off here first. The
                     // theater type on the clicked item is then the one that ends up selected.
                     m_Theatre = m_Theatre - 1;
@@ -347,7 +347,7 @@ namespace ralrarex.onlinevideo
                 }
                 if (bButton != null)
                 {
-                    m_Theatre = ((OnlineVideoSwitchCinemaItem) operatableItem).m_TheatreType;
+                    m_Theatre = bButton.m_TheatreType;
                     // SwitchMode adds one to m_Theatre, so one is taken off here first. The
                     // theater type on the clicked item is then the one that ends up selected, and
                     // the mode button alone steps to the next theater.
