@@ -112,9 +112,9 @@ namespace ralrarex.localvideo
             _bfMovie.OnEnd = onEnd;
 		}
 
-		public override void SetOnStartCallBack (Action onEnd)
+		public override void SetOnStartCallBack (Action onStart)
 		{
-			_bfMovie.OnStart = onEnd;
+			_bfMovie.OnStart = onStart;
 		}
 
 		public override void SetOnSeekComplateCallBack (Action onSeekEnd)

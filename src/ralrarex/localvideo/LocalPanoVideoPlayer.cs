@@ -293,16 +293,16 @@ namespace ralrarex.localvideo
                 }
                 // Seconds since the Java side stored the start time; throws if that value is not a
                 // number.
-                int startTime = (int)((getTime() - long.Parse(str.ToString())) / 1000);
-                reportProperties.Add(new System.Collections.Generic.KeyValuePair<string, string>("utime3", startTime.ToString()));
+                int elapsedSeconds = (int)((getTime() - long.Parse(str.ToString())) / 1000);
+                reportProperties.Add(new System.Collections.Generic.KeyValuePair<string, string>("utime3", elapsedSeconds.ToString()));
             }
             else if (type == 8)
             {
                 // Seconds from the history reply to now, measured with Time.time, so it pauses
                 // along with the game time.
-                int startTime = (int)(Time.time - _playStartTime);
+                int elapsedSeconds = (int)(Time.time - _playStartTime);
 
-                reportProperties.Add(new System.Collections.Generic.KeyValuePair<string, string>("utime3", startTime.ToString()));
+                reportProperties.Add(new System.Collections.Generic.KeyValuePair<string, string>("utime3", elapsedSeconds.ToString()));
                 reportProperties.Add(new System.Collections.Generic.KeyValuePair<string, string>("localmode", "1"));
             }
 

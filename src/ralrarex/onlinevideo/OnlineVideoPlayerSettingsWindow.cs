@@ -236,9 +236,9 @@ namespace ralrarex.onlinevideo
             }
             // The view is locked only when LockViewButton is picked. Any other item in this panel
             // unlocks it.
-            var currentPanel = operatableItem == LockViewButton;
-            SceneInitializer.Instance.SetViewLock(currentPanel, true);
-            PlayerData.SetViewLock(currentPanel);
+            var lockView = operatableItem == LockViewButton;
+            SceneInitializer.Instance.SetViewLock(lockView, true);
+            PlayerData.SetViewLock(lockView);
         }
         //刷新亮度面板
         private void OnBrightnessPanelItemSelected(OperatableItem operatableItem)

@@ -476,10 +476,10 @@ namespace ralrarex.onlinevideo
             // The albums are looked up by HdType before the loop. Padding appends references to
             // the source album's entries, so once padded, albums share the same VideoData objects
             // for those sets.
-            AlbumData fluentAlbum = _detail.Albums.FirstOrDefault(p => p.HdType == "240");
-            AlbumData normalAlbum = _detail.Albums.FirstOrDefault(p => p.HdType == "720");
-            AlbumData qualityAlbum = _detail.Albums.FirstOrDefault(p => p.HdType == "480");
-            AlbumData alphaAlbum = _detail.Albums.FirstOrDefault(p => p.HdType == "1080");
+            AlbumData lowAlbum = _detail.Albums.FirstOrDefault(p => p.HdType == "240");
+            AlbumData highAlbum = _detail.Albums.FirstOrDefault(p => p.HdType == "720");
+            AlbumData normalAlbum = _detail.Albums.FirstOrDefault(p => p.HdType == "480");
+            AlbumData superAlbum = _detail.Albums.FirstOrDefault(p => p.HdType == "1080");
             // An album may be both target and source. Reference albums are checked against
             // SetCount, not VideoDatas.Count, so a source that was already padded earlier in the
             // loop is still judged by its declared set count.
@@ -492,21 +492,21 @@ namespace ralrarex.onlinevideo
                     if (album.VideoDatas.Count <= i)
                     {
                         //依次从720、480、1080、240的片源中补全
-                        if (normalAlbum != null && normalAlbum.SetCount > i)
+                        if (highAlbum != null && highAlbum.SetCount > i)
+                        {
+                            album.VideoDatas.Add(highAlbum.VideoDatas[i]);
+                        }
+                        else if (normalAlbum != null && normalAlbum.SetCount > i)
                         {
                             album.VideoDatas.Add(normalAlbum.VideoDatas[i]);
                         }
-                        else if (qualityAlbum != null && qualityAlbum.SetCount > i)
+                        else if (superAlbum != null && superAlbum.SetCount > i)
                         {
-                            album.VideoDatas.Add(qualityAlbum.VideoDatas[i]);
+                            album.VideoDatas.Add(superAlbum.VideoDatas[i]);
                         }
-                        else if (alphaAlbum != null && alphaAlbum.SetCount > i)
+                        else if (lowAlbum != null && lowAlbum.SetCount > i)
                         {
-                            album.VideoDatas.Add(alphaAlbum.VideoDatas[i]);
-                        }
-                        else if (fluentAlbum != null && fluentAlbum.SetCount > i)
-                        {
-                            album.VideoDatas.Add(fluentAlbum.VideoDatas[i]);
+                            album.VideoDatas.Add(lowAlbum.VideoDatas[i]);
                         }
                     }
                 }

@@ -127,9 +127,9 @@ namespace ralrarex.Panorama.List.Scripts.Items
             if (PanoramaWindowManager.Instance.ServerTime > _endTime)
             {
                 LiveVideoStatus = PanoramaLiveStatus.End;
-                // Judge can refine End into Replay or WaitReplay. Because of that, the plain End
+                // ResolveEndedStatus can refine End into Replay or WaitReplay. Because of that, the plain End
                 // case below never shows for a cell that took this path.
-                Judge();
+                ResolveEndedStatus();
 
             }
             else if (PanoramaWindowManager.Instance.ServerTime >= _startTime)
@@ -173,7 +173,7 @@ namespace ralrarex.Panorama.List.Scripts.Items
         /// A PlaybackId other than null or "0" means a replay exists. Otherwise the stream waits
         /// for a replay.
         /// </summary>
-        private void Judge()
+        private void ResolveEndedStatus()
         {
             if (CurrentData.PlaybackId == null)
             {

@@ -386,7 +386,7 @@ namespace ralrarex.Panorama.List.Scripts.Windows
                         if (DetailButton != null) DetailButton.LostFocus();
                         if (DetailButton_OnlinePlay != null) DetailButton_OnlinePlay.LostFocus();
                     }
-                    Judge();
+                    PlayOrDownload();
                     break;
                 case PanoramaItemStatus.Downloading:
                     // Pause and resume toggle the button between Downloading and Pause. Resume
@@ -411,7 +411,7 @@ namespace ralrarex.Panorama.List.Scripts.Windows
             }
         }
 
-        private void Judge()
+        private void PlayOrDownload()
         {
             string path, zmdPath;
 

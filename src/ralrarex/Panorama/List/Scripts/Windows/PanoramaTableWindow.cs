@@ -79,11 +79,11 @@ namespace ralrarex.Panorama.List.Scripts.Windows
             base.Start();
 
             // Only whether a tab index is already remembered matters here, not its value.
-            var currenTabIndex = PanoramaWindowManager.CurrentTabIndex.HasValue;
+            var hasRememberedTab = PanoramaWindowManager.CurrentTabIndex.HasValue;
 
             SetSelectedPanel(TitlePanel);
 
-            if (currenTabIndex)
+            if (hasRememberedTab)
             {
             }
             else
