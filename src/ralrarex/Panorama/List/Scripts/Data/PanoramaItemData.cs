@@ -22,146 +22,146 @@ namespace ralrarex.Panorama.List.Scripts.Data
         public PanoramaItemData(JsonData json)
         {
             // Read as a dictionary so Contains can test keys before indexing.
-            System.Collections.IDictionary str = json;
+            System.Collections.IDictionary dict = json;
 
-            if (str.Contains("id"))
+            if (dict.Contains("id"))
             {
-                Id = str["id"].ToString();
+                Id = dict["id"].ToString();
             }
 
-            if (str.Contains("title"))
+            if (dict.Contains("title"))
             {
-                Title = str["title"].ToString();
+                Title = dict["title"].ToString();
             }
 
-            if (str.Contains("type"))
+            if (dict.Contains("type"))
             {
-                Type = (PanoramaResourceType)(int.Parse(str["type"].ToString()));
+                Type = (PanoramaResourceType)(int.Parse(dict["type"].ToString()));
             }
 
-            if (str.Contains("size"))
+            if (dict.Contains("size"))
             {
-                Size = str["size"].ToString();
+                Size = dict["size"].ToString();
             }
 
-            if (str.Contains("hd_video_size"))
+            if (dict.Contains("hd_video_size"))
             {
-                this.hd_video_size = str["hd_video_size"].ToString();
+                this.hd_video_size = dict["hd_video_size"].ToString();
             }
 
-            if (str.Contains("sd_video_size"))
+            if (dict.Contains("sd_video_size"))
             {
-                this.sd_video_size = str["sd_video_size"].ToString();
+                this.sd_video_size = dict["sd_video_size"].ToString();
             }
 
-            if (str.Contains("logourl"))
+            if (dict.Contains("logourl"))
             {
-                LogoUrl = str["logourl"].ToString();
+                LogoUrl = dict["logourl"].ToString();
             }
 
-            if (str.Contains("downloadurl"))
+            if (dict.Contains("downloadurl"))
             {
-                DownloadUrl = str["downloadurl"].ToString();
+                DownloadUrl = dict["downloadurl"].ToString();
             }
 
-            if (str.Contains("sd_download_url"))
+            if (dict.Contains("sd_download_url"))
             {
-                SdDownloadUrl = str["sd_download_url"].ToString();
+                SdDownloadUrl = dict["sd_download_url"].ToString();
             }
 
-            if (str.Contains("hd_download_url"))
+            if (dict.Contains("hd_download_url"))
             {
-                HdDownloadUrl = str["hd_download_url"].ToString();
+                HdDownloadUrl = dict["hd_download_url"].ToString();
             }
 
 
-            if (str.Contains("gd_play_url"))
+            if (dict.Contains("gd_play_url"))
             {
-                GdPlayUrl = str["gd_play_url"].ToString(); 
+                GdPlayUrl = dict["gd_play_url"].ToString(); 
             }
 
-            if (str.Contains("sd_play_url"))
+            if (dict.Contains("sd_play_url"))
             {
-                SdPlayUrl = str["sd_play_url"].ToString();
+                SdPlayUrl = dict["sd_play_url"].ToString();
             }
 
-            if (str.Contains("hd_play_url"))
+            if (dict.Contains("hd_play_url"))
             {
-                HdPlayUrl = str["hd_play_url"].ToString();
+                HdPlayUrl = dict["hd_play_url"].ToString();
             }
 
-            if (str.Contains("play_mode"))
+            if (dict.Contains("play_mode"))
             {
-                PlayMode = str["play_mode"].ToString();
+                PlayMode = dict["play_mode"].ToString();
             }
 
-            if (str.Contains("installnum"))
+            if (dict.Contains("installnum"))
             {
                 // Throws when the count is not an integer.
-                DownloadTimes = int.Parse(str["installnum"].ToString());
+                DownloadTimes = int.Parse(dict["installnum"].ToString());
             }
 
-            if (str.Contains("packagename"))
+            if (dict.Contains("packagename"))
             {
-                PackageName = str["packagename"].ToString();
+                PackageName = dict["packagename"].ToString();
             }
 
-            if (str.Contains("describe"))
+            if (dict.Contains("describe"))
             {
-                Description = str["describe"].ToString();
+                Description = dict["describe"].ToString();
             }
 
-            if (str.Contains("video_dimension"))
+            if (dict.Contains("video_dimension"))
             {
-                VideoType = str["video_dimension"].ToString();
+                VideoType = dict["video_dimension"].ToString();
             }
 
-            if (str.Contains("video_is_local"))
+            if (dict.Contains("video_is_local"))
             {
                 // Flags stored as strings count as true only when equal to "1".
-                IsLocal = str["video_is_local"].ToString() == "1";
+                IsLocal = dict["video_is_local"].ToString() == "1";
             }
             
             // An empty duration string is skipped so float.Parse does not throw.
-            if (str.Contains("video_duration") && !string.IsNullOrEmpty(str["video_duration"].ToString()))
+            if (dict.Contains("video_duration") && !string.IsNullOrEmpty(dict["video_duration"].ToString()))
             {
-                Duration = float.Parse(str["video_duration"].ToString(), CultureInfo.InvariantCulture);
+                Duration = float.Parse(dict["video_duration"].ToString(), CultureInfo.InvariantCulture);
             }
-            if (str.Contains("video_is_live"))
+            if (dict.Contains("video_is_live"))
             {
-                IsLive = (str["video_is_live"].ToString() == "1");
+                IsLive = (dict["video_is_live"].ToString() == "1");
             }
-            if (str.Contains("video_live_type"))
+            if (dict.Contains("video_live_type"))
             {
-                IsRealLive = str["video_live_type"].ToString() == "1";
+                IsRealLive = dict["video_live_type"].ToString() == "1";
             }
-            if (str.Contains("video_live_stime"))
+            if (dict.Contains("video_live_stime"))
             {
-                LiveStartTime = str["video_live_stime"].ToString();
-            }
-
-            if (str.Contains("pov_heading"))
-            {
-                POV_Head = str["pov_heading"].ToString();
-            }
-                if (str.Contains("video_live_etime"))
-            {
-                LiveEndTime = str["video_live_etime"].ToString();
-            }
-            if (str.Contains("expire_time"))
-            {
-                LiveExpireTime = str["expire_time"].ToString();
+                LiveStartTime = dict["video_live_stime"].ToString();
             }
 
-            if (str.Contains("is_payment"))
+            if (dict.Contains("pov_heading"))
+            {
+                POV_Head = dict["pov_heading"].ToString();
+            }
+                if (dict.Contains("video_live_etime"))
+            {
+                LiveEndTime = dict["video_live_etime"].ToString();
+            }
+            if (dict.Contains("expire_time"))
+            {
+                LiveExpireTime = dict["expire_time"].ToString();
+            }
+
+            if (dict.Contains("is_payment"))
             {
                 // Only "3" and "4" mark an item as paid; the raw value is kept in IsPaymentAdd.
-                IsPayment = str["is_payment"].ToString() == "3" || str["is_payment"].ToString() == "4";
+                IsPayment = dict["is_payment"].ToString() == "3" || dict["is_payment"].ToString() == "4";
             }
 
-            if (str.Contains("is_payment"))
+            if (dict.Contains("is_payment"))
             {
-                IsPaymentAdd = str["is_payment"].ToString();
+                IsPaymentAdd = dict["is_payment"].ToString();
             }
             else
             {
@@ -169,68 +169,68 @@ namespace ralrarex.Panorama.List.Scripts.Data
                 IsPaymentAdd = "0";
             }
 
-            if (str.Contains("payment")&& !string.IsNullOrEmpty(str["payment"].ToString()))
+            if (dict.Contains("payment")&& !string.IsNullOrEmpty(dict["payment"].ToString()))
             {
-                Price = float.Parse(str["payment"].ToString(), CultureInfo.InvariantCulture);
+                Price = float.Parse(dict["payment"].ToString(), CultureInfo.InvariantCulture);
             }
 
-            if (str.Contains("isBuy"))
+            if (dict.Contains("isBuy"))
             {
                 // Throws unless the value parses as true or false.
-                IsPaied = bool.Parse(str["isBuy"].ToString());
+                IsPaied = bool.Parse(dict["isBuy"].ToString());
             }
 
-            if (str.Contains("new_flag"))
+            if (dict.Contains("new_flag"))
             {
-                IsNewRes = str["new_flag"].ToString() == "1";
+                IsNewRes = dict["new_flag"].ToString() == "1";
             }
 
-            if (str.Contains("rate"))
+            if (dict.Contains("rate"))
             {
-                Rate = str["rate"].ToString();
+                Rate = dict["rate"].ToString();
             }
 
-            if (str.Contains("rate_times"))
+            if (dict.Contains("rate_times"))
             {
-                RateTimes = str["rate_times"].ToString();
+                RateTimes = dict["rate_times"].ToString();
             }
 
-            if (str.Contains("business_id"))
+            if (dict.Contains("business_id"))
             {
-                BusinessId = str["business_id"].ToString();
+                BusinessId = dict["business_id"].ToString();
             }
 
-            if (str.Contains("business_name"))
+            if (dict.Contains("business_name"))
             {
-                BusinessName = str["business_name"].ToString();
+                BusinessName = dict["business_name"].ToString();
             }
 
 
-            if (str.Contains("version"))
+            if (dict.Contains("version"))
             {
-                Version = str["version"].ToString();
+                Version = dict["version"].ToString();
             }
 
-            if (str.Contains("versioncode"))
+            if (dict.Contains("versioncode"))
             {
-                VersionCode = str["versioncode"].ToString();
+                VersionCode = dict["versioncode"].ToString();
             }
 
            
-            if (str.Contains("is_complete"))
+            if (dict.Contains("is_complete"))
             {
                 // Here "0" means completed, the opposite of the other flags.
-                IsCompleted = str["is_complete"].ToString() == "0";
+                IsCompleted = dict["is_complete"].ToString() == "0";
             }
 
-            if (str.Contains("is_panorama"))
+            if (dict.Contains("is_panorama"))
             {
-                IsPanorama = str["is_panorama"].ToString();
+                IsPanorama = dict["is_panorama"].ToString();
             }
 
-            if (str.Contains("res_playback_id"))
+            if (dict.Contains("res_playback_id"))
             {
-                PlaybackId = str["res_playback_id"].ToString(); 
+                PlaybackId = dict["res_playback_id"].ToString(); 
             }
         }
 
