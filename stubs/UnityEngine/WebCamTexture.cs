@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's WebCamTexture: the phone's cameras are a device that isn't here. The device
-// has a rear and a front camera; a camera texture is the size asked for and plays until stopped.
+// has a rear and a front camera; a camera texture is the size asked for and, while playing, has a new frame
+// every frame until stopped.
 namespace UnityEngine
 {
     public partial struct WebCamDevice
