@@ -94,7 +94,8 @@ public partial class PanoramaTests
         using var s = Launch(Online("False", "http://v.example/s"), "\"getHdTestResult\": 1, ");
         Assert.Equal("视频已连接", Tip);
         Assert.Equal(1, Pano2DVideo_OnlineSceneManager.curResolution);
-        s.Do("remote on", "menu");
+        // The arrows do nothing before the popup is open, and it opens with the list focused.
+        s.Do("remote on", "up", "down", "right", "menu");
         var popup = GameObject.Find("MojingMain/MojingVRHead/Resolution(Clone)");
         Assert.Equal("标清", popup.transform.Find("Pl_Resolution/Popup/Lbl_Choose").GetComponent<UILabel>().text);
         s.Do("ok");

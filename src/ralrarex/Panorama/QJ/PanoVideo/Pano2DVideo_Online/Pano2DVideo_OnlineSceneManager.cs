@@ -1036,7 +1036,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                 return;
             }
 
-            if (!m_CurResolutionInstans.transform.FindChild("Pl_Resolution/Popup/List").gameObject.gameObject.activeSelf)
+            if (m_CurResolutionInstans == null || !m_CurResolutionInstans.transform.FindChild("Pl_Resolution/Popup/List").gameObject.gameObject.activeSelf)
             {
                 return;
             }
@@ -1078,7 +1078,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                 return;
             }
 
-            if (!m_CurResolutionInstans.transform.FindChild("Pl_Resolution/Popup/List").gameObject.gameObject.activeSelf)
+            if (m_CurResolutionInstans == null || !m_CurResolutionInstans.transform.FindChild("Pl_Resolution/Popup/List").gameObject.gameObject.activeSelf)
             {
                 return;
             }
@@ -1141,7 +1141,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                 return;
             }
 
-            if (!isOnLeft)
+            if (!isOnLeft || m_CurResolutionInstans == null)
             {
                 return;
             }
@@ -1150,7 +1150,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
             curHightLight = 0;
             SetCurHighit();
             // Pressing right moves focus to the panel's back button and collapses the quality
-            // list. This requires the popup to exist.
+            // list. Without a popup the key does nothing.
             m_CurResolutionInstans.transform.FindChild("Pl_Resolution/Btn_Back/Sp_Highlight").transform.GetComponent<UISprite>().enabled = true;
             m_CurResolutionInstans.transform.FindChild("Pl_Resolution/Popup/List").gameObject.SetActive(false);
         }
@@ -1163,7 +1163,7 @@ namespace ralrarex.Panorama.QJ.PanoVideo.Pano2DVideo_Online
                 return;
             }
 
-            if (isOnLeft)
+            if (isOnLeft || m_CurResolutionInstans == null)
             {
                 return;
             }
