@@ -59,11 +59,11 @@ namespace ralrarex.game
                 }
                
             }
-            // jd["bigimages"] holding null would throw on ToString. A value "a.jpg;b.jpg" gives
-            // two entries; an empty or missing value leaves Bigimages empty.
+            // A value "a.jpg;b.jpg" gives two entries; an empty, null or missing value leaves
+            // Bigimages empty.
             if (json.Contains("bigimages"))
             {
-                string s = jd["bigimages"].ToString();
+                string s = DataUtil.JsonToString(jd, "bigimages");
                 if (!string.IsNullOrEmpty(s))
                 {
                     Bigimages = s.Split(new char[]{';'});

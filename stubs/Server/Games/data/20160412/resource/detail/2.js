@@ -10,5 +10,6 @@
  "describe": "驾驶顶级跑车在城市中飞驰。",
  "rate": "",
  "rate_times": "0",
+ "bigimages": null,
  "play_mode2": "1"
 }
