@@ -165,7 +165,9 @@ public class OnlineVideoPlayerTests : IDisposable
         s.Do("down", "ok", "wait 0.5");
         Assert.True(Window.LiveMode && Window.LiveTelvafenControlPanel.gameObject.activeSelf && Playing);
         Assert.Equal("直播间1", Info.TitleTips.text);
-        s.Do("wait 3", "menu", "down", "ok", "wait 0.3");
+        s.Do("wait 3", "menu");
+        Assert.False(Settings.PreviousButton.gameObject.activeSelf || Settings.NextButton.gameObject.activeSelf);
+        s.Do("down", "ok", "wait 0.3");
         Assert.True(Settings.RefreshButton.Focused);
         Assert.InRange(Media.GetSeekPosition(), 0, 1000);
         s.Do("back");

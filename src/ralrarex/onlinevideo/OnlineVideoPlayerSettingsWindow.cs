@@ -405,12 +405,8 @@ namespace ralrarex.onlinevideo
         //更新头部
         private void UpdateTopPanel(bool isHeadControl)
         {
-            // In live mode the top panel is left as it is. Show therefore starts selection on
-            // BrightnessPanel in live mode.
-            if (LiveMode)
-            {
-                return;
-            }
+            // In live mode the episode buttons are hidden, and Show starts selection on
+            // BrightnessPanel.
             TopPanel.ClearItems();
             var itemList = new List<OperatableItem>();
             if (!LiveMode || isHeadControl)
