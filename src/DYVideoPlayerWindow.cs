@@ -397,7 +397,6 @@ public class DYVideoPlayerWindow:OperatableWindow
             this._MediaController.Stop();
         }
 
-        this.IsSoftPlay = isSoft;
         // Every argument is kept so OnPlayError can restart the same video with software decoding.
         _playUrl = strUrl;
         _is3D = is3D;
@@ -405,6 +404,8 @@ public class DYVideoPlayerWindow:OperatableWindow
         _quality = quality;
         _startTime = startTime;
         InitMediaController(isSoft);
+        // Set after the controller is chosen, which compares the old value with isSoft.
+        this.IsSoftPlay = isSoft;
         ControlPanel.Play(_MediaController, title, quality, is3D, strUrl, startTime);
     }
 
