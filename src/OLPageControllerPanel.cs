@@ -634,7 +634,7 @@ public class OLPageControllerPanel : OperatablePanel, IPagePanel
     IEnumerator<WaitForSeconds> DelayFocus(int index, bool checkSelect)
     {
         yield return new WaitForSeconds(0.2f);
-        // -1 means no explicit item: focus falls to index 0 and the panel is marked selected.
+        // -1 means no explicit item: the index itself takes focus and the panel is marked selected.
         UpdateFocus(index, checkSelect ? index : -1);
     }
 
@@ -646,7 +646,7 @@ public class OLPageControllerPanel : OperatablePanel, IPagePanel
             SetItemFocusByIndex(index, false);
         }
 
-        FocusedItemIndex = Mathf.Max(0, focusIndex);
+        FocusedItemIndex = focusIndex != -1 ? focusIndex : pageIndex;
 
         // The grid scrolls only for targets past the first line; earlier indices stay at the
         // current scroll.

@@ -677,8 +677,8 @@ public class PageControllerPanel : OperatablePanel, IPagePanel
     }
 
     /// <summary>
-    /// Removes the old highlight, stores focus clamped to 0 or more, and scrolls the grid only for
-    /// an index past the first line.
+    /// Removes the old highlight, stores the focus (the page index itself when focusIndex is -1),
+    /// and scrolls the grid only for an index past the first line.
     /// </summary>
     private void UpdateFocus(int pageIndex, int focusIndex = -1)
     {
@@ -687,8 +687,8 @@ public class PageControllerPanel : OperatablePanel, IPagePanel
             var lastFocusIndex = (int)FocusedItemIndex;
             SetItemFocusByIndex(lastFocusIndex, false);
         }
-        // -1 is stored as 0, so a focus index is always held afterwards.
-        FocusedItemIndex = Mathf.Max(0, focusIndex);
+        // -1 focuses the page index itself, so a focus index is always held afterwards.
+        FocusedItemIndex = focusIndex != -1 ? focusIndex : pageIndex;
         if (pageIndex >= grid.maxPerLine)
         {
             grid.Focus(pageIndex);
@@ -705,7 +705,7 @@ public class PageControllerPanel : OperatablePanel, IPagePanel
         {
             if (!PlayerData.HeadControl)
             {
-                SetItemFocusByIndex(focusIndex, true);
+                SetItemFocusByIndex(pageIndex, true);
             }
             Selected = true; //如果被focus标记为选中 。多线路选择由于是nav setselect，无冲突
         }
